@@ -1,0 +1,254 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Globalization;
+using System.Xml.Serialization;
+using BRASATEC.Analysis.LegacyHb;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Legacy.MemoryManagement;
+using BRASATEC.Desktop.WinForms.Application;
+
+namespace BRASATEC.Desktop.WinForms.CbcHb.App
+{
+	/// <summary>
+	/// This class serializes "AppSettings.xml" files from v5.7.0.  It cannot be removed from the app without code change.
+	/// The settings of this file can be read as an "ApplicationSettings_v5_7_0" object. 
+	/// </summary>
+	[ExcludeFromCodeCoverage]
+	public class ApplicationSettings_v5_7_0
+	{
+		/// <summary>
+		/// An array of four Strings used to store the most
+		/// recently used values for case ID, weight, filter and
+		/// enumerated levels.
+		/// </summary>
+		public string[] MostRecentlyUsed = new[] { string.Empty, string.Empty, string.Empty, string.Empty };
+
+		/// <summary>
+		/// A structure allowing the MDI parent window to store and
+		/// retrieve its previous size, position and state in the
+		/// application settings.
+		/// </summary>
+		public FormStateManager FormStateManager = new FormStateManager();
+
+		/// <summary>
+		/// The font used by the data editor.
+		/// </summary>
+		public SerializableFont DataEditorFont = (SerializableFont)new Font("Courier New", 8f);
+
+		/// <summary>
+		/// A boolean indicating whether the HBU window (now called Analysis Results) 
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool HBU = true;
+
+		/// <summary>
+		/// A boolean indicating whether the CSV window (now called Individual Estimates (.csv))
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool CSV = true;
+
+		/// <summary>
+		/// A boolean indicating whether the STD window (now called Population Estimates)
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool STD = true;
+
+		/// <summary>
+		/// A boolean indicating whether the LAY window (now called Layout and Design (.lay)) 
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool LAY = true;
+
+		/// <summary>
+		/// A boolean indicating whether the ALP window (now called Alpha draws (.alc)) 
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool ALP = true;
+
+		/// <summary>
+		/// A boolean indicating whether the BET window (now called Random draws (.bet))
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool BET = true;
+
+		/// <summary>
+		/// A boolean indicating whether the COV window (now called Prior covariance matrix (.cov)) 
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool COV = true;
+
+		/// <summary>
+		/// A boolean indicating whether the SUM window (now called Log info)
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool SUM = true;
+
+		/// <summary>
+		/// A boolean indicating whether the PRC window (now called Custom attribute priors)
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool PRC = true;
+
+		/// <summary>
+		/// A boolean indicating whether the LOG window (now called Log file (.log))
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool LOG = true;
+
+		/// <summary>
+		/// A boolean indicating whether the RES window (now called Respondent results)
+		/// should be displayed on opening a CHO project file or opening this application.
+		/// </summary>
+		public bool RES = true;
+
+		/// <summary>
+		/// A string that stores the folder where all data gets saved and
+		/// loaded from (mainly data).  Defaults to "My Documents".
+		/// </summary>
+		public string ProjectFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+
+		/// <summary>
+		/// The maximum size of the main data file in bytes before it is saved as a CUM file.
+		/// </summary>
+		public int DataFileSize = 4 * 1024 * 1024;
+
+		/// <summary>
+		/// The maximum size of the "current" data file in bytes before it is saved as a CUM file.
+		/// </summary>
+		public int CurFileSize = 4 * 1024 * 1024;
+
+		/// <summary>
+		/// The maximum size of all CUM files combined in bytes before they get deleted and a CUM is created to save the data.
+		/// </summary>
+		public int CumFileSize = 4 * 1024 * 1024;
+
+		/// <summary>
+		/// Agent settings for whether or not HB should check for updates.
+		/// </summary>
+		public VersionCheckOptions UpdateCheckOption;
+
+		/// <summary>
+		/// Rule for deciding whether to show the log-in page on startup depending on whether a default user is stored.
+		/// </summary>
+		public StartupOption StartupOption;
+
+		/// <summary>
+		/// The memory management scheme.
+		/// </summary>
+		public MemoryManagementScheme MemoryScheme;
+
+		/// <summary>
+		/// A structure containing all the information used to create
+		/// graphs via CoUtilGraph.  Line colors, scatter plot colors,
+		/// labels, and so on.  I don't know why I didn't make sure I
+		/// understood what was in this structure before deciding to
+		/// serialize it, but what are you gonna do.
+		/// </summary>
+		public GraphData GraphData;
+
+		/// <summary>
+		/// The CultureInfo currently in use.
+		/// </summary>
+		[XmlIgnore]
+		public CultureInfo CurrentCulture = CultureInfo.CurrentCulture;
+
+		/// <summary>
+		/// Name of the CultureInfo currently in use.
+		/// </summary>
+		public string CurrentCultureName
+		{
+			// The getter reads CurrentCulture, which XmlSerializer ignores, so this string
+			// property is how the culture is persisted.
+			get { return CurrentCulture.Name; }
+			set
+			{ 
+				// An empty name falls back to the thread's current culture. A null value throws
+				// here, because Length is read first.
+				if (value.Length > 0)
+				{
+					CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture(value);
+				}
+				else
+				{
+					CurrentCulture = System.Globalization.CultureInfo.CurrentCulture;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Whether or not to display the buildspecification window when opening CHO.
+		/// </summary>
+		public bool ShowBuildWindow = true;
+
+		/// <summary>
+		/// Older settings are cast into the v5_3_0 chain first, so v5_3_0 holds every mapping from
+		/// earlier versions and this class only adds the final hop.
+		/// </summary>
+		public static explicit operator ApplicationSettings_v5_7_0(ApplicationSettings_v4_0_0 oldSettings)
+		{
+			return (ApplicationSettings_v5_7_0)(ApplicationSettings_v4_4_0)oldSettings;
+		}
+
+		public static explicit operator ApplicationSettings_v5_7_0(ApplicationSettings_v4_0_1 oldSettings)
+		{
+			return (ApplicationSettings_v5_7_0)(ApplicationSettings_v4_4_0)oldSettings;
+		}
+
+		public static explicit operator ApplicationSettings_v5_7_0(ApplicationSettings_v4_2_0 oldSettings)
+		{
+			return (ApplicationSettings_v5_7_0)(ApplicationSettings_v4_4_0)oldSettings;
+		}
+
+		public static explicit operator ApplicationSettings_v5_7_0(ApplicationSettings_v4_4_0 oldSettings)
+		{
+			return (ApplicationSettings_v5_7_0)(ApplicationSettings_v5_0_0)oldSettings;
+		}
+
+		public static explicit operator ApplicationSettings_v5_7_0(ApplicationSettings_v5_0_0 oldSettings)
+		{
+			return (ApplicationSettings_v5_7_0)(ApplicationSettings_v5_2_0)oldSettings;
+		}
+
+		public static explicit operator ApplicationSettings_v5_7_0(ApplicationSettings_v5_2_0 oldSettings)
+		{
+			return (ApplicationSettings_v5_7_0)(ApplicationSettings_v5_3_0)oldSettings;
+		}
+
+		/// <summary>
+		/// This is the only direct conversion into v5_7_0. Arrays, the font and GraphData are
+		/// shared by reference with the old object.
+		/// </summary>
+		public static explicit operator ApplicationSettings_v5_7_0(ApplicationSettings_v5_3_0 oldSettings)
+		{
+			// DataFileSize, CurFileSize, CumFileSize, MemoryScheme and FormStateManager are not
+			// carried over. They keep the initializer or default values of the new object.
+			return new ApplicationSettings_v5_7_0
+			{
+				ProjectFolder = oldSettings.ProjectFolder,
+				MostRecentlyUsed = oldSettings.MostRecentlyUsed,
+				DataEditorFont = oldSettings.DataEditorFont,
+				
+				StartupOption = oldSettings.StartupOption,
+				UpdateCheckOption = oldSettings.UpdateCheckOption,
+
+				HBU = oldSettings.HBU,
+				CSV = oldSettings.CSV,
+				STD = oldSettings.STD,
+				LAY = oldSettings.LAY,
+				ALP = oldSettings.ALP,
+				BET = oldSettings.BET,
+				COV = oldSettings.COV,
+				SUM = oldSettings.SUM,
+				PRC = oldSettings.PRC,
+				LOG = oldSettings.LOG,
+				RES = oldSettings.RES,
+				GraphData = oldSettings.GraphData,
+
+				CurrentCulture = oldSettings.CurrentCulture,
+
+				ShowBuildWindow = true
+			};
+		}
+	}
+}

@@ -1,0 +1,109 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using BRASATEC.Analysis.LegacyHb;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Legacy.MemoryManagement;
+using BRASATEC.Desktop.WinForms.Application;
+
+namespace BRASATEC.Desktop.WinForms.CbcHb.App
+{
+    /// <summary>
+    /// Same fields as 5.0.0, but the file size defaults drop to 4 megabytes.
+    /// </summary>
+    [ExcludeFromCodeCoverage]
+    public class ApplicationSettings_v5_2_0
+    {
+        public string ProjectFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+        public string[] MostRecentlyUsed = new[] { string.Empty, string.Empty, string.Empty, string.Empty };
+        public Size ScreenSize = new Size(800, 600);
+        public Point ScreenLocation = new Point(100, 100);
+        public FormWindowState ScreenState;
+        public SerializableFont DataEditorFont = new Font("Courier New", 8);
+        public bool ShowWizardOnStart = true;
+        public bool HBU = true;
+        public bool CSV = true;
+        public bool STD = true;
+        public bool LAY = true;
+        public bool ALP = true;
+        public bool BET = true;
+        public bool COV = true;
+        public bool SUM = true;
+        public bool PRC = true;
+        public bool LOG = true;
+        public bool RES = true;
+        public MemoryManagementScheme MemoryScheme;
+        public int DataFileSize = BRASATECMemory.SizeOfMegabyte * 4;
+        public int CurFileSize = BRASATECMemory.SizeOfMegabyte * 4;
+        public int CumFileSize = BRASATECMemory.SizeOfMegabyte * 4;
+        public bool WebUpdates = true;
+        public GraphData GraphData;
+        [XmlIgnore] public CultureInfo CurrentCulture = CultureInfo.CurrentCulture;
+        public string CurrentCultureName
+        {
+            get => CurrentCulture.Name;
+            set
+            {
+                if (value.Length > 0)
+                    CurrentCulture = CultureInfo.CreateSpecificCulture(value);
+                else
+                    CurrentCulture = CultureInfo.CurrentCulture;
+            }
+        }
+
+        /// <summary>
+        /// Older formats pass through 4.4.0 and 5.0.0 so every earlier step's defaults apply.
+        /// </summary>
+        public static explicit operator ApplicationSettings_v5_2_0(ApplicationSettings_v4_0_0 oOldSettings)
+        {
+            return (ApplicationSettings_v5_2_0) (ApplicationSettings_v4_4_0) oOldSettings;
+        }
+        public static explicit operator ApplicationSettings_v5_2_0(ApplicationSettings_v4_0_1 oOldSettings)
+        {
+            return (ApplicationSettings_v5_2_0) (ApplicationSettings_v4_4_0) oOldSettings;
+        }
+        public static explicit operator ApplicationSettings_v5_2_0(ApplicationSettings_v4_2_0 oOldSettings)
+        {
+            return (ApplicationSettings_v5_2_0) (ApplicationSettings_v4_4_0) oOldSettings;
+        }
+
+        public static explicit operator ApplicationSettings_v5_2_0(ApplicationSettings_v4_4_0 oOldSettings)
+        {
+            return (ApplicationSettings_v5_2_0) (ApplicationSettings_v5_0_0) oOldSettings;
+        }
+
+        /// <summary>
+        /// Copies every setting except the memory scheme and the three file sizes, which take this
+        /// class's defaults: the scheme's default value and 4 megabytes each.
+        /// </summary>
+        public static explicit operator ApplicationSettings_v5_2_0(ApplicationSettings_v5_0_0 oOldSettings)
+        {
+            var oNewSettings = new ApplicationSettings_v5_2_0();
+            oNewSettings.ProjectFolder = oOldSettings.ProjectFolder;
+            oNewSettings.MostRecentlyUsed = oOldSettings.MostRecentlyUsed;
+            oNewSettings.ScreenSize = oOldSettings.ScreenSize;
+            oNewSettings.ScreenLocation = oOldSettings.ScreenLocation;
+            oNewSettings.ScreenState = oOldSettings.ScreenState;
+            oNewSettings.DataEditorFont = oOldSettings.DataEditorFont;
+            oNewSettings.ShowWizardOnStart = oOldSettings.ShowWizardOnStart;
+            oNewSettings.HBU = oOldSettings.HBU;
+            oNewSettings.CSV = oOldSettings.CSV;
+            oNewSettings.STD = oOldSettings.STD;
+            oNewSettings.LAY = oOldSettings.LAY;
+            oNewSettings.ALP = oOldSettings.ALP;
+            oNewSettings.BET = oOldSettings.BET;
+            oNewSettings.COV = oOldSettings.COV;
+            oNewSettings.SUM = oOldSettings.SUM;
+            oNewSettings.PRC = oOldSettings.PRC;
+            oNewSettings.LOG = oOldSettings.LOG;
+            oNewSettings.RES = oOldSettings.RES;
+            oNewSettings.WebUpdates = oOldSettings.WebUpdates;
+            oNewSettings.GraphData = oOldSettings.GraphData;
+            // The culture object is shared with the old settings, not recreated from its name.
+            oNewSettings.CurrentCulture = oOldSettings.CurrentCulture;
+            return oNewSettings;
+        }
+    }
+}
