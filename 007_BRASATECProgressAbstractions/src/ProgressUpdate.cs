@@ -1,4 +1,4 @@
-namespace BRASATEC.Progress.Abstractions
+namespace BRASATEC.Shared.Progress.Abstractions
 {
     public class ProgressUpdate
     {
