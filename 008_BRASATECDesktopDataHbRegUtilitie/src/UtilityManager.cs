@@ -108,7 +108,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Utilities
 		{
 			// Existing labels of this project only; archives of other projects in the folder do
 			// not count as taken.
-			var uniquemgr = new UniqueLabelManager(null, false, true, null);
+			var uniquemgr = new UniqueLabelManager(false, true, null);
 			uniquemgr.AddRange(ArchiveList, true);
 			var u = uniquemgr.Uniqueify(strCandidate, false);
 			return u;

@@ -12,5 +12,8 @@ public enum AlphaMatrixType
     /// Values are implicit, so CustomPrior is 1 and Covariates is 2; reordering members changes
     /// stored numbers.
     /// </summary>
-    Default = 0, CustomPrior, Covariates
+    Default = 0, CustomPrior, Covariates,
+
+    /// <summary>Names other folders use for the same values.</summary>
+    Custom = CustomPrior, None = Default, DefineByCovariableSets = Covariates, ProvidePriorMeansAndVariances = CustomPrior
 }
