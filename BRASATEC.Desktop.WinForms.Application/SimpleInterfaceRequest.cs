@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.WinForms.Core;
 
 namespace BRASATEC.Desktop.WinForms.Application
 {

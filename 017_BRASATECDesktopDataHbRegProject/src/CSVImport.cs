@@ -39,7 +39,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
 
                     // The three arrays are parallel and indexed by variable. Labels may be null
                     // when the file has none, and then names like "Variable 1" are used.
-                    DataFile.BuildVariableTable(parameters.HBRegData.DataFile, ISettings.CurrentCulture, out aiVariableCategories, out aTypes, out labels);
+                    DataFile.BuildVariableTable(parameters.HBRegData.DataFile, ISettings.CurrentCulture, ref aiVariableCategories, ref aTypes, ref labels);
                     for (int loop = 0; loop < aiVariableCategories.Length; ++loop)
                     {
                         string strLabel = $"Variable {loop + 1}";

@@ -31,14 +31,14 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
         /// </summary>
         private DoubleSetting dTargetAcceptance = new DoubleSetting(0.3, 0.01, 0.99);
         private IntegerSetting iRandomSeed = new IntegerSetting(1, 0, 10000);
-        private AlphaMatrixInfo oAlphaMatrix = new AlphaMatrixInfo();
+        private AlphaMatrixInfo.AlphaMatrixInfo oAlphaMatrix = new AlphaMatrixInfo.AlphaMatrixInfo();
 
         /// <summary>
         /// The lower bound of 2 makes a value of 0 or 1 degrees of freedom invalid.
         /// </summary>
         private IntegerSetting iPriorDegreesOfFreedom = new IntegerSetting(5, 2, 100000);
         private DoubleSetting dPriorVariance = new DoubleSetting(1.0, 0.1, 100.0);
-        private PriorCovarianceMatrixInfo oPriorCovarianceMatrix = new PriorCovarianceMatrixInfo();
+        private PriorCovarianceMatrixInfo.PriorCovarianceMatrixInfo oPriorCovarianceMatrix = new PriorCovarianceMatrixInfo.PriorCovarianceMatrixInfo();
 
         /// <summary>
         /// Only SetDirty and ClearDirty change this flag. The matrix objects keep their own dirty
@@ -53,13 +53,13 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
         //=========================================================================================
 
         [XmlElement("AlphaMatrix")]
-        public AlphaMatrixInfo XmlAlphaMatrix
+        public AlphaMatrixInfo.AlphaMatrixInfo XmlAlphaMatrix
         {
             get { return oAlphaMatrix; }
             set { oAlphaMatrix = value; }
         }
         [XmlElement("PriorCovarianceMatrix")]
-        public PriorCovarianceMatrixInfo XmlPriorCovarianceMatrix
+        public PriorCovarianceMatrixInfo.PriorCovarianceMatrixInfo XmlPriorCovarianceMatrix
         {
             get { return oPriorCovarianceMatrix; }
             set { oPriorCovarianceMatrix = value; }

@@ -144,7 +144,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
             {
                 if (userInteraction != null)
                 {
-                    UserInteractionResult result = userInteraction.Present($"The project '{_projectFile}' has changed.  Would you like to save your changes?", "Save Project", UserInteractionOption.YesNoCancel);
+                    UserInteractionResult result = userInteraction.Present($"The project '{_projectFile}' has changed.  Would you like to save your changes?", "Save Project", UserInteractionOption.YesNoCancel, UserInteractionIcon.None);
                     if (result == UserInteractionResult.No)
                     {
                         return false;

@@ -334,9 +334,9 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
         #endregion
 
         /// <summary>
-        /// Keeps specs consistent with a variable's new type. WeightFrequency variables cannot be
-        /// predictors, so their rows are removed. Numeric variables cannot be effects-coded, so
-        /// they fall back to Standard. Nominal variables are forced to Effects.
+        /// Keeps specs consistent with a variable's new type. Dependent variables cannot be
+        /// predictors, so their rows are removed. Continuous variables cannot be effects-coded, so
+        /// they fall back to Standard. Categorical variables are forced to Effects.
         /// </summary>
         public void VariableTypeChanged(int iVariable, HbRegVariableType enumType)
         {
@@ -344,7 +344,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
 
             switch (enumType)
             {
-                case HbRegVariableType.WeightFrequency:
+                case HbRegVariableType.Dependent:
                     // This loop runs backwards because RemoveVariableSpec shifts later indices.
                     // Each removal also fires dirty and ModelChanged on its own, before the
                     // summary notification below.
@@ -357,7 +357,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
                         }
                     }
                     break;
-                case HbRegVariableType.Numeric:
+                case HbRegVariableType.IndependentContinuous:
                     for (int a = 0; a < lstVariables.Count; a++)
                     {
                         if (lstVariables[a].IndependentVariable == iVariable)
@@ -370,7 +370,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
                         }
                     }
                     break;
-                case HbRegVariableType.Nominal:
+                case HbRegVariableType.Independent:
                     for (int a = 0; a < lstVariables.Count; a++)
                     {
                         if (lstVariables[a].IndependentVariable == iVariable)

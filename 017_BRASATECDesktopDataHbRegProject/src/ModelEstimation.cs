@@ -260,7 +260,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
                             archive.AddFile("report.txt", report, Encoding.UTF8, null);
 
                             var filters = new StringBuilder();
-                            filters.AppendLine(project.TaskListInfo.GetSummary(shouldAdjust: true));
+                            filters.AppendLine(project.TaskListInfo.GetSummary(true));
                             filters.AppendLine(project.RespondentFilterInfo.GetFilterSummary(shouldAdjust: true, new Legacy.Demographics.DemographicVariableInfoAdapter(project.DemographicData)));
                             archive.AddFile("filters.txt", filters.ToString(), Encoding.UTF8, null);
 

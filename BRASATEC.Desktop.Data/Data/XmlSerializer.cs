@@ -6,18 +6,16 @@ using Xs = System.Xml.Serialization.XmlSerializer;
 namespace BRASATEC.Data.XmlSerializers.Core
 {
     /// <summary>
-    /// Reads and writes objects as XML. An empty root name keeps the type's own root element.
+    /// Reads and writes objects as XML; the string argument is the default XML namespace (017 checks the type-named root).
     /// </summary>
     public static class XmlSerializer<T>
     {
-        // One serializer per root name: serializers made with a root attribute are not cached by the framework.
+        // One serializer per namespace.
         private static readonly ConcurrentDictionary<string, Xs> Serializers = new ConcurrentDictionary<string, Xs>();
 
         private static Xs Get(string rootName)
         {
-            return Serializers.GetOrAdd(rootName ?? string.Empty, name => name.Length == 0
-                ? new Xs(typeof(T))
-                : new Xs(typeof(T), new XmlRootAttribute(name)));
+            return Serializers.GetOrAdd(rootName ?? string.Empty, name => new Xs(typeof(T), name));
         }
 
         public static T ReadFromString(string xml, string rootName = "")
