@@ -4,7 +4,8 @@ namespace BRASATEC.Analysis.LegacyHb
     public enum GraphData
     {
         Normal,
-        ExpAverages
+        ExpAverages,
+        Default = Normal
     }
 
     /// <summary>Settings that choose the HB graph data.</summary>
