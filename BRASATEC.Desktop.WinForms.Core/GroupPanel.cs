@@ -28,7 +28,7 @@ public class GroupPanel : Panel
             if (_closed == value) { return; }
             _closed = value;
             if (value) { _openHeight = Height; Height = HeaderHeight; }
-            else { Height = _openHeight; }
+            else { Height = _openHeight; foreach (Control c in Controls) { Height = System.Math.Max(Height, c.Bottom); } }
             Invalidate();
         }
     }

@@ -13,6 +13,9 @@ public class RichTextBox : System.Windows.Forms.RichTextBox
     /// <summary>Raised one second after the user's last change of the text.</summary>
     public event EventHandler TextChangedIdle;
 
+    /// <summary>Null reads as empty, as on .NET (Mono throws).</summary>
+    public new string Rtf { get => base.Rtf; set => base.Rtf = value ?? string.Empty; }
+
     protected override void OnTextChanged(EventArgs e)
     {
         base.OnTextChanged(e);

@@ -233,7 +233,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
                 case DataFileTypes.DataFileDualCsv:
                     var aAttLabels2 = (string[])null;
-                    DualCsvChoiceFile.BuildAttributeTable(Parameters.CBCData.DataFile, Parameters.CBCData.CurrentCulture, ref aiLevelCounts, ref aAttributeCodingMethods, ref aAttLabels2);
+                    DualCsvChoiceFile.BuildAttributeTable(Parameters.CBCData.DataFile, Parameters.CBCData.CurrentCulture, out aiLevelCounts, out aAttributeCodingMethods, out aAttLabels2);
                     break;
             }
 
@@ -1850,7 +1850,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
         {
             // The engine is created from its COM class id. It must be unlocked below before
             // Estimate is called.
-            var engine = (CBCHBEngine)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CBC00801-5205-11D1-A694-444553540000")));
+            var engine = (CBCHBEngine)Activator.CreateInstance(ComClassFactory.GetTypeFromCLSID(new Guid("CBC00801-5205-11D1-A694-444553540000")));
 
             var iEngineProtect = engine as IUnlockModule;
 

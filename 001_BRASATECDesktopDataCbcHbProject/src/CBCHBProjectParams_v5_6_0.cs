@@ -38,7 +38,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
         public bool EstimateNoneIfPresent { get; set; }
         public CbcBestWorstBuildOptions BestWorstTaskType { get; set; }
         public ConstraintInfo ConstraintList { get; set; }
-        public RespondentFilterInfo RespondentFilterList { get; set; }
+        public RespondentFilterInfo.RespondentFilterInfo RespondentFilterList { get; set; }
         public CompatibilityVariableCodingMethod VariableCoding { get; set; }
         public int PriorDegreesOfFreedom { get; set; }
         public double PriorVariance { get; set; }
@@ -46,11 +46,11 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
         /// Starts as an empty instance so a loaded snapshot without a matrix still hands a non-null
         /// object to the project.
         /// </summary>
-        public PriorCovarianceMatrixInfo PriorCovarianceMatrix { get; set; }
-            = new PriorCovarianceMatrixInfo();
+        public PriorCovarianceMatrixInfo.PriorCovarianceMatrixInfo PriorCovarianceMatrix { get; set; }
+            = new PriorCovarianceMatrixInfo.PriorCovarianceMatrixInfo();
         public double TargetAcceptance { get; set; }
         public int RandomSeed { get; set; }
-        public AlphaMatrixInfo AlphaMatrix { get; set; }
+        public AlphaMatrixInfo.AlphaMatrixInfo AlphaMatrix { get; set; }
 
         //Notes
         public string Notes { get; set; }

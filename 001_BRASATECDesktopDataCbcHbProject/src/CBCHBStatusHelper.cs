@@ -1,4 +1,4 @@
-using Interop.Analysis.Cbc.Hb.Engine;
+using CoCbcHbEngine = Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine;
 using BRASATEC.Desktop.Legacy.Progress;
 
 namespace BRASATEC.Desktop.Data.Cbc.Hb.Project

@@ -90,6 +90,7 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                             writer.WriteAttributeString("coding", "partworth");
                             break;
                         case AttributeCodingMethod.Linear:
+                        case AttributeCodingMethod.UserItem:
                         case AttributeCodingMethod.Paired:
                             writer.WriteAttributeString("coding", "linear");
                             // The post-increment hands out the current column and reserves it, so
@@ -124,6 +125,7 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                             }
                             break;
                         case AttributeCodingMethod.Linear:
+                        case AttributeCodingMethod.UserItem:
                             for (int j = 0; j < modelinfo[i].Count; j++)
                             {
                                 writer.WriteStartElement("level");
@@ -177,6 +179,7 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                             numlevels1 = modelinfo[interaction.Attribute1].Count;
                             break;
                         case AttributeCodingMethod.Linear:
+                        case AttributeCodingMethod.UserItem:
                         case AttributeCodingMethod.SSInternalCode:
                         case AttributeCodingMethod.Paired:
                             // A single-column coding contributes one term row, so a part-worth
@@ -196,6 +199,7 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                             numlevels2 = modelinfo[interaction.Attribute2].Count;
                             break;
                         case AttributeCodingMethod.Linear:
+                        case AttributeCodingMethod.UserItem:
                         case AttributeCodingMethod.SSInternalCode:
                         case AttributeCodingMethod.Paired:
                             numlevels2 = 1;

@@ -397,7 +397,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Project
             // 
             // tsbtPrevious
             // 
-            this.tsbtPrevious.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            this.tsbtPrevious.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
             this.tsbtPrevious.Image = ((Image)(resources.GetObject("tsbtPrevious.Image")));
             this.tsbtPrevious.ImageTransparentColor = Color.Magenta;
             this.tsbtPrevious.Name = "tsbtPrevious";
@@ -414,7 +414,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Project
             // 
             // tsbtNext
             // 
-            this.tsbtNext.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            this.tsbtNext.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
             this.tsbtNext.Image = ((Image)(resources.GetObject("tsbtNext.Image")));
             this.tsbtNext.ImageTransparentColor = Color.Magenta;
             this.tsbtNext.Name = "tsbtNext";

@@ -179,7 +179,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Project
             // tsbtImportModels
             // 
             this.tsbtImportModels.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.tsbtImportModels.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tsbtImportModels.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
             this.tsbtImportModels.Image = ((System.Drawing.Image)(resources.GetObject("tsbtImportModels.Image")));
             this.tsbtImportModels.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tsbtImportModels.Name = "tsbtImportModels";

@@ -73,9 +73,12 @@ namespace BRASATEC.Desktop.WinForms.Application.Csv
         /// <summary>Also asks for a demographics file.</summary>
         public bool ShowDemographicsFile
         {
-            get => _demographicsFile.Visible;
-            set => _demographicsFile.Visible = _demographicsLabel.Visible = value;
+            // Kept in a field: Visible reads false once the closed dialog is hidden.
+            get => _showDemographics;
+            set => _demographicsFile.Visible = _demographicsLabel.Visible = _showDemographics = value;
         }
+
+        private bool _showDemographics;
 
         public string ProjectFile { get; private set; }
 

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using BRASATEC.Analysis.LegacyHb;
+using BRASATEC.Data.Conjoint.Attributes.Abstractions;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Data.Cbc.Hb.Project;
+using BRASATEC.Desktop.Legacy.Licensing;
+using BRASATEC.Desktop.Licensing.LicenseManager;
+using BRASATEC.Desktop.WinForms.Application;
+using BRASATEC.Files.Readers.Conjoint.LegacyVal;
+using BRASATEC.Shared.OperationResult;
+using Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine;
+using Interop.Legacy.BRASATECUnlockModule;
+using Prism.Events;
+using Xunit;
+
+namespace BRASATEC.Tests
+{
+    public class CbcHbProjectTests : IDisposable
+    {
+        static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "cbchb_" + Guid.NewGuid().ToString("N"));
+
+        public CbcHbProjectTests() => Directory.CreateDirectory(_dir);
+
+        public void Dispose() => Directory.Delete(_dir, true);
+
+        class Settings : IApplicationSettings, IOptionalOutputFiles, IGraphData
+        {
+            public CultureInfo CurrentCulture { get; set; } = Inv;
+            public object GetSetting(string name) => false; // ShowBuildWindow
+            public IEnumerable<string> FileExtensions => new[] { "HBU", "CSV", "STD", "LAY", "ALP", "BET", "COV", "SUM", "PRC", "LOG", "RES" };
+            public bool GetFileOption(string fileExtension) => true;
+            public void SetFileOption(string fileExtension, bool include) { }
+            public GraphData GraphData => GraphData.Normal;
+        }
+
+        /// <summary>Each respondent picks the best of three concepts by Brand 1, 0, -1 plus Price 0.8, -0.8.</summary>
+        string DataFile(int respondents)
+        {
+            double[] brand = { 1, 0, -1 }, price = { 0.8, -0.8 };
+            var lines = new List<string> { "Respondent,Task,Concept,Brand,Price,Response" };
+            for (int r = 1; r <= respondents; r++)
+                for (int t = 1; t <= 12; t++)
+                {
+                    var concepts = Enumerable.Range(0, 3).Select(c => (B: (t + c) % 3 + 1, P: (t / 3 + c + r) % 2 + 1)).ToArray();
+                    int best = Array.IndexOf(concepts, concepts.OrderByDescending(x => brand[x.B - 1] + price[x.P - 1]).First());
+                    lines.AddRange(concepts.Select((x, c) => $"{r},{t},{c + 1},{x.B},{x.P},{(c == best ? 1 : 0)}"));
+                }
+            var file = Path.Combine(_dir, "data.csv");
+            File.WriteAllLines(file, lines);
+            return file;
+        }
+
+        [Fact]
+        public void SavedProjectIsEstimatedWithinTheDemonstrationCap()
+        {
+            var settings = new Settings();
+            var project = CBCHBProject.CreateFromSingleCSV(DataFile(6), null, null, settings, null);
+            project.BurnInIterations = 400;
+            project.SavedDraws = 400;
+            Assert.True(project.Save());
+            var file = project.GetProjectFileName();
+            Assert.Equal(400, CBCHBProject.OpenProject(file, null, settings, null).SavedDraws);
+
+            var licenses = new LicenseManager(new Licensing(false), new EventAggregator());
+            var result = CBCHBProject.EstimateProject(file, licenses, settings, null, null, null, IntPtr.Zero);
+
+            Assert.True(result.Status == OperationResultStatus.Success, result.Message);
+            var name = Path.ChangeExtension(file, null);
+            var rows = File.ReadAllLines(name + "_utilities.csv").Select(l => l.Split(',')).ToArray();
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, rows.Skip(1).Select(r => r[0])); // the 6th is left out
+            double Mean(string label) => rows.Skip(1).Average(r => double.Parse(r[Array.IndexOf(rows[0], label)], Inv));
+            Assert.True(Mean("Brand: Level 1") > Mean("Brand: Level 2") && Mean("Brand: Level 2") > Mean("Brand: Level 3"));
+            Assert.True(Mean("Price: Level 1") > Mean("Price: Level 2"));
+            Assert.Contains("Demonstration mode is limited to 5 respondents", File.ReadAllText(name + ".log"));
+            Assert.StartsWith("5 ", File.ReadAllLines(name + ".restart")[0]);
+            Assert.All(new[] { ".hbu", "_stddev.csv", "_layout.labels", "_alpha.csv", "_summary.txt" }, s => Assert.True(File.Exists(name + s), s));
+        }
+
+        [Fact]
+        public void LegacyChoImportReadsTheCompanionFiles()
+        {
+            string Write(string name, params string[] lines)
+            {
+                var file = Path.Combine(_dir, name);
+                File.WriteAllLines(file, lines);
+                return file;
+            }
+            var cho = Write("s.cho", "1 0 2 2 0", "2 1", "1 1", "2 2", "1", "2 1", "2 1", "1 2", "2");
+            var files = new[]
+            {
+                Write("s.att", "Red", "Blue", "", "Low", "High", "[Tasks]", "T1\tRandom\t1", "T2\tFixed\t0"),
+                Write("s.eff", "p l", "0", "1 2"),
+                Write("s.val", "Colour", "1 2", "Price", "10 20"),
+                Write("s.con", "level 1 1 2", "linear 2 <")
+            };
+
+            var project = CBCHBProject.CreateFromLegacyCho(cho, files, true, null, null, new Settings(), null);
+
+            var model = project.AttributeModel;
+            Assert.Equal(new[] { "Colour", "Price" }, new[] { model[0].Label, model[1].Label });
+            Assert.Equal(20, model[1][1].Value);
+            Assert.Equal(AttributeCodingMethod.Linear, model.AttributeCodingMethods[1]);
+            Assert.Equal((0, 1), (model.Interactions[0].Attribute1, model.Interactions[0].Attribute2));
+            Assert.False(project.EstimateNone);
+            project.ConstraintInfo.GetLevelConstraint(0, out int attribute, out int better, out int worse);
+            Assert.Equal((2, 0, 0, 1), (project.ConstraintInfo.ConstraintCount, attribute, better, worse));
+            Assert.Equal(new[] { true, false }, project.TaskListInfo.Select(t => t.IncludeTask));
+            Assert.True(File.Exists(files[0] + ".bak") && !File.Exists(files[0]));
+        }
+
+        [Fact]
+        public void ValExportWritesLevelNumbersAndTheLinearRange()
+        {
+            var project = CBCHBProject.CreateFromSingleCSV(DataFile(2), null, null, new Settings(), null);
+            project.AttributeModel.AttributeCodingMethods[1] = AttributeCodingMethod.Linear;
+
+            project.CreateVALFile(new StatusStripEx(), null);
+
+            var val = new LegacyLevelValuesFileReader(Path.ChangeExtension(project.GetProjectFileName(), ".val"));
+            Assert.Equal(new[] { "Brand", "Price" }, val.AttributeLabels);
+            Assert.Equal(new double[] { 1, 2, 3 }, val.LevelValues[0]);
+            Assert.Equal(new double[] { 1, 2 }, val.LevelValues[1]);
+        }
+
+        [Fact]
+        public void EngineRefusesAWrongUnlockTable()
+        {
+            var engine = (CBCHBEngine)Activator.CreateInstance(ComClassFactory.GetTypeFromCLSID(new Guid("CBC00801-5205-11D1-A694-444553540000")));
+            var client = new UnlockModule();
+            client.Init();
+            client.SetPrimes(new[,] { { 3, 5, 7, 11 }, { 13, 17, 19, 23 }, { 29, 31, 37, 41 } });
+            int[] words = null;
+            client.GenerateClientUnlockAKey(ref words);
+            bool unlocked = ((IUnlockModule)engine).UnlockA(ref words) && client.VerifyServerUnlockAKey(words);
+            if (unlocked)
+            {
+                client.GenerateClientUnlockBKey(ref words);
+                unlocked = ((IUnlockModule)engine).UnlockB(ref words);
+            }
+
+            Assert.False(unlocked);
+            Assert.Throws<UnauthorizedAccessException>(() => engine.Estimate(Path.Combine(_dir, "none.build"), null, null));
+        }
+    }
+}
