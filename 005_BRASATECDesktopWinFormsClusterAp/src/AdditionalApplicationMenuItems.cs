@@ -66,7 +66,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 			_BatchForm.Initialize(
 				ClusterProjectInfo.FileFilter,
 				_application.AppSettings.ProjectFolder,
-				(project, status) => ClusterProjectEstimation.EstimateProject(_application.LicenseManager, project, _application.AppSettings.ShowSortedDeviations, _application.AppSettings.TabulateAllSolutions, new DummyClusterStatus(), status, null, _application.AppSettings.CurrentCulture, _application.AppSettings),
+				(project, status) => ClusterProject.Estimate(_application.LicenseManager, project, _application.AppSettings.ShowSortedDeviations, _application.AppSettings.TabulateAllSolutions, new DummyClusterStatus(), status, null, _application.AppSettings.CurrentCulture, _application.AppSettings),
 				-1);
 			_BatchForm.ShowDialog(_application.MainForm);
 		}
@@ -83,7 +83,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 		/// </summary>
 		bool EstimateProject(string project, Legacy.Progress.IStatus status)
 		{
-			return ClusterProjectEstimation.EstimateProject(_application.LicenseManager, project, _application.AppSettings.ShowSortedDeviations, _application.AppSettings.TabulateAllSolutions, new DummyClusterStatus(), status, null, _application.AppSettings.CurrentCulture, _application.AppSettings);
+			return ClusterProject.Estimate(_application.LicenseManager, project, _application.AppSettings.ShowSortedDeviations, _application.AppSettings.TabulateAllSolutions, new DummyClusterStatus(), status, null, _application.AppSettings.CurrentCulture, _application.AppSettings);
 		}
 	}
 }

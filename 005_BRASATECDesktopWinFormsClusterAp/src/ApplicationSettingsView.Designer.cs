@@ -112,7 +112,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
             this.ckLog.Name = "ckLog";
             this.ckLog.Size = new System.Drawing.Size(132, 17);
             this.ckLog.TabIndex = 4;
-            this.ckLog.Text = "Clustering log file (*.txt)";
+            this.ckLog.Text = "Clustering log file (*.log)";
             // 
             // lblOutputFiles
             // 

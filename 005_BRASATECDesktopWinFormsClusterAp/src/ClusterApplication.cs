@@ -19,7 +19,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
         public ClusterApplication()
         {
             AppID = "CCEA";
-            LicenseProductCode = LicenseManager.ProductCode.CCEA;
+            LicenseProductCode = Licensing.LicenseManager.ProductCode.CCEA;
             Name = "Example Labs CCEA";
             ShortName = "CCEA";
 			VersionInfo = Assembly.GetExecutingAssembly().GetName().Version;

@@ -30,7 +30,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 		private ClusterMethod _runClusterMethod;
 		private StartingStrategy _runStartingStrategy;
 		private HierarchicalLinkageMethod _runHierarchicalLinkageMethod =
-			HierarchicalLinkageMethod.LINKAGE_AVERAGE;
+			HierarchicalLinkageMethod.Average;
 
 		/// <summary>
 		/// Initializes a new instance of the EnsembleSettingsView class.
@@ -198,13 +198,13 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 				int numGroups = 0;
 				// Placeholders for the field the selected method does not use; the form still
 				// receives both.
-				StartingStrategy startStrategy = StartingStrategy.STARTING_STRATEGY_DISTANCE;
-				HierarchicalLinkageMethod linkage = HierarchicalLinkageMethod.LINKAGE_AVERAGE;
-				if (method == ClusterMethod.CLUSTER_METHOD_KMEANS)
+				StartingStrategy startStrategy = StartingStrategy.Distance;
+				HierarchicalLinkageMethod linkage = HierarchicalLinkageMethod.Average;
+				if (method == ClusterMethod.KMeans)
 				{
 					_project.GetEnsembleRunInfo(index, ref numGroups, ref startStrategy);
 				}
-				else if (method == ClusterMethod.CLUSTER_METHOD_HIERARCHICAL)
+				else if (method == ClusterMethod.Hierarchical)
 				{
 					_project.GetEnsembleRunInfo(index, ref numGroups, ref linkage);
 				}
@@ -218,11 +218,11 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 
 				if (form.ShowDialog(this) == DialogResult.OK)
 				{
-					if (form.Method == ClusterMethod.CLUSTER_METHOD_KMEANS)
+					if (form.Method == ClusterMethod.KMeans)
 					{
 						_isDirty |= _project.SetEnsembleRunInfo(index, form.NumGroups, form.StartStrategy);
 					}
-					else if (form.Method == ClusterMethod.CLUSTER_METHOD_HIERARCHICAL)
+					else if (form.Method == ClusterMethod.Hierarchical)
 					{
 						_isDirty |= _project.SetEnsembleRunInfo(index, form.NumGroups, form.Linkage);
 					}
@@ -249,11 +249,11 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 
 			if (form.ShowDialog(this) == DialogResult.OK)
 			{
-				if (form.Method == ClusterMethod.CLUSTER_METHOD_KMEANS)
+				if (form.Method == ClusterMethod.KMeans)
 				{
 					_isDirty |= _project.AddEnsembleRun(form.NumGroups, form.StartStrategy);
 				}
-				else if (form.Method == ClusterMethod.CLUSTER_METHOD_HIERARCHICAL)
+				else if (form.Method == ClusterMethod.Hierarchical)
 				{
 					_isDirty |= _project.AddEnsembleRun(form.NumGroups, form.Linkage);
 				}
@@ -346,24 +346,24 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 			for (int i = 0; i < numRuns; i++)
 			{
 				ClusterMethod method = _project.GetEnsembleRunMethod(i);
-				if (method == ClusterMethod.CLUSTER_METHOD_KMEANS)
+				if (method == ClusterMethod.KMeans)
 				{
 					int numGroups = 0;
-					StartingStrategy startStrategy = StartingStrategy.STARTING_STRATEGY_DISTANCE;
+					StartingStrategy startStrategy = StartingStrategy.Distance;
 					_project.GetEnsembleRunInfo(i, ref numGroups, ref startStrategy);
 
 					string strategy;
 					switch (startStrategy)
 					{
-						case StartingStrategy.STARTING_STRATEGY_DISTANCE:
+						case StartingStrategy.Distance:
 							strategy = "K-Means (distance)";
 							break;
 
-						case StartingStrategy.STARTING_STRATEGY_DENSITY:
+						case StartingStrategy.Density:
 							strategy = "K-Means (density)";
 							break;
 
-						case StartingStrategy.STARTING_STRATEGY_HIERARCHICAL:
+						case StartingStrategy.Hierarchical:
 							strategy = "K-Means (hierarchical)";
 							break;
 
@@ -377,24 +377,24 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 					lvi.SubItems.Add(numGroups.ToString());
 					this.lvEnsemble.Items.Add(lvi);
 				}
-				else if (method == ClusterMethod.CLUSTER_METHOD_HIERARCHICAL)
+				else if (method == ClusterMethod.Hierarchical)
 				{
 					int numGroups = 0;
-					HierarchicalLinkageMethod linkage = HierarchicalLinkageMethod.LINKAGE_AVERAGE;
+					HierarchicalLinkageMethod linkage = HierarchicalLinkageMethod.Average;
 					_project.GetEnsembleRunInfo(i, ref numGroups, ref linkage);
 
 					string linkageMethod;
 					switch (linkage)
 					{
-						case HierarchicalLinkageMethod.LINKAGE_SINGLE:
+						case HierarchicalLinkageMethod.Single:
 							linkageMethod = "Hierarchical (single)";
 							break;
 
-						case HierarchicalLinkageMethod.LINKAGE_AVERAGE:
+						case HierarchicalLinkageMethod.Average:
 							linkageMethod = "Hierarchical (average)";
 							break;
 
-						case HierarchicalLinkageMethod.LINKAGE_COMPLETE:
+						case HierarchicalLinkageMethod.Complete:
 							linkageMethod = "Hierarchical (complete)";
 							break;
 

@@ -26,7 +26,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
                     return ClusterMethod.Ensemble;
                 // Reached when neither radio button is checked, e.g. when the project's method is
                 // neither KMeans nor Ensemble.
-                return ClusterMethod.NonHierarchical;
+                return ClusterMethod.Hierarchical;
             }
         }
 

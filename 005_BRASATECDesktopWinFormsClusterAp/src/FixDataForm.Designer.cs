@@ -1,7 +1,6 @@
 using System;
 
 namespace BRASATEC.Desktop.WinForms.Cluster.App {
-  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   partial class FixDataForm {
     /// <summary>
     /// Required designer variable.

@@ -98,7 +98,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
             {
                 // Any failure while building or initializing is returned as a Failed result with
                 // the exception text appended.
-                IClusterProject project = ClusterProjectFactory.CreateProject(new string[] { dataFileName }, false, null, AppSettings.CurrentCulture);
+                IClusterProject project = ClusterProject.Create(new string[] { dataFileName }, false, null, AppSettings.CurrentCulture);
                 Initialize(project);
             }
             catch(System.Exception exc)
@@ -112,7 +112,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 
         public void OpenProject(string projectFileName)
         {
-            IClusterProject project = ClusterProjectFactory.OpenProject(projectFileName, this);
+            IClusterProject project = ClusterProject.Open(projectFileName, this);
             Initialize(project);
         }
 
@@ -424,7 +424,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
             estimationProgressForm.MdiParent = this.MdiParent;
 
             estimationProgressForm.Initialize(AppSettings.DataEditorFont);
-            ClusterProjectEstimation.EstimateProject(
+            ClusterProject.Estimate(
                 MdiApplication<ClusterApplication, IClusterApplicationSettings, ApplicationSettings, ApplicationSettingsView, ProjectForm, AdditionalApplicationMenuItems>.Instance.LicenseManager,
                 _project.GetProjectFileName(),
                 AppSettings.ShowSortedDeviations,
@@ -587,9 +587,9 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
             {
                 switch(ctrlEstimationSettings.ClusterMethod)
                 {
-                    case ClusterMethod.Kmeans:
+                    case ClusterMethod.KMeans:
                         helpTopic = "HID_Settings_1"; break;
-                    case ClusterMethod.LC:
+                    case ClusterMethod.Ensemble:
                         helpTopic = "HID_Settings_2"; break;
                 }
             }

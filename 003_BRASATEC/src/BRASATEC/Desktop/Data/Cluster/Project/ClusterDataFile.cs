@@ -95,9 +95,9 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
             var cols = data[0].Length;
             var locale = filCSV.Locale;
             var hasLabels = false;
-            // The first row counts as a header if any non-blank cell fails to parse as a number;
-            // blank cells alone do not make it one.
-            foreach (var strNum in data[0])
+            // The first row counts as a header if any non-blank cell after the case ID fails to parse
+            // as a number, as in GetVariableLabels; blank cells alone do not make it one.
+            foreach (var strNum in data[0].Skip(1))
             {
                 if (strNum.Trim().Length > 0 && !double.TryParse(strNum, NumberStyles.Number, locale, out double num))
                 {
@@ -333,10 +333,10 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
             {
                 using (StreamWriter stmTxt = new StreamWriter(strFile, false, Encoding.UTF8))
                 {
-                    // The header row is always written, even when the file was read without
-                    // labels.
+                    // The header row is always written; a file read without labels gets the numbered
+                    // names, so the saved file stays rectangular.
                     stmTxt.Write(CaseColumnLabel);
-                    foreach (var strLabel in _labels)
+                    foreach (var strLabel in VariableLabels)
                     {
                         stmTxt.Write("{0}{1}", locale.TextInfo.ListSeparator, strLabel);
                     }

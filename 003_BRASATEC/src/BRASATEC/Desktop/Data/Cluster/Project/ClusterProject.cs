@@ -4,8 +4,8 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using Files.Readers.Csv;
-using Files.Writers.Csv;
+using BRASATEC.Files.Readers.Csv;
+using BRASATEC.Files.Writers.Csv;
 using Interop.Analysis.Cluster.Engine.CoClusterEngine;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Legacy.Licensing;
@@ -824,6 +824,7 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
             if (IsDirty) list.Add(ErrorQueryType.Warning,"Warning: The project has not been saved.");
             return list;
         }
+        IEnumerable<ErrorQueryResult> ISupportErrorQueries.QueryErrors(IDictionary<string, object> arguments) => QueryErrors().Select(e => new ErrorQueryResult((ErrorQueryResultType)e.Type, e.Message));
         #endregion
 
 #region class construction (from App)
@@ -910,13 +911,13 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
                     case ClusterMethod.KMeans:
                         // Each method is a separate COM class looked up by CLSID. The method
                         // decides which result interfaces the engine exposes further down.
-                        engine = (IClusterEngine) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("CBC01804-5205-11D1-A694-444553540000")));
+                        engine = (IClusterEngine) Activator.CreateInstance(ComClassFactory.GetTypeFromCLSID(new Guid("CBC01804-5205-11D1-A694-444553540000")));
                         break;
                     case ClusterMethod.Hierarchical:
-                        engine = (IClusterEngine) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("CBC01806-5205-11D1-A694-444553540000")));
+                        engine = (IClusterEngine) Activator.CreateInstance(ComClassFactory.GetTypeFromCLSID(new Guid("CBC01806-5205-11D1-A694-444553540000")));
                         break;
                     case ClusterMethod.Ensemble:
-                        engine = (IClusterEngine) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("CBC01808-5205-11D1-A694-444553540000")));
+                        engine = (IClusterEngine) Activator.CreateInstance(ComClassFactory.GetTypeFromCLSID(new Guid("CBC01808-5205-11D1-A694-444553540000")));
                         break;
                     default:
                         throw new Exception("The cluster method is not valid.");
@@ -1306,7 +1307,7 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
                         if (progress!=null)
                             progress.SetFinalReport(Path.ChangeExtension(cProject.GetProjectFileName(),".log"));
                     }
-                }
+                } else return false;
             }
             catch (OperationCanceledException) {
                 return false;

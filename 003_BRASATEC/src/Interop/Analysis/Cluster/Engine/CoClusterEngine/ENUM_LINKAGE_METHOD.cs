@@ -11,7 +11,6 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
 	/// <summary>
 	/// Available linkage methods for hierarchical clustering.
 	/// </summary>
-	[TypeIdentifier("CBC01800-5205-11D1-A694-444553540000", "Interop.Analysis.Cluster.Engine.CoClusterEngine.ENUM_LINKAGE_METHOD")]
 	public enum ENUM_LINKAGE_METHOD
 	{
 

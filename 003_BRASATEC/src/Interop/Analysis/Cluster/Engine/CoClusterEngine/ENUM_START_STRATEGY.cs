@@ -11,7 +11,6 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
 	/// <summary>
 	/// Available starting strategies for cluster estimation.
 	/// </summary>
-	[TypeIdentifier("CBC01800-5205-11D1-A694-444553540000", "Interop.Analysis.Cluster.Engine.CoClusterEngine.ENUM_START_STRATEGY")]
 	public enum ENUM_START_STRATEGY
 	{
 

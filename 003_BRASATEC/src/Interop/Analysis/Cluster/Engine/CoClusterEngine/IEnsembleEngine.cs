@@ -15,7 +15,6 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
 	[ComImport]
 	[Guid("CBC01809-5205-11D1-A694-444553540000")]
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	[TypeIdentifier]
 	public interface IEnsembleEngine : IClusterEngine
 	{
 

@@ -15,7 +15,6 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	[Guid("CBC01807-5205-11D1-A694-444553540000")]
-	[TypeIdentifier]
 	public interface IHierarchicalEngine : IClusterEngine
 	{
 
