@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using Interop.Analysis.Cbc.Hb.Engine;
+using CoCbcHbEngine = Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine;
 using Interop.Legacy.CoUtilGraph;
 
 namespace BRASATEC.Desktop.WinForms.CbcHb.App

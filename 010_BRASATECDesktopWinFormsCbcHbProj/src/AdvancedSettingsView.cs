@@ -59,8 +59,8 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.Project
 		public void Initialize(ICBCHBProject project)
 		{
 			Project = project;
-			int iPriorDegDefault, iPriorDegMin, iPriorDegMax;
-			Project.GetPriorDegreesOfFreedomDefault(out iPriorDegDefault, out iPriorDegMin, out iPriorDegMax);
+			int iPriorDegDefault = 0, iPriorDegMin = 0, iPriorDegMax = 0;
+			Project.GetPriorDegreesOfFreedomDefault(ref iPriorDegDefault, ref iPriorDegMin, ref iPriorDegMax);
 			this.numPriorDegreesOfFreedom.Value = Project.PriorDegreesOfFreedom;
 			this.numPriorDegreesOfFreedom.Default = iPriorDegDefault;
 			this.numPriorDegreesOfFreedom.Min = iPriorDegMin;
@@ -69,8 +69,8 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.Project
 			// loading does not write back to the project.
 			this.numPriorDegreesOfFreedom.ValueChanged += new EventHandler(this.PriorDegreesOfFreedom_ValueChanged);
 
-			double dPriorVarDefault, dPriorVarMin, dPriorVarMax;
-			Project.GetPriorVarianceDefault(out dPriorVarDefault, out dPriorVarMin, out dPriorVarMax);
+			double dPriorVarDefault = 0, dPriorVarMin = 0, dPriorVarMax = 0;
+			Project.GetPriorVarianceDefault(ref dPriorVarDefault, ref dPriorVarMin, ref dPriorVarMax);
 			this.numPriorVariance.Value = Project.PriorVariance;
 			this.numPriorVariance.Default = dPriorVarDefault;
 			this.numPriorVariance.Min = dPriorVarMin;
