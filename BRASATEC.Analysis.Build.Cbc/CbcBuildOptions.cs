@@ -7,7 +7,7 @@ namespace BRASATEC.Analysis.Build.Cbc.Abstractions
     public enum CbcBestWorstBuildOptions
     {
         [Description("Best and worst")] BestAndWorst = 0,
-        None = BestAndWorst,
+        [Description("Best and worst")] None = BestAndWorst,
         [Description("Best only")] BestOnly = 1,
         [Description("Worst only")] WorstOnly = 2
     }

@@ -58,7 +58,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                 {
                     // Only queries of type Error stop the run; warnings and other query types are
                     // ignored at this point.
-                    if (errorInfo.Type == ErrorQueryType.Error)
+                    if (errorInfo.Type == ErrorQueryResultType.Error)
                         throw new Exception(errorInfo.Message);
                 }
 

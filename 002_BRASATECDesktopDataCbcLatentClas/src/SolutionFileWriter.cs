@@ -56,8 +56,8 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         interactions[i * 2 + 1] = interaction.Attribute2;
                     }
 
-                    // Part-worth-coded attributes (full, efficient, defined) get no columns here;
-                    // linear gets one column per level and quadratic or exponential one column for
+                    // Full, efficient and defined attributes get no columns here; part-worths get
+                    // one column per level and linear, quadratic or exponential one column for
                     // the attribute, which must match the order GetSolution returns utilities in.
                     for (int a = 0; a < numAttributes; a++)
                     {
@@ -67,7 +67,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                             case AttributeCodingMethod.FullUtility: continue;
                             case AttributeCodingMethod.Efficient: continue;
                             case AttributeCodingMethod.Defined: continue;
-                            case AttributeCodingMethod.Linear:
+                            case AttributeCodingMethod.Part:
                                 {
                                     for (int l = 0; l < numLevels[a]; l++)
                                     {
@@ -79,6 +79,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                     }
                                 }
                                 break;
+                            case AttributeCodingMethod.Linear:
                             case AttributeCodingMethod.Quadratic:
                             case AttributeCodingMethod.Exponential:
                                 {
@@ -94,12 +95,12 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     {
                         var attributeLabels1 = new System.Collections.Generic.List<string>();
 
-                        // If either side of an interaction uses a part-worth coding, continue
+                        // If either side uses a full, efficient or defined coding, continue
                         // skips the whole interaction, so it adds no header columns.
                         var codingMethod = attributeModel.AttributeCodingMethods[interactions[i * 2]];
                         switch (codingMethod)
                         {
-                            case AttributeCodingMethod.Linear:
+                            case AttributeCodingMethod.Part:
                                 {
                                     for (int j = 0; j < numLevels[interactions[i * 2]]; j++)
                                     {
@@ -107,6 +108,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                     }
                                 }
                                 break;
+                            case AttributeCodingMethod.Linear:
                             case AttributeCodingMethod.Quadratic:
                             case AttributeCodingMethod.Exponential:
                                 {
@@ -123,7 +125,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         codingMethod = attributeModel.AttributeCodingMethods[interactions[i * 2 + 1]];
                         switch (codingMethod)
                         {
-                            case AttributeCodingMethod.Linear:
+                            case AttributeCodingMethod.Part:
                                 {
                                     for (int j = 0; j < numLevels[interactions[i * 2 + 1]]; j++)
                                     {
@@ -131,6 +133,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                     }
                                 }
                                 break;
+                            case AttributeCodingMethod.Linear:
                             case AttributeCodingMethod.Quadratic:
                             case AttributeCodingMethod.Exponential:
                                 {
