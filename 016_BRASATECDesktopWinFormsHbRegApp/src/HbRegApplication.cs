@@ -126,6 +126,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
                 DefaultFolder = this.AppSettings.ProjectFolder,
                 RecentFiles = this.MainForm.MruManager.GetFileList(),
                 StartupOption = this.AppSettings.StartupOption,
+                ShowDemographicsFile = true,
             };
             // Help from the wizard always opens the ProjectWizard topic rather than the base
             // topic.

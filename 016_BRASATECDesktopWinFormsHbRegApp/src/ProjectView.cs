@@ -43,7 +43,7 @@ using BRASATEC.Desktop.WinForms.HbReg.Data;
 using BRASATEC.Desktop.WinForms.Data.Core;
 
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
-using BRASATEC.Data.Demographics.Abstractions;
+// using BRASATEC.Data.Demographics.Abstractions; (no such namespace)
 using BRASATEC.Data.XmlSerializers.Core;
 using BRASATEC.Desktop.Data.AlphaMatrixInfo;
 using BRASATEC.Desktop.Data.RespondentFilterInfo;
@@ -589,6 +589,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
 				if (dlgFile.ShowDialog(this) == DialogResult.OK)
 				{
 					_project.SaveAs(dlgFile.FileName);
+					viewUtilityManager.Initialize(_project.UtilityManager, AppSettings.CurrentCulture);
 					_eventOccurred = true;
 				}
 			}
@@ -661,9 +662,9 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
 									default: coding = AttributeCodingMethod.Dummy; break;
 								}
 
-								// A price-slope variable gets price-slope coding unless linear
+								// A continuous (price-slope) variable gets price-slope coding unless linear
 								// coding (code 4) was asked for.
-								if (tuple.Item3 != 4 && _project.VariableInfo.GetVariableType(varLevels) == HbRegVariableType.PriceSlope)
+								if (tuple.Item3 != 4 && _project.VariableInfo.GetVariableType(varLevels) == HbRegVariableType.IndependentContinuous)
 								{
 									coding = AttributeCodingMethod.PriceSlope;
 								}
@@ -684,7 +685,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.Message, "Import Category Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(ex.Message, "Import Model Specifications", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 		}
 
