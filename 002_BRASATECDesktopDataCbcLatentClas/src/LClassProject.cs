@@ -116,6 +116,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             var p = project.Parameters;
             p.CBCData.DirtyChanged += project.Parameter_DirtyChanged;
             p.DemographicData.DirtyChanged += project.Parameter_DirtyChanged;
+            p.DemographicData.Initialize(p.CBCData);
             p.ConstraintList.DirtyChanged += project.Parameter_DirtyChanged;
             p.RespondentFilterList.DirtyChanged += project.Parameter_DirtyChanged;
             p.RespondentWeights.DirtyChanged += project.Parameter_DirtyChanged;

@@ -12,7 +12,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
     public class LClassProjectParams
     {
         public CBCData CBCData = new CBCData();
-        public DemographicData DemographicData = new DemographicData();
+        public Hb.Project.DemographicData DemographicData = new Hb.Project.DemographicData();
         public AttributeModel AttributeModel = new AttributeModel();
 
         public IntegerSetting MinGroups = new IntegerSetting(2, 1, 30);

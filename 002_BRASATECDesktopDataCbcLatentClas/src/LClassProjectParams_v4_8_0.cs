@@ -32,7 +32,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
         public LClassProjectParams ToProjectParams() => new LClassProjectParams
         {
             CBCData = CBCData,
-            DemographicData = new DemographicData { DemographicsFile = DemographicsFile ?? string.Empty },
+            DemographicData = new Hb.Project.DemographicData { DemographicsFile = DemographicsFile ?? string.Empty },
             AttributeModel = AttributeTable.ToAttributeModel(),
             MinGroups = { Value = MinGroups },
             MaxGroups = { Value = MaxGroups },

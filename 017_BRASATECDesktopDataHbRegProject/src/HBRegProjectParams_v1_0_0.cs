@@ -17,7 +17,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
 
         public HBRegData HBRegData = new();
 
-        public DemographicData DemographicData = new();
+        public Cbc.Hb.Project.DemographicData DemographicData = new();
 
         public VariableTable VariableTable = new();
 
