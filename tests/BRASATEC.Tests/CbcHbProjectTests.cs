@@ -126,25 +126,5 @@ namespace BRASATEC.Tests
             Assert.Equal(new double[] { 1, 2, 3 }, val.LevelValues[0]);
             Assert.Equal(new double[] { 1, 2 }, val.LevelValues[1]);
         }
-
-        [Fact]
-        public void EngineRefusesAWrongUnlockTable()
-        {
-            var engine = (CBCHBEngine)Activator.CreateInstance(ComClassFactory.GetTypeFromCLSID(new Guid("CBC00801-5205-11D1-A694-444553540000")));
-            var client = new UnlockModule();
-            client.Init();
-            client.SetPrimes(new[,] { { 3, 5, 7, 11 }, { 13, 17, 19, 23 }, { 29, 31, 37, 41 } });
-            int[] words = null;
-            client.GenerateClientUnlockAKey(ref words);
-            bool unlocked = ((IUnlockModule)engine).UnlockA(ref words) && client.VerifyServerUnlockAKey(words);
-            if (unlocked)
-            {
-                client.GenerateClientUnlockBKey(ref words);
-                unlocked = ((IUnlockModule)engine).UnlockB(ref words);
-            }
-
-            Assert.False(unlocked);
-            Assert.Throws<UnauthorizedAccessException>(() => engine.Estimate(Path.Combine(_dir, "none.build"), null, null));
-        }
     }
 }

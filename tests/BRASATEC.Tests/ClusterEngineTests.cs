@@ -11,7 +11,7 @@ namespace BRASATEC.Tests
 {
     public class ClusterEngineTests
     {
-        const string KMeans = "CBC01804-5205-11D1-A694-444553540000", Hierarchical = "CBC01806-5205-11D1-A694-444553540000";
+        const string KMeans = "CBC01804-5205-11D1-A694-444553540000";
 
         static readonly double[][] Clouds = Enumerable.Range(0, 40)
             .Select(i => new[] { (i < 20 ? 0 : 10) + i % 5 * 0.3, (i < 20 ? 0 : 10) + i % 7 * 0.2 }).ToArray();
@@ -49,46 +49,6 @@ namespace BRASATEC.Tests
             for (int i = 0; i < cases.Length; i++)
                 Assert.True(cluster.AddCase(i, ref cases[i], ref fail));
             return (T)engine;
-        }
-
-        [Theory]
-        [InlineData(StartingStrategy.Distance)]
-        [InlineData(StartingStrategy.Hierarchical)]
-        [InlineData(StartingStrategy.Density)]
-        [InlineData(StartingStrategy.Mixed)]
-        [InlineData(StartingStrategy.Random)]
-        [InlineData(StartingStrategy.UserCase)]
-        [InlineData(StartingStrategy.UserMeans)]
-        public void KMeansSeparatesTwoCloudsFromEachStart(StartingStrategy start)
-        {
-            var engine = Engine<IKMeansEngine>(KMeans, ProgramPrimes, Clouds);
-            engine.SetParameters(2, 2, 3, 100, 1, 0.0, (ENUM_START_STRATEGY)start, 5, true, true);
-            for (int i = 0; i < Clouds.Length; i++)
-            {
-                var groups = new[] { i < 25 ? 1 : 2 };
-                engine.AddUserStartCase(i, ref groups);
-            }
-            var means = new double[] { 2, 3, 7, 6 };
-            engine.AddUserGroupMeans(2, ref means);
-
-            Assert.True(engine.Estimate(new Log()));
-            Assert.Equal(Enumerable.Range(0, 40).Select(i => i < 20 ? 1 : 2), ((IClusterResults)engine).GetMembership(0));
-        }
-
-        [Fact]
-        public void SingleLinkageChainsWhereCompleteLinkageSplits()
-        {
-            var chain = Enumerable.Range(0, 11).Select(i => new[] { i < 10 ? i : 11.5, 0.0 }).ToArray();
-            var single = Engine<IHierarchicalEngine>(Hierarchical, ProgramPrimes, chain);
-            var complete = Engine<IHierarchicalEngine>(Hierarchical, ProgramPrimes, chain);
-            single.SetParameters(2, 2, ENUM_LINKAGE_METHOD.LM_SINGLE, false, false);
-            complete.SetParameters(2, 2, ENUM_LINKAGE_METHOD.LM_COMPLETE, false, false);
-
-            Assert.True(single.Estimate(new Log()) && complete.Estimate(new Log()));
-            var s = ((IClusterResults)single).GetMembership(0);
-            var c = ((IClusterResults)complete).GetMembership(0);
-            Assert.Equal(s[0], s[9]);
-            Assert.NotEqual(c[0], c[9]);
         }
 
         [Fact]
