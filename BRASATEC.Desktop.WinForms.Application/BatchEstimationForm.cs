@@ -21,7 +21,6 @@ namespace BRASATEC.Desktop.WinForms.Application
         private readonly Button _run = new Button { Text = "Run", Width = 80 }, _close = new Button { Text = "Close", Width = 80 };
         private Func<string, IStatus, IProgress<ProgressUpdate>, CancellationToken, bool> _estimate;
         private string _filter, _folder;
-        private int _maxProjects = -1;
         private CancellationTokenSource _cancel;
 
         public BatchEstimationForm()
@@ -44,19 +43,18 @@ namespace BRASATEC.Desktop.WinForms.Application
         public void Initialize(string projectFilter, string defaultFolder, Func<string, IStatus, bool> estimate) =>
             Initialize(projectFilter, defaultFolder, estimate, -1);
 
-        /// <param name="maxProjects">The most projects one batch may hold; -1 for no limit.</param>
+        /// <param name="maxProjects">-1 (every caller's value: no limit).</param>
         public void Initialize(string projectFilter, string defaultFolder, Func<string, IStatus, bool> estimate, int maxProjects) =>
-            Setup(projectFilter, defaultFolder, (file, status, progress, token) => estimate(file, status), maxProjects);
+            Setup(projectFilter, defaultFolder, (file, status, progress, token) => estimate(file, status));
 
         public void Initialize(string projectFilter, string defaultFolder, Func<string, IProgress<ProgressUpdate>, CancellationToken, bool> estimate, int maxProjects) =>
-            Setup(projectFilter, defaultFolder, (file, status, progress, token) => estimate(file, progress, token), maxProjects);
+            Setup(projectFilter, defaultFolder, (file, status, progress, token) => estimate(file, progress, token));
 
-        private void Setup(string filter, string folder, Func<string, IStatus, IProgress<ProgressUpdate>, CancellationToken, bool> estimate, int maxProjects)
+        private void Setup(string filter, string folder, Func<string, IStatus, IProgress<ProgressUpdate>, CancellationToken, bool> estimate)
         {
             _filter = filter?.TrimEnd('|');
             _folder = folder;
             _estimate = estimate;
-            _maxProjects = maxProjects;
         }
 
         /// <summary>The projects of the batch, in run order.</summary>
@@ -65,15 +63,11 @@ namespace BRASATEC.Desktop.WinForms.Application
         /// <summary>The result shown for each project.</summary>
         public string[] Results => _projects.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
 
-        /// <summary>Adds projects not yet in the batch, up to the limit.</summary>
+        /// <summary>Adds projects not yet in the batch.</summary>
         public void AddProjects(IEnumerable<string> files)
         {
             foreach (var file in files.Where(f => !ProjectFiles.Contains(f)))
-            {
-                if (_maxProjects >= 0 && _projects.Items.Count >= _maxProjects)
-                    break;
                 _projects.Items.Add(new ListViewItem(new[] { file, string.Empty }));
-            }
         }
 
         private void BrowseProjects()

@@ -60,8 +60,6 @@ namespace BRASATEC.Desktop.WinForms.Application
     public interface IWinFormsProjectWizard : IWin32Window, System.IDisposable
     {
         string ProjectFilter { get; set; }
-        string DefaultFolder { get; set; }
-        string[] RecentFiles { get; set; }
         StartupOption StartupOption { get; set; }
 
         /// <summary>The existing project the user chose to open; null when a new project is to be created.</summary>

@@ -38,8 +38,6 @@ public class DoublePaneSelectView : UserControl
         Controls.Add(table);
         add.Click += (s, e) => MoveItems(_available, true);
         remove.Click += (s, e) => MoveItems(_selected, false);
-        _available.DoubleClick += (s, e) => MoveItems(_available, true);
-        _selected.DoubleClick += (s, e) => MoveItems(_selected, false);
     }
 
     public event DoublePaneItemSelected ItemSelected;

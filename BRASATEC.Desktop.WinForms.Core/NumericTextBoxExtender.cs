@@ -88,8 +88,7 @@ public class NumericTextBoxExtender : Component, IExtenderProvider
 
     public void SetErrorColor(TextBox box, Color color) { this[box].ErrorColor = color; Mark(box); }
 
-    /// <summary>Whether the box holds a number allowed by its rules.</summary>
-    public bool IsValid(TextBox box)
+    private bool IsValid(TextBox box)
     {
         var settings = this[box];
         var style = NumberStyles.Integer | (settings.AllowDecimal ? NumberStyles.AllowDecimalPoint : 0);

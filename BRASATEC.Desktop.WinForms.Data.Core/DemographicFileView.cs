@@ -6,26 +6,24 @@ using BRASATEC.Desktop.WinForms.Core;
 
 namespace BRASATEC.Desktop.WinForms.Data.Core;
 
-/// <summary>Shows the demographics file of a project (its Text as a description above) with Browse, Edit and Remove.</summary>
+/// <summary>Shows the demographics file of a project (its Text as a description above) with Browse and Edit.</summary>
 public class DemographicFileView : UserControl
 {
     private readonly AutoWrapLabel _description = new() { Dock = DockStyle.Top };
     private readonly TextBox _file = new() { Dock = DockStyle.Fill, ReadOnly = true };
     private readonly Button _browse = new() { Text = "Browse...", Dock = DockStyle.Right };
     private readonly Button _edit = new() { Text = "Edit...", Dock = DockStyle.Right };
-    private readonly Button _remove = new() { Text = "Remove", Dock = DockStyle.Right };
     private DemographicDataToFileInfoAdapter _adapter;
     private string _projectPath;
 
     public DemographicFileView()
     {
         var row = new Panel { Dock = DockStyle.Top, Height = 24 };
-        row.Controls.AddRange(new Control[] { _file, _browse, _edit, _remove });
+        row.Controls.AddRange(new Control[] { _file, _browse, _edit });
         Controls.Add(row);
         Controls.Add(_description);
         _browse.Click += Browse_Click;
         _edit.Click += (s, e) => EditDemographicFile?.Invoke(_adapter.FileName);
-        _remove.Click += (s, e) => _adapter.FileName = string.Empty;
         ShowFile();
     }
 
@@ -55,8 +53,7 @@ public class DemographicFileView : UserControl
         string file = _adapter?.FileName ?? string.Empty;
         _file.Text = file;
         _browse.Enabled = _adapter != null;
-        _remove.Enabled = file.Length > 0;
-        _edit.Enabled = _remove.Enabled && File.Exists(file);
+        _edit.Enabled = File.Exists(file);
     }
 
     private void Browse_Click(object sender, EventArgs e)

@@ -97,7 +97,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Utilities
 		}
 
 		/// <summary>Plain-text rendering of the report HTML: block tags become line breaks, cells tabs.</summary>
-		internal static string HtmlToText(string html)
+		private static string HtmlToText(string html)
 		{
 			string text = Regex.Replace(html, @"<(style|head)[^>]*>.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, @"\r?\n", "\n");

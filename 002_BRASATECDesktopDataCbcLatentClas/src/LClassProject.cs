@@ -32,7 +32,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
     /// </summary>
     public class LClassProject : ILClassProject
     {
-        public const string ProjectExtension = ".lclass";
+        private const string ProjectExtension = ".lclass";
         public const string ProjectFilter = "Latent Class Project (*.lclass)|*.lclass||";
 
         /// <summary>The attribute codings a latent class project offers.</summary>

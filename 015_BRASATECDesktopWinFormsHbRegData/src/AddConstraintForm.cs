@@ -75,7 +75,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Data
         /// A part-worth constraint needs a Dummy or Effects coded spec; the linear ones take any
         /// other coding.
         /// </summary>
-        public static bool Allows(ConstraintType type, AttributeCodingMethod coding)
+        private static bool Allows(ConstraintType type, AttributeCodingMethod coding)
         {
             bool partWorth = coding == AttributeCodingMethod.Dummy || coding == AttributeCodingMethod.Effects;
             return type == ConstraintType.PartWorth ? partWorth : coding != AttributeCodingMethod.Dummy;

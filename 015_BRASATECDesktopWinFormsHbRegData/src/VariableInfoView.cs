@@ -61,7 +61,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Data
         }
 
         /// <summary>Sets the category labels and values that the file names for existing categories.</summary>
-        public void ImportCategoryInfo(string fileName)
+        private void ImportCategoryInfo(string fileName)
         {
             ValuesFile values = ValuesFile.OpenFile(fileName, _culture);
             for (int v = 0; v < _varinfo.VariableCount; v++)

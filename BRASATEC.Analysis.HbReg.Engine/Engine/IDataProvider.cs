@@ -9,8 +9,6 @@ namespace BRASATEC.Analysis.HbReg.Engine
         int VariableCount { get; }
         IEnumerable<string> VariableLabels { get; }
         bool UseCovariates { get; }
-        /// <summary>Coded covariate columns, the intercept included.</summary>
-        int CovariateCount { get; }
         IEnumerable<string> CovariateLabels { get; }
         int RespondentCount { get; }
         BuildRespondent GetRespondent(int idx);

@@ -29,8 +29,6 @@ namespace BRASATEC.Desktop.Application.Abstractions
 
         public ErrorQueryList(IEnumerable<ErrorQueryInfo> items) : base(items) { }
 
-        public ErrorQueryList(ErrorQueryInfo[] items) : base(items) { }
-
         public void Add(ErrorQueryType type, string message) => Add(new ErrorQueryInfo(type, message));
     }
 }

@@ -35,7 +35,5 @@ namespace BRASATEC.Extensions.Core
         public static T[] Copy<T>(this T[] array) => (T[])array?.Clone();
 
         public static double[][] Copy(this double[][] matrix) => matrix?.Select(r => r?.Copy()).ToArray();
-
-        public static double[,] Copy(this double[,] matrix) => (double[,])matrix?.Clone();
     }
 }

@@ -16,8 +16,6 @@ namespace BRASATEC.Shared.ReportGrid.Core
 
         public string Title { get; private set; }
 
-        public IReadOnlyList<IReadOnlyList<ReportGridCell>> Rows => _rows;
-
         /// <summary>Starts writing under <paramref name="title"/>; <paramref name="clear"/> drops earlier rows.</summary>
         public void BeginWriting(bool clear, string title)
         {
@@ -36,7 +34,7 @@ namespace BRASATEC.Shared.ReportGrid.Core
                 _current = new List<ReportGridCell>();
                 _rows.Add(_current);
             }
-            _current.Add(new ReportGridCell(value, type, format, alignment, styles));
+            _current.Add(new ReportGridCell(value, format, alignment));
         }
 
         /// <summary>Ends the current row.</summary>

@@ -16,13 +16,11 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
         private const int LatentClassDemoRespondents = 50; // the demonstration note of ProjectEstimation (002)
 
         private readonly Licensing _licensing;
-        private readonly IEventAggregator _eventAggregator;
         private IDictionary<ProductCode, int> _licences = new Dictionary<ProductCode, int>();
 
         public LicenseManager(Licensing licensing, IEventAggregator eventAggregator)
         {
             _licensing = licensing;
-            _eventAggregator = eventAggregator;
         }
 
         public int GetLicenseLimit(ProductCode product, LicenseComponent component)
@@ -34,7 +32,6 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
         public async Task UpdateLicensesAsync()
         {
             _licences = await _licensing.RequestLicensesAsync(Enum.GetValues(typeof(ProductCode)).Cast<ProductCode>().Distinct()).ConfigureAwait(false);
-            _eventAggregator.GetEvent<LicensesUpdatedEvent>().Publish();
         }
 
         private static int DemoLimit(ProductCode product, LicenseComponent component)

@@ -39,7 +39,6 @@ namespace BRASATEC.Desktop.WinForms.Application.Csv
             ok.Click += (s, e) => Finish();
             help.Click += (s, e) => OnHelpRequested(new HelpEventArgs(MousePosition));
             _recent.SelectedIndexChanged += (s, e) => _openRecent.Checked = true;
-            _recent.DoubleClick += (s, e) => Finish();
             _dataFile.FileNameChanged += f => _create.Checked = true;
             _create.Checked = true;
         }

@@ -8,11 +8,10 @@ namespace FarPoint.Win
     {
         public LineBorder(Color color, int thickness, bool left, bool top, bool right, bool bottom)
         {
-            Color = color; Thickness = thickness; Left = left; Top = top; Right = right; Bottom = bottom;
+            Color = color; Left = left; Top = top; Right = right; Bottom = bottom;
         }
 
         public Color Color { get; }
-        public int Thickness { get; }
         public bool Left { get; }
         public bool Top { get; }
         public bool Right { get; }

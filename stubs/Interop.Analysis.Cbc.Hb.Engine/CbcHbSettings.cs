@@ -16,7 +16,7 @@ namespace Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine
     internal class CbcHbSettings
     {
         /// <summary>The output file keys, in the order of their flags.</summary>
-        public static readonly string[] FileKeys = { "HBU", "CSV", "STD", "LAY", "ALP", "BET", "COV", "SUM", "PRC", "LOG", "RES" };
+        private static readonly string[] FileKeys = { "HBU", "CSV", "STD", "LAY", "ALP", "BET", "COV", "SUM", "PRC", "LOG", "RES" };
 
         public string Title, OutputBase;
         public int BurnIn, SavedDraws, SkipDraws, SkipGraph, SkipLog, PriorDf, Seed, Lcid;

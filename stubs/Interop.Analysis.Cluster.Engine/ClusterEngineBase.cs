@@ -74,9 +74,6 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
 
         protected void Log(string text, double progress) { if (_status != null) _status.AddMessage(text, progress); }
 
-        /// <summary>Index into Data of each case number given to AddCase.</summary>
-        protected int CaseRow(int caseNum) { return _caseNums.IndexOf(caseNum); }
-
         /// <summary>Memberships of solution j of user groups given per case number (1-based, or 0-based where a 0 occurs).</summary>
         protected int[] GivenMembership(Dictionary<int, int[]> given, int j, int g)
         {
@@ -103,7 +100,8 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
             var means = ClusterAlgorithms.Centres(Data, m, g, outlierSd, out int outliers);
             _solutions.Add((g, m, means));
             var sb = new StringBuilder("\n" + title + "\n");
-            var sizes = GetGroupSizes(_solutions.Count - 1);
+            var sizes = new int[g];
+            foreach (int k in m) sizes[k]++;
             sb.Append("  Group     ").Append(string.Concat(sizes.Select((s, k) => string.Format("{0,9}", k + 1)))).Append('\n');
             sb.Append("  Size      ").Append(string.Concat(sizes.Select(s => string.Format("{0,9}", s)))).Append('\n');
             sb.Append("  Percent   ").Append(string.Concat(sizes.Select(s => string.Format("{0,9:F1}", 100.0 * s / m.Length)))).Append('\n');
@@ -151,13 +149,6 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
             for (int k = 0; k < means.Length; k++)
                 for (int v = 0; v < _labels.Length; v++) r[k, v] = means[k][v];
             return r;
-        }
-
-        public int[] GetGroupSizes(int solution)
-        {
-            var sizes = new int[_solutions[solution].Groups];
-            foreach (int k in _solutions[solution].Membership) sizes[k]++;
-            return sizes;
         }
 
         public int[] GetMembership(int solution) { return _solutions[solution].Membership.Select(k => k + 1).ToArray(); }

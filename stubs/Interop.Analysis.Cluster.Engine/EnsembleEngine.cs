@@ -18,7 +18,7 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
         int[] _customGroups = new int[0];
         readonly Dictionary<int, int[]> _customCases = new Dictionary<int, int[]>();
         readonly List<(bool KMeans, int Groups, int Method)> _specs = new List<(bool, int, int)>();
-        readonly List<(string Label, int Groups, int[] Membership)> _runs = new List<(string, int, int[])>();
+        readonly List<(string Label, int[] Membership)> _runs = new List<(string, int[])>();
 
         static readonly string[] StartNames = { "distance", "hierarchical", "density", "mixed", "random" };
         static readonly string[] LinkageNames = { "single", "average", "complete" };
@@ -43,7 +43,7 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
             _runs.Clear();
             if (_custom)
                 for (int j = 0; j < _customGroups.Length; j++)
-                    _runs.Add(("Custom " + _customGroups[j], _customGroups[j], GivenMembership(_customCases, j, _customGroups[j])));
+                    _runs.Add(("Custom " + _customGroups[j], GivenMembership(_customCases, j, _customGroups[j])));
             else
             {
                 var rng = NewRandom(_seed);
@@ -57,7 +57,7 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
                     var m = spec.KMeans
                         ? ClusterAlgorithms.KMeans(Data, ClusterAlgorithms.Start(Data, spec.Groups, (ENUM_START_STRATEGY)spec.Method, rng, repeat), 100, 1, 0)
                         : cuts[spec.Method][spec.Groups - hierarchical.Min(s => s.Groups)];
-                    _runs.Add((Label(spec) + " " + (repeat + 1), spec.Groups, m));
+                    _runs.Add((Label(spec) + " " + (repeat + 1), m));
                 }
             }
             if (_runs.Count == 0) throw new InvalidOperationException("The ensemble has no runs.");
@@ -115,8 +115,6 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
         public int GetNumRuns() { return _runs.Count; }
 
         public string GetRunLabel(int run) { return _runs[run].Label; }
-
-        public int GetRunNumGroups(int run) { return _runs[run].Groups; }
 
         public int[] GetRunMembership(int run) { return _runs[run].Membership.Select(k => k + 1).ToArray(); }
     }

@@ -24,6 +24,7 @@ namespace BRASATEC.Tests
         {
             var extender = new NumericTextBoxExtender(null);
             var box = new TextBox();
+            var color = box.ForeColor;
             extender.SetAllowDecimal(box, false);
             extender.SetDefault(box, 5D);
             extender.SetMin(box, 2D);
@@ -33,10 +34,9 @@ namespace BRASATEC.Tests
             Assert.False(extender[box].AllowDecimal);
 
             box.Text = "31";
-            Assert.False(extender.IsValid(box));
             Assert.Equal(System.Drawing.Color.Red, box.ForeColor);
             box.Text = "30";
-            Assert.True(extender.IsValid(box));
+            Assert.Equal(color, box.ForeColor);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.HbReg.Core;
@@ -40,12 +41,21 @@ namespace BRASATEC.Tests
         [Fact]
         public void PartWorthConstraintsNeedDummyOrEffectsAndLinearOnesRefuseDummy()
         {
-            Assert.True(AddConstraintForm.Allows(ConstraintType.PartWorth, AttributeCodingMethod.Dummy));
-            Assert.True(AddConstraintForm.Allows(ConstraintType.PartWorth, AttributeCodingMethod.Effects));
-            Assert.False(AddConstraintForm.Allows(ConstraintType.PartWorth, AttributeCodingMethod.Linear));
-            Assert.False(AddConstraintForm.Allows(ConstraintType.LinearZero, AttributeCodingMethod.Dummy));
-            Assert.False(AddConstraintForm.Allows(ConstraintType.TwoLinears, AttributeCodingMethod.Dummy));
-            Assert.True(AddConstraintForm.Allows(ConstraintType.TwoLinears, AttributeCodingMethod.Linear));
+            var project = HBRegProject.Create(Write("data.csv", "RespID,Brand,Size,Liking\n1,1,2.5,7\n1,2,1,5\n"), null, null, null, new Settings());
+            var vars = project.VariableInfo;
+            vars.SetVariableType(2, HbRegVariableType.Dependent);
+            var model = project.ModelManager.GetModel(2, vars, false);
+            model.AddVariableSpec(0, AttributeCodingMethod.Dummy);
+            model.AddVariableSpec(1, AttributeCodingMethod.Linear);
+            var form = new AddConstraintForm();
+            form.Initialize(model.ConstraintInfo, model, vars);
+            var variables = form.Controls.OfType<ComboBox>().First();
+            var types = form.Controls.OfType<RadioButton>().ToArray();
+
+            Assert.Equal(new[] { "Brand (Dummy-coded)" }, variables.Items.Cast<object>().Select(i => i.ToString()));
+            types[1].Checked = true;
+            Assert.DoesNotContain(variables.Items.Cast<object>(), i => i.ToString().StartsWith("Brand"));
+            Assert.Contains(variables.Items.Cast<object>(), i => i.ToString().StartsWith("Size"));
         }
 
         [Fact]
@@ -58,7 +68,8 @@ namespace BRASATEC.Tests
             var view = new VariableInfoView();
             view.Initialize(table, CultureInfo.InvariantCulture);
 
-            view.ImportCategoryInfo(Write("values.csv", "Variable,Category,Label,Value\n1,2,Blue,2.5\n1,3,Green,4\n"));
+            typeof(VariableInfoView).GetMethod("ImportCategoryInfo", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(view, new object[] { Write("values.csv", "Variable,Category,Label,Value\n1,2,Blue,2.5\n1,3,Green,4\n") });
 
             Assert.Equal(new[] { "Category 1", "Blue" }, table.GetVariableCategoryLabels(0));
             Assert.Equal(new[] { 0.0, 2.5 }, table.GetVariableCategoryValues(0));

@@ -118,7 +118,7 @@ public class AttributeModelView : UserControl
         ShowLevels();
     }
 
-    internal static string CodingText(AttributeCodingMethod coding) =>
+    private static string CodingText(AttributeCodingMethod coding) =>
         typeof(AttributeCodingMethod).GetField(coding.ToString())?.GetCustomAttribute<DescriptionAttribute>()?.Description ?? coding.ToString();
 
     private static DataGridView Grid() => new()

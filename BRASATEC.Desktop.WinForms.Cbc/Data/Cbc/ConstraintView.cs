@@ -69,7 +69,7 @@ public class ConstraintView : UserControl
 
     internal static string Sign(CbcConstraintComparator comparator) => comparator == CbcConstraintComparator.GreaterThan ? ">" : "<";
 
-    internal static string AttributeText(IAttributeModel model, int attribute) =>
+    private static string AttributeText(IAttributeModel model, int attribute) =>
         model != null && attribute >= 0 && attribute < model.Count ? $"'{model[attribute].Label}'" : $"Attribute {attribute + 1}";
 
     private static string LevelText(IAttributeModel model, int attribute, int level) =>

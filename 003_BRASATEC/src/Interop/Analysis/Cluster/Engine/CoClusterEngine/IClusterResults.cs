@@ -32,12 +32,6 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
 		double[,] GetGroupMeans([In] int lSolution);
 
 		/// <summary>
-		/// Number of cases in each group.
-		/// </summary>
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		int[] GetGroupSizes([In] int lSolution);
-
-		/// <summary>
 		/// Group of each case, 1 to GetNumGroups.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.InternalCall)]

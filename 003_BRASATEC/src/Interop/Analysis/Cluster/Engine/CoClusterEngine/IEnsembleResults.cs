@@ -25,13 +25,7 @@ namespace Interop.Analysis.Cluster.Engine.CoClusterEngine
 		string GetRunLabel([In] int lRun);
 
 		/// <summary>
-		/// Number of groups of the run.
-		/// </summary>
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		int GetRunNumGroups([In] int lRun);
-
-		/// <summary>
-		/// Group of each case in the run, 1 to GetRunNumGroups.
+		/// Group of each case in the run, from 1.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		int[] GetRunMembership([In] int lRun);
