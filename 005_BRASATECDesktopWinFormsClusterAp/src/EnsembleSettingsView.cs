@@ -30,7 +30,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 		private ClusterMethod _runClusterMethod;
 		private StartingStrategy _runStartingStrategy;
 		private HierarchicalLinkageMethod _runHierarchicalLinkageMethod =
-			HierarchicalLinkageMethod.Average;
+			HierarchicalLinkageMethod.LINKAGE_AVERAGE;
 
 		/// <summary>
 		/// Initializes a new instance of the EnsembleSettingsView class.
@@ -198,13 +198,13 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 				int numGroups = 0;
 				// Placeholders for the field the selected method does not use; the form still
 				// receives both.
-				StartingStrategy startStrategy = StartingStrategy.Distance;
-				HierarchicalLinkageMethod linkage = HierarchicalLinkageMethod.Average;
-				if (method == ClusterMethod.KMeans)
+				StartingStrategy startStrategy = StartingStrategy.STARTING_STRATEGY_DISTANCE;
+				HierarchicalLinkageMethod linkage = HierarchicalLinkageMethod.LINKAGE_AVERAGE;
+				if (method == ClusterMethod.CLUSTER_METHOD_KMEANS)
 				{
 					_project.GetEnsembleRunInfo(index, ref numGroups, ref startStrategy);
 				}
-				else if (method == ClusterMethod.Hierarchical)
+				else if (method == ClusterMethod.CLUSTER_METHOD_HIERARCHICAL)
 				{
 					_project.GetEnsembleRunInfo(index, ref numGroups, ref linkage);
 				}
@@ -218,11 +218,11 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 
 				if (form.ShowDialog(this) == DialogResult.OK)
 				{
-					if (form.Method == ClusterMethod.KMeans)
+					if (form.Method == ClusterMethod.CLUSTER_METHOD_KMEANS)
 					{
 						_isDirty |= _project.SetEnsembleRunInfo(index, form.NumGroups, form.StartStrategy);
 					}
-					else if (form.Method == ClusterMethod.Hierarchical)
+					else if (form.Method == ClusterMethod.CLUSTER_METHOD_HIERARCHICAL)
 					{
 						_isDirty |= _project.SetEnsembleRunInfo(index, form.NumGroups, form.Linkage);
 					}
@@ -249,11 +249,11 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 
 			if (form.ShowDialog(this) == DialogResult.OK)
 			{
-				if (form.Method == ClusterMethod.KMeans)
+				if (form.Method == ClusterMethod.CLUSTER_METHOD_KMEANS)
 				{
 					_isDirty |= _project.AddEnsembleRun(form.NumGroups, form.StartStrategy);
 				}
-				else if (form.Method == ClusterMethod.Hierarchical)
+				else if (form.Method == ClusterMethod.CLUSTER_METHOD_HIERARCHICAL)
 				{
 					_isDirty |= _project.AddEnsembleRun(form.NumGroups, form.Linkage);
 				}
@@ -346,24 +346,24 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 			for (int i = 0; i < numRuns; i++)
 			{
 				ClusterMethod method = _project.GetEnsembleRunMethod(i);
-				if (method == ClusterMethod.KMeans)
+				if (method == ClusterMethod.CLUSTER_METHOD_KMEANS)
 				{
 					int numGroups = 0;
-					StartingStrategy startStrategy = StartingStrategy.Distance;
+					StartingStrategy startStrategy = StartingStrategy.STARTING_STRATEGY_DISTANCE;
 					_project.GetEnsembleRunInfo(i, ref numGroups, ref startStrategy);
 
 					string strategy;
 					switch (startStrategy)
 					{
-						case StartingStrategy.Distance:
+						case StartingStrategy.STARTING_STRATEGY_DISTANCE:
 							strategy = "K-Means (distance)";
 							break;
 
-						case StartingStrategy.Density:
+						case StartingStrategy.STARTING_STRATEGY_DENSITY:
 							strategy = "K-Means (density)";
 							break;
 
-						case StartingStrategy.Hierarchical:
+						case StartingStrategy.STARTING_STRATEGY_HIERARCHICAL:
 							strategy = "K-Means (hierarchical)";
 							break;
 
@@ -377,24 +377,24 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 					lvi.SubItems.Add(numGroups.ToString());
 					this.lvEnsemble.Items.Add(lvi);
 				}
-				else if (method == ClusterMethod.Hierarchical)
+				else if (method == ClusterMethod.CLUSTER_METHOD_HIERARCHICAL)
 				{
 					int numGroups = 0;
-					HierarchicalLinkageMethod linkage = HierarchicalLinkageMethod.Average;
+					HierarchicalLinkageMethod linkage = HierarchicalLinkageMethod.LINKAGE_AVERAGE;
 					_project.GetEnsembleRunInfo(i, ref numGroups, ref linkage);
 
 					string linkageMethod;
 					switch (linkage)
 					{
-						case HierarchicalLinkageMethod.Single:
+						case HierarchicalLinkageMethod.LINKAGE_SINGLE:
 							linkageMethod = "Hierarchical (single)";
 							break;
 
-						case HierarchicalLinkageMethod.Average:
+						case HierarchicalLinkageMethod.LINKAGE_AVERAGE:
 							linkageMethod = "Hierarchical (average)";
 							break;
 
-						case HierarchicalLinkageMethod.Complete:
+						case HierarchicalLinkageMethod.LINKAGE_COMPLETE:
 							linkageMethod = "Hierarchical (complete)";
 							break;
 

@@ -384,7 +384,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
             textBoxMinUserCaseGroups.Enabled = true;
             lblMaxUserCaseGroups.Enabled = true;
             textBoxMaxUserCaseGroups.Enabled = true;
-            _isDirty |= _project.SetStartingStrategy(StartingStrategy.UserCase);
+            _isDirty |= _project.SetStartingStrategy(StartingStrategy.UserGroups);
             FireDirtyChanged();
         }
 
@@ -546,7 +546,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
                     rdMixed.Checked = true;
                     break;
 
-                case StartingStrategy.UserCase:
+                case StartingStrategy.UserGroups:
                     rdUserGroups.Checked = true;
                     break;
 

@@ -17,7 +17,8 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
         /// <summary>
         /// Ensemble clustering.
         /// </summary>
-        Ensemble
+        Ensemble,
+        CLUSTER_METHOD_KMEANS = KMeans, CLUSTER_METHOD_HIERARCHICAL = Hierarchical
 
     };
 

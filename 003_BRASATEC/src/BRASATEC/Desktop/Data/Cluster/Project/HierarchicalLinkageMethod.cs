@@ -22,7 +22,8 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
         /// <summary>
         /// Complete linkage method.
         /// </summary>
-        Complete
+        Complete,
+        LINKAGE_SINGLE = Single, LINKAGE_AVERAGE = Average, LINKAGE_COMPLETE = Complete
 
     };
 

@@ -42,7 +42,9 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
         /// <summary>
         /// User supplied mean vectors.
         /// </summary>
-        UserMeans
+        UserMeans,
+        STARTING_STRATEGY_DISTANCE = Distance, STARTING_STRATEGY_HIERARCHICAL = Hierarchical,
+        STARTING_STRATEGY_DENSITY = Density, UserGroups = UserCase
 
     };
 
