@@ -39,7 +39,12 @@ public class TabStrip : TabControl, ISupportInitialize
 
     public void BeginInit() => SuspendLayout();
 
-    public void EndInit() => ResumeLayout();
+    /// <summary>Raises SelectedItemChanged for the item selected while the designer filled the strip.</summary>
+    public void EndInit()
+    {
+        ResumeLayout();
+        if (SelectedItem != null) { SelectedItemChanged?.Invoke(this, EventArgs.Empty); }
+    }
 
     protected override void OnControlAdded(ControlEventArgs e)
     {
