@@ -18,6 +18,7 @@ namespace BRASATEC.Desktop.WinForms.Application
         public FileBrowser()
         {
             Height = 20;
+            MinimumSize = new Size(0, 24);
             Controls.Add(_file);
             Controls.Add(_browse);
             Controls.Add(_split);
