@@ -28,7 +28,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                 _recentStart, _recentEnd,
                 ItemPreferences = Item("&Preferences..."), ItemSignOut = Item("Sign O&ut"), new ToolStripSeparator(), ItemExit = Item("E&xit")
             });
-            MenuHelp.DropDownItems.AddRange(new ToolStripItem[] { ItemHelpTopics = Item("&Help Topics", Keys.F1), ItemManual = Item("&Manual"), new ToolStripSeparator(), ItemAbout = Item("&About...") });
+            MenuHelp.DropDownItems.AddRange(new ToolStripItem[] { ItemHelpTopics = Item("&Help Topics", Keys.F1), ItemManual = Item("&Manual") });
 
             MainMenuStrip = new MenuStrip { Name = "menuMain" };
             MainMenuStrip.Items.AddRange(new ToolStripItem[] { MenuFile, MenuEdit, MenuAnalysis, MenuTools, MenuHelp });
@@ -47,7 +47,7 @@ namespace BRASATEC.Desktop.WinForms.Application
         public ToolStripMenuItem MenuTools { get; }
         public ToolStripMenuItem MenuHelp { get; }
 
-        internal ToolStripMenuItem ItemNew, ItemOpen, ItemPreferences, ItemSignOut, ItemExit, ItemHelpTopics, ItemManual, ItemAbout;
+        internal ToolStripMenuItem ItemNew, ItemOpen, ItemPreferences, ItemSignOut, ItemExit, ItemHelpTopics, ItemManual;
 
         /// <summary>Raised with the file when the user picks a recent file.</summary>
         internal event Action<string> RecentFileClicked;

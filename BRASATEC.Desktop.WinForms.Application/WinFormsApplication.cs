@@ -164,7 +164,6 @@ namespace BRASATEC.Desktop.WinForms.Application
             form.ItemExit.Click += (s, e) => form.Close();
             form.ItemHelpTopics.Click += (s, e) => ShowHelpTopic();
             form.ItemManual.Click += (s, e) => ShowManual();
-            form.ItemAbout.Click += (s, e) => MessageBox.Show(form, $"{Name}\nVersion {VersionInfo}", $"About {ShortName}", MessageBoxButtons.OK, MessageBoxIcon.Information);
             form.FormClosed += (s, e) =>
             {
                 AppSettings.MostRecentlyUsed = form.MruManager.GetFileList();
