@@ -13,7 +13,7 @@ using BRASATEC.Desktop.WinForms.Data.Cbc;
 namespace BRASATEC.Desktop.WinForms.Analysis.Cbc;
 
 /// <summary>Imposes the project's constraints on a file of estimated draws (or utilities) by tying, see <see cref="DrawTying"/>.</summary>
-public class TieDrawsForm : Form
+public class TieDrawsForm : FileToolForm
 {
     private readonly FileBrowser _input = new() { Dock = DockStyle.Top, Height = 24, FileFilter = "Comma-separated values (*.csv)|*.csv" };
     private readonly TextBox _output = new() { Dock = DockStyle.Top };
@@ -28,35 +28,16 @@ public class TieDrawsForm : Form
 
     public TieDrawsForm() : this("Tie Draws", "File of draws or utilities (CSV, utilities in the last columns):") { }
 
-    protected TieDrawsForm(string title, string inputText, bool coded = false)
+    protected TieDrawsForm(string title, string inputText, bool coded = false) : base(title, new Size(520, 210), "Tie Draws")
     {
         _levels.Visible = !coded;
         _effects.Checked = coded;
-        Text = title;
-        ClientSize = new Size(520, 210);
-        StartPosition = FormStartPosition.CenterParent;
-        FormBorderStyle = FormBorderStyle.FixedDialog;
-        MinimizeBox = MaximizeBox = ShowInTaskbar = false;
         var coding = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 28 };
         coding.Controls.AddRange(new Control[] { _levels, _effects, _dummy });
-        var page = new Panel { Dock = DockStyle.Fill, Padding = new Padding(10) };
-        page.Controls.Add(coding);
-        page.Controls.Add(_output);
-        page.Controls.Add(new Label { Text = "Output file:", Dock = DockStyle.Top, Height = 20 });
-        page.Controls.Add(_input);
-        page.Controls.Add(new Label { Text = inputText, Dock = DockStyle.Top, Height = 20 });
-        var tie = new Button { Text = "Tie Draws", Width = 80 };
-        var close = new Button { Text = "Close", Width = 80, DialogResult = DialogResult.Cancel };
-        var help = new Button { Text = "Help", Width = 80 };
-        var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-        buttons.Controls.AddRange(new Control[] { help, close, tie });
-        Controls.Add(page);
-        Controls.Add(buttons);
-        AcceptButton = tie;
-        CancelButton = close;
+        AddField(null, coding);
+        AddField("Output file:", _output);
+        AddField(inputText, _input);
         _input.FileNameChanged += f => _output.Text = f.Length > 0 ? Path.Combine(Path.GetDirectoryName(f) ?? string.Empty, Path.GetFileNameWithoutExtension(f) + "_tied.csv") : string.Empty;
-        tie.Click += Tie_Click;
-        help.Click += (s, e) => OnHelpRequested(new HelpEventArgs(MousePosition));
     }
 
     /// <summary>The attributes and constraints of the project; <paramref name="report"/> receives the report.</summary>
@@ -73,7 +54,7 @@ public class TieDrawsForm : Form
     protected virtual void TieFile(DrawTying tying, string input, string output, CultureInfo culture, bool dummyCoding) =>
         tying.TieCsvFile(input, output, culture, !_levels.Checked, dummyCoding);
 
-    private void Tie_Click(object sender, EventArgs e)
+    protected override void Act()
     {
         string error = (_constraints?.ConstraintCount ?? 0) == 0 ? "The project has no constraints to impose."
             : !_input.IsValid || _output.Text.Trim().Length == 0 ? "Please choose an existing input file and an output file." : null;

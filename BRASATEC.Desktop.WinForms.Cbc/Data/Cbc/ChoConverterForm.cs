@@ -8,42 +8,23 @@ using BRASATEC.Desktop.WinForms.Application;
 namespace BRASATEC.Desktop.WinForms.Data.Cbc;
 
 /// <summary>Dialog asking for a CHO file and an output file, then converting one into the other.</summary>
-public abstract class ChoConverterForm : Form
+public abstract class ChoConverterForm : FileToolForm
 {
     private readonly FileBrowser _input = new() { Dock = DockStyle.Top, Height = 24, FileFilter = "Choice files (*.cho)|*.cho" };
     private readonly TextBox _output = new() { Dock = DockStyle.Fill };
     private readonly string _extension;
 
-    protected ChoConverterForm(string title, string extension)
+    protected ChoConverterForm(string title, string extension) : base(title, new Size(520, 170), "Convert")
     {
         _extension = extension;
-        Text = title;
-        ClientSize = new Size(520, 170);
-        StartPosition = FormStartPosition.CenterParent;
-        FormBorderStyle = FormBorderStyle.FixedDialog;
-        MinimizeBox = MaximizeBox = ShowInTaskbar = false;
         var browse = new Button { Text = "Browse...", Dock = DockStyle.Right, Width = 80 };
         var outputRow = new Panel { Dock = DockStyle.Top, Height = 24 };
         outputRow.Controls.Add(_output);
         outputRow.Controls.Add(browse);
-        var page = new Panel { Dock = DockStyle.Fill, Padding = new Padding(10) };
-        page.Controls.Add(outputRow);
-        page.Controls.Add(new Label { Text = $"Output file (*{extension}):", Dock = DockStyle.Top, Height = 20 });
-        page.Controls.Add(_input);
-        page.Controls.Add(new Label { Text = "CHO file to convert:", Dock = DockStyle.Top, Height = 20 });
-        var convert = new Button { Text = "Convert", Width = 80 };
-        var close = new Button { Text = "Close", Width = 80, DialogResult = DialogResult.Cancel };
-        var help = new Button { Text = "Help", Width = 80 };
-        var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-        buttons.Controls.AddRange(new Control[] { help, close, convert });
-        Controls.Add(page);
-        Controls.Add(buttons);
-        AcceptButton = convert;
-        CancelButton = close;
+        AddField($"Output file (*{extension}):", outputRow);
+        AddField("CHO file to convert:", _input);
         _input.FileNameChanged += f => _output.Text = f.Length > 0 ? Path.ChangeExtension(f, extension) : string.Empty;
         browse.Click += Browse_Click;
-        convert.Click += Convert_Click;
-        help.Click += (s, e) => OnHelpRequested(new HelpEventArgs(MousePosition));
     }
 
     /// <summary>Raised with the conversion report.</summary>
@@ -65,7 +46,7 @@ public abstract class ChoConverterForm : Form
         }
     }
 
-    private void Convert_Click(object sender, EventArgs e)
+    protected override void Act()
     {
         if (!_input.IsValid || _output.Text.Trim().Length == 0)
         {
