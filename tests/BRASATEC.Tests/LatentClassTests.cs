@@ -2,8 +2,10 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using BRASATEC.Analysis.Build.Cbc.Legacy;
 using BRASATEC.Analysis.Cbc.LatentClass;
 using BRASATEC.Data.Cbc.Abstractions;
@@ -12,6 +14,7 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Cbc.DataFileInfo;
 using BRASATEC.Desktop.Data.Cbc.LatentClass.Project;
 using BRASATEC.Desktop.Licensing.LicenseManager;
+using BRASATEC.Desktop.WinForms.LatentClass.App;
 using BRASATEC.Shared.OperationResult;
 using Prism.Events;
 using Xunit;
@@ -151,6 +154,26 @@ namespace BRASATEC.Tests
             Assert.Equal("Respondent,Brand: Level 1,Brand: Level 2,Brand: Level 3,Colour: Level 1,Colour: Level 2,Colour: Level 3",
                 File.ReadLines(Path.Combine(_dir, "study_2_groups_individual_utilities.csv")).First());
             Assert.True(File.Exists(Path.Combine(_dir, "study Utility layout.labels")));
+        }
+
+        [Fact]
+        public void ClosingAChangedProjectWithYesSavesItAndStopsTheTimers()
+        {
+            var file = Project(4).GetProjectFileName();
+            var form = new ProjectForm();
+            form.OpenProject(file);
+            form.Show();
+            Application.DoEvents();
+            T Field<T>(string name) => (T)typeof(ProjectForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Field<ILClassProject>("_project").SetNotes("changed");
+            using (var answer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            {
+                answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Text == "Save Project").ToList().ForEach(f => f.DialogResult = DialogResult.Yes);
+                form.Close();
+            }
+            Assert.True(form.IsDisposed);
+            Assert.False(Field<System.Windows.Forms.Timer>("_timerUpdate").Enabled || Field<System.Windows.Forms.Timer>("_timerQueryError").Enabled);
+            Assert.Contains("changed", File.ReadAllText(file));
         }
 
         [Fact]

@@ -110,6 +110,17 @@ namespace BRASATEC.Desktop.WinForms.LatentClass.App
             HelpRequested += (s, h) => App.ShowHelpTopic(_tabs.SelectedTab?.Name, this);
         }
 
+        /// <summary>The timers stop with the window, so no tick reaches a closed form.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _timerUpdate.Dispose();
+                _timerQueryError.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private static ToolStripMenuItem MatchOnly(string text) => new ToolStripMenuItem(text) { MergeAction = MergeAction.MatchOnly };
 
         private static ToolStripMenuItem Insert(string text, int index, EventHandler click, Keys keys = Keys.None)
