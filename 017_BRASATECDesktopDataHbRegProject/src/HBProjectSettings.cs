@@ -352,16 +352,18 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
         {
             add
             {
-                // A subscriber is attached to both this object and the alpha matrix, so it also
-                // hears about edits made inside the matrix. The remove accessor must mirror this,
-                // or a handler stays attached to the matrix.
+                // A subscriber is attached to this object, the alpha matrix and the prior covariance
+                // matrix, so it also hears about edits made inside the matrices. The remove accessor
+                // must mirror this, or a handler stays attached to a matrix.
                 eventDirtyChanged += value;
                 ((ISupportDirtyEvents)oAlphaMatrix).DirtyChanged += value;
+                ((ISupportDirtyEvents)oPriorCovarianceMatrix).DirtyChanged += value;
             }
             remove
             {
                 eventDirtyChanged -= value;
                 ((ISupportDirtyEvents)oAlphaMatrix).DirtyChanged -= value;
+                ((ISupportDirtyEvents)oPriorCovarianceMatrix).DirtyChanged -= value;
             }
         }
 

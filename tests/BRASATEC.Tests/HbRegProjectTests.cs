@@ -130,6 +130,24 @@ namespace BRASATEC.Tests
         }
 
         [Fact]
+        public void EditedPriorCovarianceMatrixMarksTheProjectDirtyAndIsSaved()
+        {
+            var project = HBRegProject.Create(WriteData(4), null, null, null, _settings);
+            int dv = project.VariableInfo.GetVariableIndex("Liking");
+            project.VariableInfo.SetVariableType(dv, HbRegVariableType.Dependent);
+            var model = project.ModelManager.GetModel(dv, project.VariableInfo, false);
+            model.Settings.UsePriorCovarianceMatrix = true;
+            project.Save();
+            Assert.False(project.IsDirty);
+            model.Settings.PriorCovarianceMatrixInfo.SetPriorCovarianceMatrix(new[,] { { 2.0, 0.5 }, { 0.5, 3.0 } });
+            Assert.True(project.IsDirty);
+            project.Save();
+
+            var opened = HBRegProject.OpenProject(Path.Combine(_dir, "data.hbreg"), null, null, _settings);
+            Assert.Equal(new[,] { { 2.0, 0.5 }, { 0.5, 3.0 } }, opened.ModelManager.GetModel(dv, opened.VariableInfo, false).Settings.PriorCovarianceMatrixInfo.GetPriorCovarianceMatrix());
+        }
+
+        [Fact]
         public async Task DemonstrationEstimatesOnlyFiftyRespondents()
         {
             var project = HBRegProject.Create(WriteData(60), null, null, null, _settings);
