@@ -21,7 +21,8 @@ namespace BRASATEC.Analysis.Build.Cbc.Legacy
     ///   int32 magic 0x46434243 ("CBCF"), int32 version 1, int32 respondentCount (set by EndBuild),
     ///   int32 n + n bytes engine settings (n = 0 without),
     ///   int32 variableCoding, int32 noneOption, int32 responseType, int32 respondentOptions, bool useCovariates,
-    ///   int32 attributes, each: string label, int32 levels, int32 coding (AttributeCodingMethod);
+    ///   int32 attributes, each: string label, int32 levels, int32 coding (AttributeCodingMethod),
+    ///     then per level: string label, double value;
     ///   int32 interactions, each: int32 attribute1, int32 attribute2;
     ///   int32 parameters P, each: string label; bool hasNone (the last parameter is the none);
     ///   per respondent: string id, double weight, int32 covariates + doubles, int32 sets, each:
@@ -60,6 +61,11 @@ namespace BRASATEC.Analysis.Build.Cbc.Legacy
                 _writer.Write(model[a].Label ?? string.Empty);
                 _writer.Write(model[a].Count);
                 _writer.Write((int)model.AttributeCodingMethods[a]);
+                for (int l = 0; l < model[a].Count; l++)
+                {
+                    _writer.Write(model[a][l].Label ?? string.Empty);
+                    _writer.Write(model[a][l].Value);
+                }
             }
             _writer.Write(model.Interactions.Count);
             foreach (var i in model.Interactions)

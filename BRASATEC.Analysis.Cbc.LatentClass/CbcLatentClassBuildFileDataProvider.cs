@@ -31,8 +31,13 @@ namespace BRASATEC.Analysis.Cbc.LatentClass
             for (int a = 0; a < attributes; a++)
             {
                 _reader.ReadString();
+                int levels = _reader.ReadInt32();
                 _reader.ReadInt32();
-                _reader.ReadInt32();
+                for (int l = 0; l < levels; l++)
+                {
+                    _reader.ReadString();
+                    _reader.ReadDouble();
+                }
             }
             int interactions = _reader.ReadInt32();
             _reader.ReadBytes(interactions * 8);

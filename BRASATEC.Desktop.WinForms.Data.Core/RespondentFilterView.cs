@@ -70,7 +70,7 @@ public class RespondentFilterView : UserControl
             var comparator = RespondentFilterComparator.Equal;
             double value = 0;
             _filters.GetRespondentFilter(i, ref variable, ref comparator, ref value);
-            string label = variable >= 1 && variable <= count ? _variables.GetVariableLabel(variable - 1) : $"(variable {variable})";
+            string label = variable >= 0 && variable < count ? _variables.GetVariableLabel(variable) : $"(variable {variable})";
             _list.Items.Add(new ListViewItem(new[] { label, Comparators.First(c => c.Value == comparator).Text, value.ToString(CultureInfo.CurrentCulture) }));
         }
         _list.EndUpdate();
@@ -90,7 +90,7 @@ public class RespondentFilterView : UserControl
             MessageBox.Show(this, "Please enter a number to compare with.", "Respondent filter", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return;
         }
-        _filters.AddRespondentFilter(_variable.SelectedIndex + 1, Comparators[_comparator.SelectedIndex].Value, value);
+        _filters.AddRespondentFilter(_variable.SelectedIndex, Comparators[_comparator.SelectedIndex].Value, value);
         RefreshFilters();
     }
 

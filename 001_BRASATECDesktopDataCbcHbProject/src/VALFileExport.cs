@@ -16,12 +16,12 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
         {
             int numAttributes = project.AttributeModel.Count;
 
-            // The data file is read only when at least one attribute is linear, because only
-            // linear attributes need the observed range.
+            // The data file is read only when at least one attribute is linear or user-specified,
+            // because only those attributes need the observed range.
             bool bFoundStd = false;
             for (int n = 0; n < numAttributes && !bFoundStd; ++n)
             {
-                if (project.AttributeModel.AttributeCodingMethods[n] == AttributeCodingMethod.Linear)
+                if (project.AttributeModel.AttributeCodingMethods[n] == AttributeCodingMethod.Linear || project.AttributeModel.AttributeCodingMethods[n] == AttributeCodingMethod.UserItem)
                     bFoundStd = true;
             }
 
@@ -57,7 +57,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                                 for (int n = 0; n < respondent.Tasks[t].NumAttributes; ++n)
                                 {
                                     // Index n in a concept must match attribute n of the model.
-                                    if (project.AttributeModel.AttributeCodingMethods[n] == AttributeCodingMethod.Linear)
+                                    if (project.AttributeModel.AttributeCodingMethods[n] == AttributeCodingMethod.Linear || project.AttributeModel.AttributeCodingMethods[n] == AttributeCodingMethod.UserItem)
                                     {
                                         minValue[n] = Math.Min(minValue[n], respondent.Tasks[t].Concepts[nCon][n]);
                                         maxValue[n] = Math.Max(maxValue[n], respondent.Tasks[t].Concepts[nCon][n]);
@@ -84,10 +84,11 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                 {
                     case AttributeCodingMethod.Effects:
                     case AttributeCodingMethod.DummyFromFirstLevel:
+                    case AttributeCodingMethod.Exclude:
                         values = new double[project.AttributeModel[n].Count];
                         for (int m = 0; m < project.AttributeModel[n].Count; ++m)
                         {
-                            // Effects and dummy coding write the ordinals 1..Count, not the stored
+                            // Effects, dummy and excluded write the ordinals 1..Count, not the stored
                             // level values.
                             values[m] = m + 1;
                         }
@@ -100,8 +101,9 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                         }
                         break;
                     case AttributeCodingMethod.Linear:
-                        // A linear attribute always writes two values: the minimum and the maximum
-                        // seen in the data.
+                    case AttributeCodingMethod.UserItem:
+                        // A linear or user-specified attribute always writes two values: the minimum
+                        // and the maximum seen in the data.
                         values = new double[2];
                         values[0] = minValue[n];
                         values[1] = maxValue[n];

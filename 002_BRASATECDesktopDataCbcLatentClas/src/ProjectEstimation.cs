@@ -197,24 +197,22 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                 switch (comparison)
                                 {
                                     case RespondentFilterComparator.EqualTo:
-                                        // Filter demographic indices are 1-based while the label
-                                        // array is 0-based, hence the minus one.
-                                        buildReportGridData.Write(string.Format("{0} = {1}",demoLabels[demographicIndex-1], comparisonValue));
+                                        buildReportGridData.Write(string.Format("{0} = {1}",demoLabels[demographicIndex], comparisonValue));
                                         break;
                                     case RespondentFilterComparator.NotEqualTo:
-                                        buildReportGridData.Write(string.Format("{0} != {1}",demoLabels[demographicIndex - 1], comparisonValue));
+                                        buildReportGridData.Write(string.Format("{0} != {1}",demoLabels[demographicIndex], comparisonValue));
                                         break;
                                     case RespondentFilterComparator.GreaterThan:
-                                        buildReportGridData.Write(string.Format("{0} > {1}",demoLabels[demographicIndex - 1], comparisonValue));
+                                        buildReportGridData.Write(string.Format("{0} > {1}",demoLabels[demographicIndex], comparisonValue));
                                         break;
                                     case RespondentFilterComparator.GreaterThanOrEqualTo:
-                                        buildReportGridData.Write(string.Format("{0} >= {1}",demoLabels[demographicIndex - 1], comparisonValue));
+                                        buildReportGridData.Write(string.Format("{0} >= {1}",demoLabels[demographicIndex], comparisonValue));
                                         break;
                                     case RespondentFilterComparator.LessThan:
-                                        buildReportGridData.Write(string.Format("{0} < {1}",demoLabels[demographicIndex - 1], comparisonValue));
+                                        buildReportGridData.Write(string.Format("{0} < {1}",demoLabels[demographicIndex], comparisonValue));
                                         break;
                                     case RespondentFilterComparator.LessThanOrEqualTo:
-                                        buildReportGridData.Write(string.Format("{0} <= {1}",demoLabels[demographicIndex - 1], comparisonValue));
+                                        buildReportGridData.Write(string.Format("{0} <= {1}",demoLabels[demographicIndex], comparisonValue));
                                         break;
                                 }
                                 buildReportGridData.LineFeed();

@@ -5,7 +5,7 @@ namespace BRASATEC.Desktop.Data.RespondentFilterInfo
 {
     /// <summary>
     /// Filters that keep a respondent in a build by comparing demographic values. Variables are
-    /// 1-based demographic indices; all valid filters must pass.
+    /// 0-based demographic indices; all valid filters must pass.
     /// </summary>
     public interface IRespondentFilterInfo
     {

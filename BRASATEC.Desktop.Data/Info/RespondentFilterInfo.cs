@@ -40,7 +40,7 @@ namespace BRASATEC.Desktop.Data.RespondentFilterInfo
         public bool IsFilterValid(int index)
         {
             var filter = _filters[index];
-            return filter.Variable >= 1 && Enum.IsDefined(typeof(RespondentFilterComparator), filter.Comparator) && !double.IsNaN(filter.Value);
+            return filter.Variable >= 0 && Enum.IsDefined(typeof(RespondentFilterComparator), filter.Comparator) && !double.IsNaN(filter.Value);
         }
 
         public void GetRespondentFilter(int index, ref int variable, ref RespondentFilterComparator comparator, ref double value)
@@ -68,7 +68,7 @@ namespace BRASATEC.Desktop.Data.RespondentFilterInfo
         {
             for (int i = 0; i < _filters.Count; i++)
             {
-                if (IsFilterValid(i) && !Passes(demographics[_filters[i].Variable - 1], _filters[i]))
+                if (IsFilterValid(i) && !Passes(demographics[_filters[i].Variable], _filters[i]))
                 {
                     return false;
                 }
@@ -103,9 +103,8 @@ namespace BRASATEC.Desktop.Data.RespondentFilterInfo
         }
 
         /// <summary>
-        /// Lists the valid filters, one a line, naming each variable by its label. With
-        /// <paramref name="shouldAdjust"/> the 1-based filter variable is turned into the
-        /// adapter's 0-based index; without it the number is used as it is.
+        /// Lists the valid filters, one a line, naming each variable by its label. A variable
+        /// without a label is numbered from 1 with <paramref name="shouldAdjust"/>, else from 0.
         /// </summary>
         public string GetFilterSummary(bool shouldAdjust, DemographicVariableInfoAdapter variables)
         {
@@ -119,8 +118,7 @@ namespace BRASATEC.Desktop.Data.RespondentFilterInfo
                 if (IsFilterValid(i))
                 {
                     var filter = _filters[i];
-                    int index = shouldAdjust ? filter.Variable - 1 : filter.Variable;
-                    string label = variables != null && index >= 0 && index < variables.VariableCount ? variables.GetVariableLabel(index) : "Variable " + filter.Variable;
+                    string label = variables != null && filter.Variable < variables.VariableCount ? variables.GetVariableLabel(filter.Variable) : "Variable " + (shouldAdjust ? filter.Variable + 1 : filter.Variable);
                     sb.AppendLine().AppendFormat("  {0} {1} {2}", label, Symbol(filter.Comparator), filter.Value);
                 }
             }

@@ -2,7 +2,7 @@ using BRASATEC.Data.RespondentFilters.Abstractions;
 
 namespace BRASATEC.Desktop.Data.RespondentFilterInfo
 {
-    /// <summary>One stored respondent filter: demographic variable (1-based), comparison, value.</summary>
+    /// <summary>One stored respondent filter: demographic variable (0-based), comparison, value.</summary>
     public class RespondentFilterItem
     {
         public int Variable { get; set; }

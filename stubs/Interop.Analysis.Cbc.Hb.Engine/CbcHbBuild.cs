@@ -25,7 +25,7 @@ namespace Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine
 
         public readonly CbcHbSettings Settings;
         public readonly int Coding;
-        public readonly (string Label, int Levels, AttributeCodingMethod Coding)[] Attributes;
+        public readonly (string Label, int Levels, AttributeCodingMethod Coding, (string Label, double Value)[] Level)[] Attributes;
         public readonly (int A1, int A2)[] Interactions;
         public readonly string[] Labels;
         public readonly bool HasNone;
@@ -45,7 +45,8 @@ namespace Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine
                 r.ReadInt32();
                 r.ReadBoolean();
                 Settings = new CbcHbSettings(settings, Coding == 0 || Coding == 1);
-                Attributes = Enumerable.Range(0, r.ReadInt32()).Select(_ => (r.ReadString(), r.ReadInt32(), (AttributeCodingMethod)r.ReadInt32())).ToArray();
+                Attributes = Enumerable.Range(0, r.ReadInt32()).Select(_ => (r.ReadString(), r.ReadInt32(), (AttributeCodingMethod)r.ReadInt32()))
+                    .Select(a => (a.Item1, a.Item2, a.Item3, Enumerable.Range(0, a.Item2).Select(__ => (r.ReadString(), r.ReadDouble())).ToArray())).ToArray();
                 Interactions = Enumerable.Range(0, r.ReadInt32()).Select(_ => (r.ReadInt32(), r.ReadInt32())).ToArray();
                 Labels = Enumerable.Range(0, r.ReadInt32()).Select(_ => r.ReadString()).ToArray();
                 HasNone = r.ReadBoolean();
@@ -121,7 +122,7 @@ namespace Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine
                 Array.Copy(code, 0, map, at, code.Length);
                 rows.Add((label, map));
             }
-            string Name(int a, int j) => IsCategorical(a) ? $"{Attributes[a].Label}: Level {j + 1}" : Attributes[a].Label;
+            string Name(int a, int j) => IsCategorical(a) ? $"{Attributes[a].Label}: {Attributes[a].Level[j].Label}" : Attributes[a].Label;
             for (int a = 0; a < Attributes.Length; a++)
             {
                 var codes = LevelCodes(a);

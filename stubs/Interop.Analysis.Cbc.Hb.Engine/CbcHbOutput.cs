@@ -152,10 +152,10 @@ namespace Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine
             var model = new AttributeModel();
             for (int a = 0; a < _build.Attributes.Length; a++)
             {
-                var (label, levels, coding) = _build.Attributes[a];
+                var (label, levels, coding, level) = _build.Attributes[a];
                 var attribute = new Attribute(label);
                 for (int j = 0; j < levels; j++)
-                    attribute.Add(new AttributeLevel($"Level {j + 1}", j + 1));
+                    attribute.Add(new AttributeLevel(level[j].Label, level[j].Value));
                 model.Add(attribute);
                 model.AttributeCodingMethods[a] = _build.IsCategorical(a) ? AttributeCodingMethod.PartWorth
                     : coding == AttributeCodingMethod.Exclude || coding == AttributeCodingMethod.UserItem ? coding : AttributeCodingMethod.Linear;

@@ -5,11 +5,13 @@ using System.IO;
 using System.Linq;
 using BRASATEC.Analysis.LegacyHb;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
+using BRASATEC.Data.RespondentFilters.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Cbc.Hb.Project;
 using BRASATEC.Desktop.Legacy.Licensing;
 using BRASATEC.Desktop.Licensing.LicenseManager;
 using BRASATEC.Desktop.WinForms.Application;
+using BRASATEC.Desktop.WinForms.CbcHb.App;
 using BRASATEC.Files.Readers.Conjoint.LegacyVal;
 using BRASATEC.Shared.OperationResult;
 using Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine;
@@ -62,6 +64,9 @@ namespace BRASATEC.Tests
             var project = CBCHBProject.CreateFromSingleCSV(DataFile(6), null, null, settings, null);
             project.BurnInIterations = 400;
             project.SavedDraws = 400;
+            string[] brands = { "Red", "Green", "Blue" };
+            for (int l = 0; l < 3; l++)
+                project.AttributeModel[0][l].Label = brands[l];
             Assert.True(project.Save());
             var file = project.GetProjectFileName();
             Assert.Equal(400, CBCHBProject.OpenProject(file, null, settings, null).SavedDraws);
@@ -74,11 +79,31 @@ namespace BRASATEC.Tests
             var rows = File.ReadAllLines(name + "_utilities.csv").Select(l => l.Split(',')).ToArray();
             Assert.Equal(new[] { "1", "2", "3", "4", "5" }, rows.Skip(1).Select(r => r[0])); // the 6th is left out
             double Mean(string label) => rows.Skip(1).Average(r => double.Parse(r[Array.IndexOf(rows[0], label)], Inv));
-            Assert.True(Mean("Brand: Level 1") > Mean("Brand: Level 2") && Mean("Brand: Level 2") > Mean("Brand: Level 3"));
+            Assert.True(Mean("Brand: Red") > Mean("Brand: Green") && Mean("Brand: Green") > Mean("Brand: Blue"));
             Assert.True(Mean("Price: Level 1") > Mean("Price: Level 2"));
             Assert.Contains("Demonstration mode is limited to 5 respondents", File.ReadAllText(name + ".log"));
             Assert.StartsWith("5 ", File.ReadAllLines(name + ".restart")[0]);
             Assert.All(new[] { ".hbu", "_stddev.csv", "_layout.labels", "_alpha.csv", "_summary.txt" }, s => Assert.True(File.Exists(name + s), s));
+            Assert.All(brands, b => Assert.Contains(b, File.ReadAllText(name + "_layout.labels")));
+        }
+
+        [Fact]
+        public void AutomationFilterOnTheFirstDemographicKeepsTheMatchingRespondents()
+        {
+            var cho = Path.Combine(_dir, "auto.cho");
+            File.WriteAllLines(cho, new[] { 1, 2, 3 }.SelectMany(r => new[] { $"{r} 1 2 3 0", $"{r}" }
+                .Concat(Enumerable.Range(0, 3).SelectMany(t => new[] { "2 1", "1 2", "2 1", $"{(t + r) % 2 + 1}" }))));
+            string results = null;
+            var automation = Automation.CreateProjectFromLegacyCho(cho, ref results);
+            automation.SetUseRespondentFilter(true);
+            automation.AddRespondentFilter(0, RespondentFilterComparator.GreaterThanOrEqual, 2);
+            var file = Path.Combine(_dir, "auto.cbchb");
+            Assert.True(automation.SaveAs(file));
+
+            var result = Automation.EstimateProject(file, null, null, null);
+
+            Assert.True(result.Status == OperationResultStatus.Success, result.Message);
+            Assert.Equal(new[] { "2", "3" }, File.ReadAllLines(Path.Combine(_dir, "auto_utilities.csv")).Skip(1).Select(l => l.Split(',')[0]));
         }
 
         [Fact]
@@ -125,6 +150,23 @@ namespace BRASATEC.Tests
             Assert.Equal(new[] { "Brand", "Price" }, val.AttributeLabels);
             Assert.Equal(new double[] { 1, 2, 3 }, val.LevelValues[0]);
             Assert.Equal(new double[] { 1, 2 }, val.LevelValues[1]);
+        }
+
+        [Fact]
+        public void ValExportWritesUserSpecifiedAndExcludedAttributes()
+        {
+            var file = Path.Combine(_dir, "three.csv");
+            File.WriteAllLines(file, new[] { "Respondent,Task,Concept,Brand,Size,Price,Response", "1,1,1,1,2,3,1", "1,1,2,2,4,1,0", "1,2,1,3,3,2,0", "1,2,2,1,1,3,1" });
+            var project = CBCHBProject.CreateFromSingleCSV(file, null, null, new Settings(), null);
+            var codings = project.AttributeModel.AttributeCodingMethods;
+            (codings[0], codings[1], codings[2]) = (AttributeCodingMethod.Exclude, AttributeCodingMethod.UserItem, AttributeCodingMethod.Linear);
+
+            project.CreateVALFile(new StatusStripEx(), null);
+
+            var val = new LegacyLevelValuesFileReader(Path.ChangeExtension(project.GetProjectFileName(), ".val"));
+            Assert.Equal(new double[] { 1, 2, 3 }, val.LevelValues[0]);
+            Assert.Equal(new double[] { 1, 4 }, val.LevelValues[1]);
+            Assert.Equal(new double[] { 1, 3 }, val.LevelValues[2]);
         }
     }
 }

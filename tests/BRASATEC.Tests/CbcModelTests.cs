@@ -177,6 +177,7 @@ namespace BRASATEC.Tests
                 Assert.False(br.ReadBoolean());
                 Assert.Equal(1, br.ReadInt32());
                 Assert.Equal(("Attribute 1", 3, (int)AttributeCodingMethod.PartWorth), (br.ReadString(), br.ReadInt32(), br.ReadInt32()));
+                Assert.Equal(new[] { ("Level 1", 1.0), ("Level 2", 2.0), ("Level 3", 3.0) }, Enumerable.Range(0, 3).Select(_ => (br.ReadString(), br.ReadDouble())));
                 Assert.Equal(0, br.ReadInt32());
                 Assert.Equal(3, br.ReadInt32());
                 Assert.Equal(new[] { "Attribute 1: Level 1", "Attribute 1: Level 2", "None" }, new[] { br.ReadString(), br.ReadString(), br.ReadString() });

@@ -78,9 +78,9 @@ namespace BRASATEC.Tests
         public void RespondentQualifiesWhenEveryValidFilterPasses()
         {
             var filters = new FilterInfo { Enabled = true };
-            filters.AddRespondentFilter(1, RespondentFilterComparator.GreaterThanOrEqual, 2);
-            filters.AddRespondentFilter(2, RespondentFilterComparator.NotEqual, 5);
-            filters.AddRespondentFilter(0, RespondentFilterComparator.Equal, 1);
+            filters.AddRespondentFilter(0, RespondentFilterComparator.GreaterThanOrEqual, 2);
+            filters.AddRespondentFilter(1, RespondentFilterComparator.NotEqual, 5);
+            filters.AddRespondentFilter(-1, RespondentFilterComparator.Equal, 1);
             Assert.True(filters.IsQualified(new[] { 2.0, 4 }));
             Assert.False(filters.IsQualified(new[] { 2.0, 5 }));
             Assert.False(filters.IsQualified(new[] { 1.0, 4 }));

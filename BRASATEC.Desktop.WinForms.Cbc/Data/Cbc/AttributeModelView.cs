@@ -2,10 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Desktop.Application.Conjoint.Attributes;
+using BRASATEC.Extensions.Core;
 using Prism.Events;
 
 namespace BRASATEC.Desktop.WinForms.Data.Cbc;
@@ -118,8 +118,7 @@ public class AttributeModelView : UserControl
         ShowLevels();
     }
 
-    private static string CodingText(AttributeCodingMethod coding) =>
-        typeof(AttributeCodingMethod).GetField(coding.ToString())?.GetCustomAttribute<DescriptionAttribute>()?.Description ?? coding.ToString();
+    private static string CodingText(AttributeCodingMethod coding) => coding.ToDescription();
 
     private static DataGridView Grid() => new()
     {
