@@ -249,10 +249,15 @@ namespace BRASATEC.Desktop.WinForms.Application
 
         public void ShowHelpTopic(string topic) => ShowHelpTopic(topic, null);
 
-        /// <summary>Opens the help file at the topic (the base topic when null), owned by <paramref name="owner"/> or the main window.</summary>
+        /// <summary>Opens the help file at the topic (the base topic when null), owned by <paramref name="owner"/> or the main window;
+        /// says so when the help file is not installed.</summary>
         public void ShowHelpTopic(string topic, Control owner)
         {
-            Help.ShowHelp(owner ?? MainForm, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, HelpFile ?? string.Empty), HelpNavigator.Topic, topic ?? HelpBaseTopic);
+            var help = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, HelpFile ?? string.Empty);
+            if (!File.Exists(help))
+                MessageBox.Show(owner ?? MainForm, $"The help file '{help}' is not installed.", ShortName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+                Help.ShowHelp(owner ?? MainForm, help, HelpNavigator.Topic, topic ?? HelpBaseTopic);
         }
     }
 }

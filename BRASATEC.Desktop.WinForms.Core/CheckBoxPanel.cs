@@ -32,7 +32,7 @@ public class CheckBoxPanel : Panel
     /// <summary>Shows the collapse glyph; clicking the header then opens or closes the panel.</summary>
     public bool ShowClose { get; set; } = true;
 
-    /// <summary>Draws no caption bar and moves the check box right by <see cref="IndentedHeaderOffset"/>.</summary>
+    /// <summary>Draws no caption bar (only the collapse glyph) and moves the check box right by <see cref="IndentedHeaderOffset"/>.</summary>
     public bool IndentedHeader { get => _indented; set { _indented = value; PlaceCheck(); } }
 
     public int IndentedHeaderOffset { get => _offset; set { _offset = value; PlaceCheck(); } }
@@ -52,6 +52,12 @@ public class CheckBoxPanel : Panel
         }
     }
 
+    /// <summary>While closed the children keep their open layout below the header, so none of them covers it.</summary>
+    public override Rectangle DisplayRectangle
+    {
+        get { var r = base.DisplayRectangle; if (_closed) { r.Height = _openHeight - Padding.Vertical; } return r; }
+    }
+
     private void PlaceCheck()
     {
         _check.Left = _indented ? _offset : 4;
@@ -61,7 +67,7 @@ public class CheckBoxPanel : Panel
     protected override void OnPaint(PaintEventArgs e)
     {
         base.OnPaint(e);
-        if (!_indented) { GroupHeader.Draw(e.Graphics, Width, null, Font, ShowClose ? _closed : null, 0); }
+        GroupHeader.Draw(e.Graphics, Width, null, Font, ShowClose ? _closed : null, 0, !_indented);
     }
 
     protected override void OnMouseClick(MouseEventArgs e)

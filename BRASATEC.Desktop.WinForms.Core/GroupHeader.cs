@@ -7,11 +7,15 @@ namespace BRASATEC.Desktop.WinForms.Core;
 internal static class GroupHeader
 {
     /// <param name="closed">Null draws no collapse glyph.</param>
-    internal static void Draw(Graphics g, int width, string text, Font font, bool? closed, int textLeft)
+    /// <param name="caption">False draws no caption bar, only the text and the glyph.</param>
+    internal static void Draw(Graphics g, int width, string text, Font font, bool? closed, int textLeft, bool caption = true)
     {
         var bar = new Rectangle(0, 0, width, GroupPanel.HeaderHeight - 2);
-        g.FillRectangle(SystemBrushes.Control, bar);
-        g.DrawLine(SystemPens.ControlDark, 0, bar.Bottom, width, bar.Bottom);
+        if (caption)
+        {
+            g.FillRectangle(SystemBrushes.Control, bar);
+            g.DrawLine(SystemPens.ControlDark, 0, bar.Bottom, width, bar.Bottom);
+        }
         if (text != null)
         {
             using var bold = new Font(font, FontStyle.Bold);

@@ -33,6 +33,12 @@ public class GroupPanel : Panel
         }
     }
 
+    /// <summary>While closed the children keep their open layout below the caption bar, so none of them covers it.</summary>
+    public override Rectangle DisplayRectangle
+    {
+        get { var r = base.DisplayRectangle; if (_closed) { r.Height = _openHeight - Padding.Vertical; } return r; }
+    }
+
     public override string Text { get => base.Text; set { base.Text = value; Invalidate(); } }
 
     protected override void OnPaint(PaintEventArgs e)

@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using BRASATEC.Desktop.Legacy.Progress;
 using BRASATEC.Desktop.WinForms.Application;
+using BRASATEC.Desktop.WinForms.LatentClass.App;
 using Xunit;
 
 namespace BRASATEC.Tests
@@ -68,6 +71,31 @@ namespace BRASATEC.Tests
                 Assert.Equal(new[] { "a.p", "b.p", "c.p" }, seen);
                 Assert.Equal(new[] { "Succeeded", "Failed: broken", "Failed" }, form.Results);
             }
+        }
+
+        [Fact]
+        public void HelpAnswersThatTheHelpFileIsNotInstalled()
+        {
+            using var owner = new Form();
+            owner.Show();
+            string caption = null, message = null;
+            using var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var box = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (box == null)
+                    return;
+                timer.Stop();
+                caption = box.Text;
+                message = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                box.Close();
+            };
+            timer.Start();
+
+            CbcLatentClassApplication.Instance.ShowHelpTopic("Solutions", owner);
+
+            Assert.Equal("Latent Class", caption);
+            Assert.EndsWith("lclass.chm' is not installed.", message);
         }
     }
 }

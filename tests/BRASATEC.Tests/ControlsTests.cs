@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.WinForms.Core;
@@ -37,6 +39,26 @@ namespace BRASATEC.Tests
             Assert.Equal(System.Drawing.Color.Red, box.ForeColor);
             box.Text = "30";
             Assert.Equal(color, box.ForeColor);
+        }
+
+        [Fact]
+        public void ClosedGroupPanelOpensOnAHeaderClickWithABottomDockedChildInside()
+        {
+            using var form = new Form { ClientSize = new Size(300, 300) };
+            var panel = new GroupPanel { Text = "Covariates", Dock = DockStyle.Top, Height = 200 };
+            panel.Controls.Add(new Button { Text = "Refresh", Dock = DockStyle.Bottom, Height = 26 });
+            form.Controls.Add(panel);
+            form.Show();
+            panel.Closed = true;
+
+            // The click goes to whatever sits at the header point, as the mouse's would.
+            var header = new Point(panel.Width - 14, 9);
+            var target = panel.GetChildAtPoint(header) ?? panel;
+            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(target, new object[] { new MouseEventArgs(MouseButtons.Left, 1, header.X, header.Y, 0) });
+
+            Assert.False(panel.Closed);
+            Assert.Equal(200, panel.Height);
         }
 
         [Fact]
