@@ -1,14 +1,16 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace BRASATEC.Desktop.WinForms.Application
 {
     /// <summary>The program's main window and its menu: File, Edit, Analysis, Tools and Help. Project windows and views
-    /// merge their own menus into it (matched by text, placed by MergeIndex); Mono merges an active MDI child's menu itself.</summary>
+    /// merge their own menus into it (matched by text, placed by MergeIndex); the main window merges the active MDI child's menu.</summary>
     public class ApplicationMainForm : Form
     {
         private readonly ToolStripSeparator _recentStart = new ToolStripSeparator(), _recentEnd = new ToolStripSeparator();
+        private MenuStrip _merged;
 
         public ApplicationMainForm(MruManager mruManager, bool isMdiContainer)
         {
@@ -72,9 +74,29 @@ namespace BRASATEC.Desktop.WinForms.Application
             _recentEnd.Visible = files.Length > 0;
         }
 
-        /// <summary>Shows Edit, Analysis and Tools only while they hold items (merged ones come and go).</summary>
+        /// <summary>Mono merges the active child's menu on its own, but its revert keeps hidden an item that a child's item
+        /// replaced inside a menu, and its next merge then finds nothing to replace. So when the active child changes, or a
+        /// replacing item of its menu stayed unmerged, the main window reverts the merge and each menu's replacements
+        /// itself and merges the active child's menu again.</summary>
+        private void MergeMenus()
+        {
+            var child = ActiveMdiChild?.MainMenuStrip;
+            if (child == _merged && (child == null || !child.Items.OfType<ToolStripMenuItem>().Any(m => m.DropDownItems.OfType<ToolStripItem>().Any(i => i.MergeAction == MergeAction.Replace))))
+                return;
+            foreach (var strip in new[] { _merged, child })
+                if (strip != null)
+                    ToolStripManager.RevertMerge(MainMenuStrip, strip);
+            foreach (var menu in MainMenuStrip.Items.OfType<ToolStripMenuItem>())
+                ToolStripManager.RevertMerge(menu.DropDown, MainMenuStrip);
+            if ((_merged = child) != null)
+                ToolStripManager.Merge(child, MainMenuStrip);
+        }
+
+        /// <summary>Merges the active child's menu, then shows Edit, Analysis and Tools only while they hold items (merged
+        /// ones come and go).</summary>
         private void ShowMenus(object sender, EventArgs e)
         {
+            MergeMenus();
             foreach (var menu in new[] { MenuEdit, MenuAnalysis, MenuTools })
                 if (menu.Visible != menu.DropDownItems.Count > 0)
                     menu.Visible = menu.DropDownItems.Count > 0;

@@ -8,8 +8,8 @@ using System.Windows.Forms;
 namespace BRASATEC.Desktop.WinForms.Core;
 
 /// <summary>
-///  Lets a text box take only numbers: filters keys, shows out-of-range or unreadable text in the error colour and
-///  puts the default back when the box is left holding no number.
+///  Lets a text box take only numbers: filters keys, shows out-of-range text in the error colour and puts the last
+///  number back, selected for typing over, when an edit leaves the box holding no number.
 /// </summary>
 public class NumericTextBoxExtender : Component, IExtenderProvider
 {
@@ -36,6 +36,8 @@ public class NumericTextBoxExtender : Component, IExtenderProvider
         public Color ErrorColor { get; set; } = Color.Red;
 
         internal Color TextColor;
+
+        internal string Number;
     }
 
     private readonly Dictionary<TextBox, Settings> _boxes = new();
@@ -64,13 +66,11 @@ public class NumericTextBoxExtender : Component, IExtenderProvider
         {
             box.KeyPress += Box_KeyPress;
             box.TextChanged += Box_TextChanged;
-            box.Leave += Box_Leave;
         }
         else if (!enabled && settings.Enabled)
         {
             box.KeyPress -= Box_KeyPress;
             box.TextChanged -= Box_TextChanged;
-            box.Leave -= Box_Leave;
         }
         settings.Enabled = enabled;
         Mark(box);
@@ -105,15 +105,22 @@ public class NumericTextBoxExtender : Component, IExtenderProvider
             (settings.AllowDecimal && key == format.NumberDecimalSeparator) || (settings.AllowNegative && key == format.NegativeSign));
     }
 
-    private void Box_TextChanged(object sender, EventArgs e) => Mark((TextBox)sender);
-
-    private void Box_Leave(object sender, EventArgs e)
+    /// <summary>SetEnabled comes before the box's own TextChanged handlers are added, so they read the number put back.</summary>
+    private void Box_TextChanged(object sender, EventArgs e)
     {
         var box = (TextBox)sender;
-        if (!double.TryParse(box.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out _))
+        var settings = this[box];
+        if (settings.AllowDecimal ? double.TryParse(box.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out _)
+            : int.TryParse(box.Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out _))
         {
-            box.Text = this[box].Default.ToString(CultureInfo.CurrentCulture);
+            settings.Number = box.Text;
         }
+        else
+        {
+            box.Text = settings.Number;
+            box.SelectAll();
+        }
+        Mark(box);
     }
 
     private void Mark(TextBox box)

@@ -469,7 +469,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
             // 
             // menuItemToolsFixData
             // 
-            this.menuItemToolsFixData.MergeAction = System.Windows.Forms.MergeAction.MatchOnly;
+            this.menuItemToolsFixData.MergeAction = System.Windows.Forms.MergeAction.Replace;
             this.menuItemToolsFixData.Name = "menuItemToolsFixData";
             this.menuItemToolsFixData.Size = new System.Drawing.Size(217, 22);
             this.menuItemToolsFixData.Text = "Standardize / Center Data...";

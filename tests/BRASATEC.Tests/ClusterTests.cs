@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Cluster.Project;
 using BRASATEC.Desktop.Licensing.LicenseManager;
+using BRASATEC.Desktop.WinForms.Application;
 using BRASATEC.Desktop.WinForms.Cluster.App;
 using Prism.Events;
 using Xunit;
@@ -218,6 +220,53 @@ namespace BRASATEC.Tests
             var membership = Lines(project, "_membership.csv");
             Assert.Equal(("Case,2 Groups,3 Groups,4 Groups", 51), (membership[0], membership.Length));
             Assert.Contains("Demonstration mode is limited to 50 cases", string.Join("\n", Lines(project, ".log")));
+        }
+
+        [Fact]
+        public void AnEmptiedSettingsBoxLeavesTheProjectValueUntilANumberStandsThere()
+        {
+            var project = Saved(DataFile("study.csv", 12));
+            var kmeans = new KMeansSettingsView();
+            var ensemble = new EnsembleSettingsView();
+            kmeans.Initialize(project);
+            ensemble.Initialize(project);
+            var replications = (TextBox)kmeans.Controls.Find("textBoxNumReplications", true)[0];
+            var maxGroups = (TextBox)ensemble.Controls.Find("textBoxMaxGroups", true)[0];
+            int value = 0, groups = 0, d = 0;
+
+            replications.Text = "";
+            maxGroups.Text = "";
+            project.GetNumReplications(ref value, ref d, ref d, ref d);
+            project.GetMaxGroups(ref groups, ref d, ref d, ref d);
+            Assert.Equal((1, 5), (value, groups));
+
+            replications.Text = "7";
+            maxGroups.Text = "4";
+            project.GetNumReplications(ref value, ref d, ref d, ref d);
+            project.GetMaxGroups(ref groups, ref d, ref d, ref d);
+            Assert.Equal((7, 4), (value, groups));
+        }
+
+        [Fact]
+        public void ToolsOffersTheProjectsStandardizeItemWhileTheProjectIsActiveAndTheApplicationsAfter()
+        {
+            var file = Saved(DataFile("study.csv", 12)).GetProjectFileName();
+            using (var main = new ApplicationMainForm(new MruManager(8), true))
+            {
+                new AdditionalApplicationMenuItems().AddTo(main.MainMenuStrip);
+                var own = main.MenuTools.DropDownItems[0];
+                main.Show();
+                var form = new ProjectForm { MdiParent = main };
+                form.OpenProject(file);
+                form.Show();
+                System.Windows.Forms.Application.RaiseIdle(EventArgs.Empty);
+                var item = Assert.Single(main.MenuTools.DropDownItems.Cast<ToolStripItem>());
+                Assert.Same(((ToolStripMenuItem)form.MainMenuStrip.Items["menuItemTools"]).DropDown, item.Owner);
+
+                form.Close();
+                System.Windows.Forms.Application.RaiseIdle(EventArgs.Empty);
+                Assert.Same(own, Assert.Single(main.MenuTools.DropDownItems.Cast<ToolStripItem>()));
+            }
         }
     }
 }
