@@ -96,7 +96,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
             doc.Load(_projectFile);
 
             // The root element's name selects the schema version. An unrecognised name leaves
-            // Parameters empty and still returns true.
+            // Parameters empty and returns false.
             var projectType = doc.LastChild.Name;
 
             if (projectType == typeof(CBCHBProjectParams_v5_6_0).Name)
@@ -201,6 +201,10 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                 }
 
                 SetDirty();
+            }
+            else
+            {
+                return false;
             }
 
             return true;
@@ -991,9 +995,9 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
             var iTotalParameters = Parameters.AttributeModel.GetCodedParameterCount(Parameters.VariableCoding);
 
-            // The none parameter is counted whenever the data has a none option, regardless of
-            // EstimateNone. The prior matrix and alpha sizes are checked against this count.
-            if (Parameters.CBCData.GetNoneOption() != CbcChoiceTaskNoneOption.NoNone)
+            // The none parameter is counted only when the data has a none option and
+            // EstimateNone is set. The prior matrix and alpha sizes are checked against this count.
+            if (Parameters.EstimateNoneIfPresent && (Parameters.CBCData.GetNoneOption() != CbcChoiceTaskNoneOption.NoNone))
             {
                 iTotalParameters++;
             }
@@ -1081,8 +1085,8 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
                             Parameters.ConstraintList.GetLevelConstraint(i, out int iAttribute, out int iLevel, out int iValue);
 
-                            // This check uses > Count, so an index equal to Count passes it.
-                            if ((iAttribute < 0) || (iAttribute > Parameters.AttributeModel.Count))
+                            // This check uses >= Count, so an index equal to Count is rejected.
+                            if ((iAttribute < 0) || (iAttribute >= Parameters.AttributeModel.Count))
                             {
                                 list.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{i + 1} because the attribute does not exist.");
                             }
@@ -1105,7 +1109,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
                             Parameters.ConstraintList.GetLinearZeroConstraint(i, out int iAttribZero, out CbcConstraintComparator comp);
 
-                            if ((iAttribZero < 0) || (iAttribZero > Parameters.AttributeModel.Count))
+                            if ((iAttribZero < 0) || (iAttribZero >= Parameters.AttributeModel.Count))
                             {
                                 list.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{i + 1} because the attribute does not exist.");
                             }
@@ -1124,7 +1128,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
                             Parameters.ConstraintList.GetTwoLinearsConstraint(i, out int iAttrib1, out CbcConstraintComparator comp2, out int iAtrib2);
 
-                            if ((iAttrib1 < 0) || (iAttrib1 > Parameters.AttributeModel.Count) || (iAtrib2 < 0) || (iAtrib2 > Parameters.AttributeModel.Count))
+                            if ((iAttrib1 < 0) || (iAttrib1 >= Parameters.AttributeModel.Count) || (iAtrib2 < 0) || (iAtrib2 >= Parameters.AttributeModel.Count))
                             {
                                 list.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{i + 1} because one of the attributes does not exist.");
                             }
@@ -1283,7 +1287,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
         {
             var project = new CBCHBProject(eventAggregator);
 
-            // Load currently always returns true, so failures here surface only as exceptions.
+            // Load returns false for an unrecognised project format. Other failures surface as exceptions.
             if (!project.Load(strProjectFile, request))
             {
                 return null;
