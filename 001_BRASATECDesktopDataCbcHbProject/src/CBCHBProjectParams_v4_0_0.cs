@@ -278,10 +278,13 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                             var c = constraint as LevelConstraint;
                             // Attribute and level numbers in the saved file start at 1. The
                             // current model expects them to start at 0, so each is reduced by 1.
+                            // The target reads the constraint as first level greater than second
+                            // level, so LessThan is expressed by swapping the two levels.
+                            bool lessThan = c.Comparator == ConstraintComparator.LessThan;
                             ret.ConstraintList.AddLevelConstraint(
                                 c.Attribute - 1,
-                                c.Level1 - 1,
-                                c.Level2 - 1);
+                                (lessThan ? c.Level2 : c.Level1) - 1,
+                                (lessThan ? c.Level1 : c.Level2) - 1);
                         }
                         break;
 
