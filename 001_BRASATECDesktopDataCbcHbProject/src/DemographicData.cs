@@ -41,12 +41,8 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                     if (_cbcData.GetFileType() == DataFileTypes.Cho)
                     {
                         var result = ChoDemographicExtractor.RetrieveDemographicLabels(_cbcData.GetDataFile(), CancellationToken.None);
-                        // An empty or null result keeps the previous labels instead of clearing
-                        // them.
-                        if (result != null && result.Count() > 0)
-                        {
-                            _choDemographicLabels = result.ToList();
-                        }
+                        // An empty or null result clears the previous labels.
+                        _choDemographicLabels = result != null ? result.ToList() : new List<string>();
                     }
                     else
                     {
