@@ -270,75 +270,79 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     progress?.Report(new ProgressUpdate(0.0, "Preparing respondent data..."));
                     var dataInfo = project.DataInfo;
                     dataInfo.OpenDataFile();
-
-                    var demoData = project.DemographicData;
-                    // Demographics are reread only when their file exists; otherwise each
-                    // respondent's own values are used for filtering and weighting.
-                    bool hasDemoData = File.Exists(demoData.DemographicsFile);
-                    if (hasDemoData)
-                        demoData.ReadDemographicFile(CancellationToken.None);
-
-                    // The licence limit bounds how many respondents are read, not how many are
-                    // kept. Respondents excluded by the filters still use up a slot, so with a
-                    // limit of 50 and 10 filtered out, only 40 reach the build file.
-                    for (int i = 0; i < respondentLimit; i++)
+                    try
                     {
-                        var respondent = dataInfo.ReadNextRespondent();
-                        if (respondent == null)
-                            break;
+                        var demoData = project.DemographicData;
+                        // Demographics are reread only when their file exists; otherwise each
+                        // respondent's own values are used for filtering and weighting.
+                        bool hasDemoData = File.Exists(demoData.DemographicsFile);
+                        if (hasDemoData)
+                            demoData.ReadDemographicFile(CancellationToken.None);
 
-                        // Task selection is looked up by task position, so a respondent may not
-                        // have more tasks than the task list holds.
-                        if (respondent.TaskCount > project.TaskListInfo.Count)
-                            throw new Exception("A respondent has more tasks than are found in the task filter.  Please rebuild the task filter before continuing.");
-
-                        var demoValues = respondent.Demographics;
-                        // When a demographics file exists, its values replace the ones carried by
-                        // the respondent record. A respondent missing from that file aborts the
-                        // whole run rather than being skipped.
-                        if (hasDemoData && !demoData.GetRespondent(respondent.ID, out demoValues))
-                            throw new Exception(string.Format("Respondent {0} could not be located in the demographics file.  Please check the file before continuing.", respondent.ID));
-
-                        bool passesFilter = true;
-                        // With filters disabled every respondent passes, whether or not
-                        // demographic data is available.
-                        if (project.RespondentFilterInfo.Enabled)
-                            passesFilter = project.RespondentFilterInfo.IsQualified(demoValues);
-
-                        if (passesFilter)
+                        // The licence limit bounds how many respondents are read, not how many are
+                        // kept. Respondents excluded by the filters still use up a slot, so with a
+                        // limit of 50 and 10 filtered out, only 40 reach the build file.
+                        for (int i = 0; i < respondentLimit; i++)
                         {
-                            // Progress is measured against the licence limit rather than the real
-                            // respondent count. With a limit of 250 and i = 124 the fraction is
-                            // 0.496, even if the file holds only 130 respondents.
-                            progress?.Report(new ProgressUpdate((i / (double)respondentLimit), string.Format("Building respondent {0} ({1})...", respondent.ID, i + 1)));
+                            var respondent = dataInfo.ReadNextRespondent();
+                            if (respondent == null)
+                                break;
 
-                            double weight = 1.0;
-                            if (project.RespondentWeightInfo.WeightingVariable != 0)
-                                weight = project.RespondentWeightInfo.GetRespondentWeight(demoValues);
+                            // Task selection is looked up by task position, so a respondent may not
+                            // have more tasks than the task list holds.
+                            if (respondent.TaskCount > project.TaskListInfo.Count)
+                                throw new Exception("A respondent has more tasks than are found in the task filter.  Please rebuild the task filter before continuing.");
 
-                            // A respondent that fails to write is noted in the report, and the
-                            // build carries on with the next one.
-                            var writeResponse = build.AddRespondent(respondent, weight);
-                            if (writeResponse.Status == OperationResultStatus.Error)
+                            var demoValues = respondent.Demographics;
+                            // When a demographics file exists, its values replace the ones carried by
+                            // the respondent record. A respondent missing from that file aborts the
+                            // whole run rather than being skipped.
+                            if (hasDemoData && !demoData.GetRespondent(respondent.ID, out demoValues))
+                                throw new Exception(string.Format("Respondent {0} could not be located in the demographics file.  Please check the file before continuing.", respondent.ID));
+
+                            bool passesFilter = true;
+                            // With filters disabled every respondent passes, whether or not
+                            // demographic data is available.
+                            if (project.RespondentFilterInfo.Enabled)
+                                passesFilter = project.RespondentFilterInfo.IsQualified(demoValues);
+
+                            if (passesFilter)
                             {
-                                buildReportGridData.Write(writeResponse.Message);
+                                // Progress is measured against the licence limit rather than the real
+                                // respondent count. With a limit of 250 and i = 124 the fraction is
+                                // 0.496, even if the file holds only 130 respondents.
+                                progress?.Report(new ProgressUpdate((i / (double)respondentLimit), string.Format("Building respondent {0} ({1})...", respondent.ID, i + 1)));
+
+                                double weight = 1.0;
+                                if (project.RespondentWeightInfo.WeightingVariable != 0)
+                                    weight = project.RespondentWeightInfo.GetRespondentWeight(demoValues);
+
+                                // A respondent that fails to write is noted in the report, and the
+                                // build carries on with the next one.
+                                var writeResponse = build.AddRespondent(respondent, weight);
+                                if (writeResponse.Status == OperationResultStatus.Error)
+                                {
+                                    buildReportGridData.Write(writeResponse.Message);
+                                    buildReportGridData.LineFeed();
+                                }
+                            }
+                            else
+                            {
+                                buildReportGridData.Write("**Respondent '" + respondent.ID + "' was excluded by the respondent filters.");
                                 buildReportGridData.LineFeed();
                             }
-                        }
-                        else
-                        {
-                            buildReportGridData.Write("**Respondent '" + respondent.ID + "' was excluded by the respondent filters.");
-                            buildReportGridData.LineFeed();
-                        }
 
-                        // Cancellation is checked once per respondent after it is written, and is
-                        // reported as Cancelled rather than Error.
-                        cancellationToken.ThrowIfCancellationRequested();
+                            // Cancellation is checked once per respondent after it is written, and is
+                            // reported as Cancelled rather than Error.
+                            cancellationToken.ThrowIfCancellationRequested();
+                        }
                     }
-
-                    // The data file is closed before EndBuild so that all reading is finished
-                    // before the build is finalised.
-                    dataInfo.CloseDataFile();
+                    finally
+                    {
+                        // The data file is closed before EndBuild so that all reading is finished
+                        // before the build is finalised.
+                        dataInfo.CloseDataFile();
+                    }
 
                     // EndBuild reports cancellation through its status, so it is turned into an
                     // exception here to reach the Cancelled handler below.
