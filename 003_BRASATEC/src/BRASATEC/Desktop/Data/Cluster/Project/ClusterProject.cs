@@ -175,6 +175,8 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
                 this.Parameters.DataFile = BRASATEC.Extensions.File.Core.PathHelpers.ToAbsolutePath(_projectFile, Parameters.DataFile);
                 this.SetDirty();
             }
+            else
+                return false;
 
             return true;
         }
@@ -1155,14 +1157,12 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
                             status.EnableVisualProgress(true);
                             status.Begin();
                         }
-                        var aCaseIds=customFile.CaseIds;
                         for (int i=0; i<iUseCases && !bCancel; bCancel=status!=null && status.CheckForCancel(), i++) {
                             var cCase=dataFile[i];
 
-                            // Custom ensemble rows are looked up by the i-th case ID listed in the
-                            // ensemble file, not by the data file's case ID. The file is assumed
-                            // to hold at least iUseCases IDs, in the same order as the data.
-                            var groupId=customFile.GetCase(aCaseIds[i]);
+                            // Custom ensemble rows are looked up by the data file's case ID, so
+                            // the ensemble file may list its cases in any order.
+                            var groupId=customFile.GetCase(cCase.ID);
                             e.AddCustomEnsembleCase(i,ref groupId);
 
                             if (status!=null) status.SetPosition(i+1,string.Format("Building ensemble case {0} ({1}/{2})...",cCase.ID,i+1,dataFile.NumCases));

@@ -13,8 +13,6 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
     {
         readonly Dictionary<string, int[]> _cases = new Dictionary<string, int[]>();
 
-        public List<string> CaseIds { get; } = new List<string>();
-
         public int[] GroupSolutions { get; }
 
         public EnsembleFileReader(string file, CultureInfo locale)
@@ -33,7 +31,6 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
                     if (_cases.Count > 0 && groups.Length != GroupSolutions.Length)
                         throw new Exception(string.Format("In '{0}', case {1} has {2} solutions where {3} were expected.", file, id, groups.Length, GroupSolutions.Length));
                     _cases.Add(id, groups);
-                    CaseIds.Add(id);
                     GroupSolutions = GroupSolutions ?? new int[groups.Length];
                     for (int s = 0; s < groups.Length; s++)
                         GroupSolutions[s] = Math.Max(GroupSolutions[s], groups[s]);
