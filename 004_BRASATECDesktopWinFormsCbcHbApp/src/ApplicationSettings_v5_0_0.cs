@@ -84,9 +84,8 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
             oNewSettings.DataEditorFont = oOldSettings.DataEditorFont;
             // The wizard is shown at the next start after upgrading from 4.x.
             oNewSettings.ShowWizardOnStart = true;
-            // HBU, LOG and RES are forced on here even though 4.4.0 already stored them, so user
-            // choices for those three are lost.
-            oNewSettings.HBU = true;
+            // HBU, LOG and RES are copied, as 4.4.0 already stored them.
+            oNewSettings.HBU = oOldSettings.HBU;
             oNewSettings.CSV = oOldSettings.CSV;
             oNewSettings.STD = oOldSettings.STD;
             oNewSettings.LAY = oOldSettings.LAY;
@@ -95,8 +94,8 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
             oNewSettings.COV = oOldSettings.COV;
             oNewSettings.SUM = oOldSettings.SUM;
             oNewSettings.PRC = oOldSettings.PRC;
-            oNewSettings.LOG = true;
-            oNewSettings.RES = true;
+            oNewSettings.LOG = oOldSettings.LOG;
+            oNewSettings.RES = oOldSettings.RES;
             oNewSettings.MemoryScheme = oOldSettings.MemoryScheme;
             oNewSettings.DataFileSize = oOldSettings.DataFileSize;
             oNewSettings.CurFileSize = oOldSettings.CurFileSize;
