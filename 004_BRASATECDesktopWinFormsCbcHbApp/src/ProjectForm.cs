@@ -666,6 +666,9 @@ public class ProjectForm : Form, IWinFormsMdiProjectForm, IUserInteraction
         }
         catch (Exception exc)
         {
+            // Internal callers pass this form as sender and handle the failure themselves.
+            if (ReferenceEquals(sender, this))
+                throw;
             MessageBox.Show(exc.Message, "Saving Project", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
     }
