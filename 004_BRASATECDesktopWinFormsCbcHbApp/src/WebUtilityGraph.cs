@@ -223,6 +223,7 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
 			}
 
 			reader.Close();
+			File.Delete(strGraphFile);
 
 			// return completed graph
 			return bitmap;
