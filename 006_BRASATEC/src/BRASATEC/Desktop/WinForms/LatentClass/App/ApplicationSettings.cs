@@ -166,7 +166,7 @@ namespace BRASATEC.Desktop.WinForms.LatentClass.App {
 
         public IEnumerable<string> FileExtensions {
             // Each entry must match a public bool field on the 4.8.0 class. Matching is
-            // case-sensitive, so "PXX" finds no field, because the field is named Pxx.
+            // case-sensitive, so ExtensionToKey maps "PXX" to the field named Pxx.
             get { return new[] {"CSV", "PROB", "INDV", "LAY", "LCU", "ID", "PXX", "LOG"}; }
         }
 
@@ -177,6 +177,7 @@ namespace BRASATEC.Desktop.WinForms.LatentClass.App {
         private string ExtensionToKey(string fileExtension) {
             string strKey = fileExtension.ToUpper().Replace(".", "");
             if (strKey == "RESTART") strKey = "RES";
+            if (strKey == "PXX") strKey = "Pxx";
             return strKey;
         }
 
