@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Numerics;
 using System.Text.RegularExpressions;
 
 namespace BRASATEC.Shared.UniqueLabelManager
@@ -107,9 +108,9 @@ namespace BRASATEC.Shared.UniqueLabelManager
                     var pattern = @"\d+$";
                     var match = Regex.Match(label, pattern);
                     var root = label.Substring(0, match.Index);
-                    // "Can 7" gives root "Can " and 8. A run of digits too long for an int makes
-                    // Convert throw OverflowException.
-                    var suffix = Convert.ToInt32(match.Value) + 1;
+                    // "Can 7" gives root "Can " and 8. A run of digits of any length is parsed
+                    // as a BigInteger, so long numbers do not overflow.
+                    var suffix = BigInteger.Parse(match.Value, CultureInfo.InvariantCulture) + 1;
 
                     // Probably not a very common case, but it is possible that there's already a label like "Can 8" on the list,
                     // and "Can 7" is passed in to be uniqueified. In this case, "Can 8" is naively missed, and since "Can 7" would not then
@@ -131,7 +132,7 @@ namespace BRASATEC.Shared.UniqueLabelManager
                     var root = label.Substring(0, match.Index);
                     // "Total (4)" gives root "Total " and 5. Trimming leaves only the digits
                     // because the pattern allows nothing else inside the brackets.
-                    var suffix = Convert.ToInt32(match.Value.Trim('(', ')')) + 1;
+                    var suffix = BigInteger.Parse(match.Value.Trim('(', ')'), CultureInfo.InvariantCulture) + 1;
 
                     var target = $"{root}({suffix})";
                     while (!IsUnique(target))
@@ -148,7 +149,7 @@ namespace BRASATEC.Shared.UniqueLabelManager
                     var pattern = @"\[\d+\]$";
                     var match = Regex.Match(label, pattern);
                     var root = label.Substring(0, match.Index);
-                    var suffix = Convert.ToInt32(match.Value.Trim('[', ']')) + 1;
+                    var suffix = BigInteger.Parse(match.Value.Trim('[', ']'), CultureInfo.InvariantCulture) + 1;
 
                     var target = $"{root}[{suffix}]";
                     while (!IsUnique(target))
