@@ -122,13 +122,12 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
                     locale = locale,
                 };
 
-                // Incremented before the reader is built, so a failure after this point leaves the
-                // count raised.
-                ActiveReaderCount++;
                 // The file is read once to look for a header and then opened again for the real
                 // reader.
                 dat.bHasHeader = TestForHeader(strFileName, locale);
                 dat.filCSV = new CsvFileReader(strFileName, dat.bHasHeader, locale);
+                // Incremented only once the reader is built, so Dispose can lower it again.
+                ActiveReaderCount++;
 
                 return dat;
             }
@@ -324,8 +323,8 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
             sb.AppendLine("Number of variables: {0}", iNumVars);
 
             // Variable lines are printed only when the file has a header.
-            if (astrVarLabels != null)
-                for (int i = 0; i < astrVarLabels.Length; i++)
+            if (astrVarLabels != null && aenumVarTypes != null)
+                for (int i = 0; i < Math.Min(astrVarLabels.Length, aenumVarTypes.Length); i++)
                     if (aenumVarTypes[i] == VariableType.Categorical)
                         sb.AppendLine("  Variable {0} ({1} categories) label: {2}", i + 1, aiNumCategories[i], astrVarLabels[i]);
                     else
