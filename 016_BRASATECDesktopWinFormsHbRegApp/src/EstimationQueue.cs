@@ -106,7 +106,7 @@ public class EstimationQueue : ListView {
                 // Cells are updated through Invoke so the change runs on the control's thread
                 // whichever thread sets Status, and the item must already belong to a ListView.
                 // Available resets only the progress cell, which leaves a failure or finish
-                // message in the status cell. Entering Estimating clears any earlier cancel
+                // message in the status cell. Entering Estimating keeps any earlier cancel
                 // request.
                 ListView.Invoke(new MethodInvoker(() => {
                     switch (enumCurrentStatus) {
@@ -119,7 +119,6 @@ public class EstimationQueue : ListView {
                         break;
                     case EstimationStatus.Estimating:
                         SubItems[1].Text = "Estimating";
-                        Canceled = false;
                         break;
                     default:
                         break;
@@ -509,8 +508,8 @@ public class EstimationQueue : ListView {
 
         ListViewHitTestInfo info = HitTest(e.Location);
         if (info.SubItem != null && info.Item.SubItems[iProgressColumn] == info.SubItem) {
-            // The row comes from the last mouse-move hit test, not from this click.
-            int i = iHoverRow;
+            // The row comes from this click's hit test.
+            int i = info.Item.Index;
             Items[i].Selected = true;
             QueueListItem q = (QueueListItem)Items[i];
 
