@@ -388,6 +388,11 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
 
 				IHBRegProject project = HBRegProject.OpenProject(projectFileName, status, userInteraction, AppSettings);
 
+				if (project == null)
+				{
+					throw new Exception("No further information is available.");
+				}
+
 				_status = status;
 
 				InitializeProject(project);

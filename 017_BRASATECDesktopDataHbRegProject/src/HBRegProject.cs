@@ -67,8 +67,8 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
         #region Serialization
 
         /// <summary>
-        /// If the root element is not HBRegProjectParams_v1_0_0, Parameters stays null and the
-        /// project stays dirty, yet this still returns true. Any read or parse failure is rethrown
+        /// If the root element is not HBRegProjectParams_v1_0_0, Parameters stays null, the
+        /// project stays dirty, and this returns false. Any read or parse failure is rethrown
         /// to the caller.
         /// </summary>
         protected bool Load(string strProjectFile, IUserInteraction userInteraction)
@@ -105,7 +105,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
             {
                 throw;
             }
-            return (true);
+            return (Parameters != null);
         }
 
         public string GetProjectFileName()
