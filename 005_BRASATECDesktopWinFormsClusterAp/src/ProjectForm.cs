@@ -297,6 +297,9 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
             }
             catch(System.Exception exc)
             {
+                // Internal callers pass this form as sender and handle the failure themselves.
+                if(ReferenceEquals(sender, this))
+                    throw;
                 MessageBox.Show(exc.Message, "Saving Project", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
