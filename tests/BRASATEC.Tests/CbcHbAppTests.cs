@@ -74,6 +74,7 @@ namespace BRASATEC.Tests
             Assert.True(back.CSV && back.ShowBuildWindow);
             Assert.Equal("/tmp/projects", back.ProjectFolder);
             Assert.Equal("de-DE", back.CurrentCulture.Name);
+            Assert.False(((ApplicationSettings_v5_0_0)new ApplicationSettings_v4_4_0 { LOG = false }).LOG);
 
             var settings = new ApplicationSettings();
             settings.SetFileOption(".restart", false);

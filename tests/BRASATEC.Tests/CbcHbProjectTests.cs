@@ -107,6 +107,46 @@ namespace BRASATEC.Tests
         }
 
         [Fact]
+        public void ErrorCheckCountsTheNoneOnlyWhenEstimatedAndSkipsAConstraintOnAMissingAttribute()
+        {
+            var file = Path.Combine(_dir, "none.csv");
+            File.WriteAllLines(file, new[] { "Respondent,Task,Concept,Brand,Price,Response", "1,1,1,1,2,1", "1,1,2,2,1,0", "1,1,3,3,2,0", "1,1,4,0,0,0" });
+            var project = CBCHBProject.CreateFromSingleCSV(file, null, null, new Settings(), null);
+            project.EstimateNone = false;
+            project.UsePriorCovarianceMatrix = true;
+            project.PriorCovarianceMatrixInfo.SetPriorCovarianceMatrix(new double[,] { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } });
+            project.UseConstraints = true;
+            project.ConstraintInfo.AddLevelConstraint(2, 0, 1);
+
+            var messages = project.QueryErrors().Select(e => e.Message).ToArray();
+
+            Assert.DoesNotContain(messages, m => m.Contains("prior covariance matrix"));
+            Assert.Contains("Warning: Ignoring constraint #1 because the attribute does not exist.", messages);
+        }
+
+        [Fact]
+        public void OpeningAVersion4ProjectKeepsALessThanLevelConstraintAndAnUnknownFileOpensNoProject()
+        {
+            var level = new CBCHBProjectParams_v4_0_0.AttributeLevel { Label = "Low", Value = 1 };
+            var old = new CBCHBProjectParams_v4_0_0
+            {
+                AttributeTable = { Attributes = new[] { new CBCHBProjectParams_v4_0_0.Attribute { Label = "Price", Levels = new[] { level, level } } }, Interactions = new CBCHBProjectParams_v4_0_0.AttributeInteraction[0] },
+                TaskList = { Tasks = new CBCHBProjectParams_v4_0_0.ChoiceTaskListClass.ChoiceTaskListItem[0] },
+                ConstraintList = { Constraints = new[] { new CBCHBProjectParams_v4_0_0.LevelConstraint { Attribute = 1, Level1 = 1, Level2 = 2, Comparator = CBCHBProjectParams_v4_0_0.ConstraintComparator.LessThan } } },
+                RespondentFilterList = { Filters = new CBCHBProjectParams_v4_0_0.RespondentFilter[0] }
+            };
+            var file = Path.Combine(_dir, "old.cbchb");
+            using (var writer = File.CreateText(file))
+                new System.Xml.Serialization.XmlSerializer(typeof(CBCHBProjectParams_v4_0_0), "CBCHBProject").Serialize(writer, old);
+
+            CBCHBProject.OpenProject(file, null, new Settings(), null).ConstraintInfo.GetLevelConstraint(0, out _, out int better, out int worse);
+            Assert.Equal((1, 0), (better, worse));
+
+            File.WriteAllText(file, "<OtherProject />");
+            Assert.Null(CBCHBProject.OpenProject(file, null, new Settings(), null));
+        }
+
+        [Fact]
         public void LegacyChoImportReadsTheCompanionFiles()
         {
             string Write(string name, params string[] lines)

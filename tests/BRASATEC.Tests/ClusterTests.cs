@@ -175,7 +175,12 @@ namespace BRASATEC.Tests
                 p.SetCustomEnsembleFile(Path.Combine(_dir, "study_ensemble.csv"));
             });
             Assert.True(Estimate(custom, _ui), string.Join("\n", _ui.Messages));
-            Assert.Equal(31, Lines(custom, "_membership.csv").Length);
+            var membership = Lines(custom, "_membership.csv");
+            Assert.Equal(31, membership.Length);
+
+            File.WriteAllLines(Path.Combine(_dir, "study_ensemble.csv"), ensemble.Take(1).Concat(ensemble.Skip(1).Reverse()));
+            Assert.True(Estimate(custom, _ui), string.Join("\n", _ui.Messages));
+            Assert.Equal(membership, Lines(custom, "_membership.csv"));
         }
 
         [Fact]

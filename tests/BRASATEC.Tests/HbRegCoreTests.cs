@@ -54,6 +54,7 @@ namespace BRASATEC.Tests
             Assert.Equal("Task2", data.GetTaskLabel(1));
             Assert.Empty(data.QueryErrors());
             Assert.Contains("Variable 3 (continuous) label: Size", data.GetSummary(null));
+            Assert.Contains("Number of respondents: 0", DataFile.BuildSummary(Write("header.csv", "RespID,Price,Brand\n"), CultureInfo.InvariantCulture));
         }
 
         [Fact]

@@ -14,6 +14,8 @@ namespace BRASATEC.Tests
             Assert.Equal("Price (3)", manager.Uniqueify("Price"));
             manager.Add("Can 7");
             Assert.Equal("Can 8", manager.Uniqueify("Can 7"));
+            manager.Add("Order 12345678901");
+            Assert.Equal("Order 12345678902", manager.Uniqueify("Order 12345678901"));
             Assert.Throws<System.Exception>(() => manager.Add("price"));
         }
 
