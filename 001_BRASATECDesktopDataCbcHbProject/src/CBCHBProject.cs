@@ -268,30 +268,30 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
             if (astrVariables.Length > 0)
             {
-                var aExportCovariateVariables = new CovariateVariableInfo[astrVariables.Length];
+                var aCovariateVariables = new CovariateVariableInfo[astrVariables.Length];
 
                 for (int i = 0; i < astrVariables.Length; i++)
                 {
                     // New covariates always start out not included, so none are used until the
                     // user selects them.
-                    aExportCovariateVariables[i] = new CovariateVariableInfo() { Label = astrVariables[i], Include = false };
+                    aCovariateVariables[i] = new CovariateVariableInfo() { Label = astrVariables[i], Include = false };
 
                     // A negative category count marks a continuous variable. Zero or more is
                     // treated as discrete, with that many categories.
                     if (aiCategories[i] < 0)
                     {
-                        aExportCovariateVariables[i].Type = VariableType.Continuous;
+                        aCovariateVariables[i].Type = VariableType.Continuous;
                     }
                     else
                     {
-                        aExportCovariateVariables[i].Type = VariableType.Discrete;
-                        aExportCovariateVariables[i].CategoryCount = aiCategories[i];
+                        aCovariateVariables[i].Type = VariableType.Discrete;
+                        aCovariateVariables[i].CategoryCount = aiCategories[i];
                     }
                 }
 
                 // The covariate list is replaced only when there is at least one variable. An
                 // empty list leaves the previous covariates in place.
-                AlphaMatrixInfo.CovariateInfo = aExportCovariateVariables;
+                AlphaMatrixInfo.CovariateInfo = aCovariateVariables;
             }
         }
 
@@ -976,7 +976,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
         #endregion Implementation of ISupportDirtyEvents
 
         #region Implementation of ISupportErrorQueries
-        public IEnumerable<ErrorQueryResult> QueryErrors(IDictionary<string, object> a = null)
+        public IEnumerable<ErrorQueryResult> QueryErrors(IDictionary<string, object> arguments = null)
         {
             var list = new ErrorQueryResultList();
 
@@ -988,7 +988,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
             // This check relies on the All method. For an empty attribute list, All returns true,
             // so a model with no attributes is also reported as all excluded.
-            if (Parameters.AttributeModel.AttributeCodingMethods.All(ay => ay.Value == AttributeCodingMethod.Exclude))
+            if (Parameters.AttributeModel.AttributeCodingMethods.All(c => c.Value == AttributeCodingMethod.Exclude))
             {
                 list.Add(ErrorQueryResultType.Error, "All attributes are set to 'Excluded'.");
             }
@@ -1126,9 +1126,9 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
                         case CbcConstraintType.Linear2:
 
-                            Parameters.ConstraintList.GetTwoLinearsConstraint(i, out int iAttrib1, out CbcConstraintComparator comp2, out int iAtrib2);
+                            Parameters.ConstraintList.GetTwoLinearsConstraint(i, out int iAttrib1, out CbcConstraintComparator comp2, out int iAttrib2);
 
-                            if ((iAttrib1 < 0) || (iAttrib1 >= Parameters.AttributeModel.Count) || (iAtrib2 < 0) || (iAtrib2 >= Parameters.AttributeModel.Count))
+                            if ((iAttrib1 < 0) || (iAttrib1 >= Parameters.AttributeModel.Count) || (iAttrib2 < 0) || (iAttrib2 >= Parameters.AttributeModel.Count))
                             {
                                 list.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{i + 1} because one of the attributes does not exist.");
                             }
@@ -1136,7 +1136,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                             {
                                 list.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{i + 1} because one of the attributes is excluded.");
                             }
-                            else if (Parameters.AttributeModel.AttributeCodingMethods[iAtrib2] == AttributeCodingMethod.Exclude)
+                            else if (Parameters.AttributeModel.AttributeCodingMethods[iAttrib2] == AttributeCodingMethod.Exclude)
                             {
                                 list.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{i + 1} because one of the attributes is excluded.");
                             }
@@ -1144,7 +1144,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                             {
                                 list.Add(ErrorQueryResultType.Error, $"Error: Constraint #{i + 1} is not compatible with the attribute coding method (Part Worth).");
                             }
-                            else if (Parameters.AttributeModel.AttributeCodingMethods[iAtrib2] == AttributeCodingMethod.PartWorth)
+                            else if (Parameters.AttributeModel.AttributeCodingMethods[iAttrib2] == AttributeCodingMethod.PartWorth)
                             {
                                 list.Add(ErrorQueryResultType.Error, $"Error: Constraint #{i + 1} is not compatible with the attribute coding method (Part Worth).");
                             }
@@ -1732,18 +1732,18 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                                 int nParameters = 0;
                                 int nCovariates = 0;
                                 int nIterations = 0;
-                                bool b = RestartFile.Read(strRestartFile, ref nUsers, ref nParameters, ref nCovariates, ref nIterations);
+                                bool bCountsRead = RestartFile.Read(strRestartFile, ref nUsers, ref nParameters, ref nCovariates, ref nIterations);
                                 // Without covariates the restart file is expected to record 1
                                 // covariate. With covariates it is expected to record the coded
                                 // count, which includes the intercept.
-                                int iMinCovariates = 1;
+                                int iExpectedCovariates = 1;
                                 if (project.AlphaMatrixInfo.Type == AlphaMatrixType.Covariates)
                                 {
-                                    iMinCovariates = project.AlphaMatrixInfo.NumCodedCovariates;
+                                    iExpectedCovariates = project.AlphaMatrixInfo.NumCodedCovariates;
                                 }
                                 // The restart data is offered only when the respondents,
                                 // parameters and covariates all match this build exactly.
-                                if (b && (nUsers == result.Model.RespondentCount && nParameters == iTotalParameters && nCovariates == iMinCovariates))
+                                if (bCountsRead && (nUsers == result.Model.RespondentCount && nParameters == iTotalParameters && nCovariates == iExpectedCovariates))
                                 {
                                     var message = string.Format("A compatible restart file is available containing {0} iterations.  Would you like to use these data in estimation?", nIterations);
                                     if (userInteraction.Present(message, "Restart data available", UserInteractionOption.YesNo, UserInteractionIcon.None) == UserInteractionResult.Yes)
@@ -1944,11 +1944,11 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                     switch (project.ConstraintInfo.GetConstraintType(i))
                     {
                         case CbcConstraintType.Level:
-                            project.ConstraintInfo.GetLevelConstraint(i, out int iAttributes, out int iLevel, out int iValue);
+                            project.ConstraintInfo.GetLevelConstraint(i, out int iAttribute, out int iLevel, out int iValue);
 
                             // Indices are written as Int16 through Convert.ToInt16, so a negative
                             // or very large index throws here rather than being truncated.
-                            sf.Write(Convert.ToInt16(iAttributes));
+                            sf.Write(Convert.ToInt16(iAttribute));
                             sf.Write(Convert.ToInt16(iLevel));
                             sf.Write(Convert.ToInt16(iValue));
                             break;
@@ -2019,14 +2019,14 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
             sf.Write(project.RandomSeed);
             sf.Write(isSilent);
 
-            var eof = applicationSettings as IOptionalOutputFiles;
+            var outputFiles = applicationSettings as IOptionalOutputFiles;
 
             // One flag is written per optional output extension, in the order FileExtensions
             // returns them. That order has to stay stable for the engine to read the flags
             // correctly.
-            foreach (var s in eof.FileExtensions)
+            foreach (var s in outputFiles.FileExtensions)
             {
-                sf.Write(eof.GetFileOption(s));
+                sf.Write(outputFiles.GetFileOption(s));
             }
 
             sf.Write(applicationSettings.CurrentCulture.LCID);
