@@ -51,14 +51,14 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                 for (int i = 0; i < aiLevelCounts.Length; i++)
                 {
                     // Default names are 1-based, so index 0 gives "Attribute 1".
-                    var testAttName = string.Format("Attribute {0}", i + 1);
+                    var attributeName = string.Format("Attribute {0}", i + 1);
 
                     if (attributeNames != null)
                     {
-                        testAttName = attributeNames[i];
+                        attributeName = attributeNames[i];
                     }
 
-                    var att = new Attribute(testAttName);
+                    var att = new Attribute(attributeName);
 
                     for (int j = 0; j < aiLevelCounts[i]; j++)
                     {
