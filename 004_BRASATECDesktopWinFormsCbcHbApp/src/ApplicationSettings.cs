@@ -97,64 +97,64 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
                     if (sClassName == typeof(ApplicationSettings_v5_7_0).Name)
                     {
                         var xs = new XmlSerializer(typeof(ApplicationSettings_v5_7_0), ("ApplicationSettings"));
-                        var xtw = new XmlTextReader(_settingsFile) { XmlResolver = null };
-                        ApplicationSettings_v5_7_0? parameters = xs.Deserialize(xtw) as ApplicationSettings_v5_7_0;
-                        xtw.Close();
+                        var xtr = new XmlTextReader(_settingsFile) { XmlResolver = null };
+                        ApplicationSettings_v5_7_0? parameters = xs.Deserialize(xtr) as ApplicationSettings_v5_7_0;
+                        xtr.Close();
                         _parameters = parameters;
                     } else if (sClassName == typeof(ApplicationSettings_v5_3_0).Name)
                     {
                         var xs = new XmlSerializer(typeof(ApplicationSettings_v5_3_0), ("ApplicationSettings"));
-                        var xtw = new XmlTextReader(_settingsFile) { XmlResolver = null };
-                        ApplicationSettings_v5_3_0? oOldSettings = xs.Deserialize(xtw) as ApplicationSettings_v5_3_0;
-                        xtw.Close();
+                        var xtr = new XmlTextReader(_settingsFile) { XmlResolver = null };
+                        ApplicationSettings_v5_3_0? oOldSettings = xs.Deserialize(xtr) as ApplicationSettings_v5_3_0;
+                        xtr.Close();
                         _parameters = (ApplicationSettings_v5_7_0)oOldSettings;
                     }
                     else if (sClassName == typeof(ApplicationSettings_v5_2_0).Name)
                     {
                         var xs = new XmlSerializer(typeof (ApplicationSettings_v5_2_0), ("ApplicationSettings"));
-                        var xtw = new XmlTextReader(_settingsFile) { XmlResolver = null };
-                        ApplicationSettings_v5_2_0? oOldSettings = xs.Deserialize(xtw) as ApplicationSettings_v5_2_0;
-                        xtw.Close();
+                        var xtr = new XmlTextReader(_settingsFile) { XmlResolver = null };
+                        ApplicationSettings_v5_2_0? oOldSettings = xs.Deserialize(xtr) as ApplicationSettings_v5_2_0;
+                        xtr.Close();
                         _parameters = (ApplicationSettings_v5_7_0)oOldSettings;
                     }
                     else if (sClassName == typeof (ApplicationSettings_v5_0_0).Name)
                     {
                         var xs = new XmlSerializer(typeof (ApplicationSettings_v5_0_0), ("ApplicationSettings"));
-                        var xtw = new XmlTextReader(_settingsFile) { XmlResolver = null };
-                        ApplicationSettings_v5_0_0? oOldSettings = xs.Deserialize(xtw) as ApplicationSettings_v5_0_0;
-                        xtw.Close();
+                        var xtr = new XmlTextReader(_settingsFile) { XmlResolver = null };
+                        ApplicationSettings_v5_0_0? oOldSettings = xs.Deserialize(xtr) as ApplicationSettings_v5_0_0;
+                        xtr.Close();
                         _parameters = (ApplicationSettings_v5_7_0)oOldSettings;
                     }
                     else if (sClassName == typeof (ApplicationSettings_v4_4_0).Name)
                     {
                         var xs = new XmlSerializer(typeof (ApplicationSettings_v4_4_0), ("ApplicationSettings"));
-                        var xtw = new XmlTextReader(_settingsFile) { XmlResolver = null };
-                        ApplicationSettings_v4_4_0? oOldSettings = xs.Deserialize(xtw) as ApplicationSettings_v4_4_0;
-                        xtw.Close();
+                        var xtr = new XmlTextReader(_settingsFile) { XmlResolver = null };
+                        ApplicationSettings_v4_4_0? oOldSettings = xs.Deserialize(xtr) as ApplicationSettings_v4_4_0;
+                        xtr.Close();
                         _parameters = (ApplicationSettings_v5_7_0)oOldSettings;
                     }
                     else if (sClassName == typeof (ApplicationSettings_v4_2_0).Name)
                     {
                         var xs = new XmlSerializer(typeof (ApplicationSettings_v4_2_0), ("ApplicationSettings"));
-                        var xtw = new XmlTextReader(_settingsFile) { XmlResolver = null };
-                        ApplicationSettings_v4_2_0? oOldSettings = xs.Deserialize(xtw) as ApplicationSettings_v4_2_0;
-                        xtw.Close();
+                        var xtr = new XmlTextReader(_settingsFile) { XmlResolver = null };
+                        ApplicationSettings_v4_2_0? oOldSettings = xs.Deserialize(xtr) as ApplicationSettings_v4_2_0;
+                        xtr.Close();
                         _parameters = (ApplicationSettings_v5_7_0)oOldSettings;
                     }
                     else if (sClassName == typeof (ApplicationSettings_v4_0_1).Name)
                     {
                         var xs = new XmlSerializer(typeof (ApplicationSettings_v4_0_1), ("ApplicationSettings"));
-                        var xtw = new XmlTextReader(_settingsFile) { XmlResolver = null };
-                        ApplicationSettings_v4_0_1? oOldSettings = xs.Deserialize(xtw) as ApplicationSettings_v4_0_1;
-                        xtw.Close();
+                        var xtr = new XmlTextReader(_settingsFile) { XmlResolver = null };
+                        ApplicationSettings_v4_0_1? oOldSettings = xs.Deserialize(xtr) as ApplicationSettings_v4_0_1;
+                        xtr.Close();
                         _parameters = (ApplicationSettings_v5_7_0)oOldSettings;
                     }
                     else if (sClassName == typeof (ApplicationSettings_v4_0_0).Name)
                     {
                         var xs = new XmlSerializer(typeof (ApplicationSettings_v4_0_0), ("ApplicationSettings"));
-                        var xtw = new XmlTextReader(_settingsFile) { XmlResolver = null };
-                        ApplicationSettings_v4_0_0? oOldSettings = xs.Deserialize(xtw) as ApplicationSettings_v4_0_0;
-                        xtw.Close();
+                        var xtr = new XmlTextReader(_settingsFile) { XmlResolver = null };
+                        ApplicationSettings_v4_0_0? oOldSettings = xs.Deserialize(xtr) as ApplicationSettings_v4_0_0;
+                        xtr.Close();
                         _parameters = (ApplicationSettings_v5_7_0)oOldSettings;
                     }
                 }
@@ -170,9 +170,9 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
                         if (xmldoc.LastChild.Name == typeof (ApplicationSettings_v4_0_0).Name)
                         {
                             var xs = new XmlSerializer(typeof (ApplicationSettings_v4_0_0), ("ApplicationSettings"));
-                            var xtw = new XmlTextReader(sOld4_0SettingsFile) { XmlResolver = null };
-                            ApplicationSettings_v4_0_0? oOldSettings = xs.Deserialize(xtw) as ApplicationSettings_v4_0_0;
-                            xtw.Close();
+                            var xtr = new XmlTextReader(sOld4_0SettingsFile) { XmlResolver = null };
+                            ApplicationSettings_v4_0_0? oOldSettings = xs.Deserialize(xtr) as ApplicationSettings_v4_0_0;
+                            xtr.Close();
                             _parameters = (ApplicationSettings_v5_7_0)oOldSettings;
                         }
                     }
