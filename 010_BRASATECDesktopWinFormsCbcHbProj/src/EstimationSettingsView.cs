@@ -610,21 +610,21 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.Project
                 if (!ckSaveRandomDraws.Checked)
                 {
                     //Get the values
-                    int iBI = System.Convert.ToInt32(this.numBurnInIterations.Value);
-                    int iST = System.Convert.ToInt32(this.numSavedDraws.Value);
+                    int iBurnIn = System.Convert.ToInt32(this.numBurnInIterations.Value);
+                    int iSavedDraws = System.Convert.ToInt32(this.numSavedDraws.Value);
 
                     //Update the summary text
-                    lblIterSummary.Text = string.Format(strIterationSummary, iBI, iST, (iST + iBI));
+                    lblIterSummary.Text = string.Format(strIterationSummary, iBurnIn, iSavedDraws, (iSavedDraws + iBurnIn));
                 }
                 else
                 {
                     //Get the values
-                    int iBI = System.Convert.ToInt32(numBurnInIterations.Value);
-                    int nsD = System.Convert.ToInt32(numSavedDraws.Value);
-                    int sD = System.Convert.ToInt32(numSkipDraws.Value);
+                    int iBurnIn = System.Convert.ToInt32(numBurnInIterations.Value);
+                    int iSavedDraws = System.Convert.ToInt32(numSavedDraws.Value);
+                    int iSkipDraws = System.Convert.ToInt32(numSkipDraws.Value);
 
                     //Update the summary text
-                    lblIterSummary.Text = string.Format(strSaveDrawsIterationSummary, iBI, nsD * sD, sD, nsD * sD + iBI);
+                    lblIterSummary.Text = string.Format(strSaveDrawsIterationSummary, iBurnIn, iSavedDraws * iSkipDraws, iSkipDraws, iSavedDraws * iSkipDraws + iBurnIn);
                 }
             }
         }
