@@ -942,11 +942,9 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
         /// </summary>
         public void SetDirty()
         {
-            bool wasDirty = true;
-
             if (!_uiInitialize)
             {
-                IsDirty |= wasDirty;
+                IsDirty = true;
 
                 DirtyChanged?.Invoke(this, IsDirty ? DirtyEventArgs.Dirty : DirtyEventArgs.NotDirty);
             }

@@ -238,10 +238,8 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
         /// </summary>
         public void SetDirty()
         {
-            bool isDirty = true;
-
             // The flag can only turn on here; ClearDirty is the only way to reset it.
-            this.IsDirty = this.IsDirty || isDirty;
+            this.IsDirty = true;
             this.DirtyChanged?.Invoke(this, this.IsDirty ? DirtyEventArgs.Dirty : DirtyEventArgs.NotDirty);
         }
 

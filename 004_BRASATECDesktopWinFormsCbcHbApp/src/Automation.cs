@@ -214,9 +214,7 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
 
                 // A fresh settings object and aggregator are created for each open. This project
                 // is not attached to any Automation instance.
-                ICBCHBProject oProject = CBCHBProject.OpenProject(strProject, null, oSettings, oEventAggregator);
-
-                return oProject;
+                return CBCHBProject.OpenProject(strProject, null, oSettings, oEventAggregator);
             }
             catch (Exception oException)
             {
