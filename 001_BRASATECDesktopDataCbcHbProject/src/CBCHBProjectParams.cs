@@ -106,7 +106,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                 PriorVariance = this.PriorVariance.Value,
                 PriorCovarianceMatrix = this.PriorCovarianceMatrix,
 
-                TargetAcceptance = (double)this.TargetAcceptance,
+                TargetAcceptance = this.TargetAcceptance.Value,
                 RandomSeed = this.RandomSeed.Value,
 
                 AlphaMatrix = this.AlphaMatrix,

@@ -149,7 +149,7 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
                 IEventAggregator eventAggregator = new EventAggregator();
 
                 // open the project and query for errors
-                ISupportErrorQueries project = (ISupportErrorQueries)CBCHBProject.OpenProject(projectFileName, null, settings, eventAggregator);
+                ISupportErrorQueries project = CBCHBProject.OpenProject(projectFileName, null, settings, eventAggregator);
                 // Only entries of type Error stop the estimate. Entries of other types are
                 // ignored.
                 ErrorQueryResultList errors = new ErrorQueryResultList(project.QueryErrors());
@@ -242,7 +242,7 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
 
                 // Every result is listed, warnings included, so a non-empty string does not by
                 // itself mean the project has errors of type Error.
-                foreach (ErrorQueryResult errorQueryResult in ((ISupportErrorQueries)_project).QueryErrors())
+                foreach (ErrorQueryResult errorQueryResult in _project.QueryErrors())
                 {
                     sb.AppendLine(errorQueryResult.Message);
                 }

@@ -216,7 +216,7 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.Project
             double db = 0d, dbMin = 0d, dbMax = 0d;
 
             this.Project.GetBurnInIterationsDefault(ref num, ref numMin, ref numMax);
-            this.numBurnInIterations.Value = (double)this.Project.BurnInIterations;
+            this.numBurnInIterations.Value = this.Project.BurnInIterations;
             this.numBurnInIterations.Default = num;
             this.numBurnInIterations.Min = numMin;
             this.numBurnInIterations.Max = numMax;
@@ -224,7 +224,7 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.Project
             this.numBurnInIterations.ValueChanged += UpdateIterationSummary;
 
             this.Project.GetSavedDrawsDefault(ref num, ref numMin, ref numMax);
-            this.numSavedDraws.Value = (double)this.Project.SavedDraws;
+            this.numSavedDraws.Value = this.Project.SavedDraws;
             this.numSavedDraws.Default = num;
             this.numSavedDraws.Min = numMin;
             this.numSavedDraws.Max = numMax;
@@ -237,7 +237,7 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.Project
             this.numSkipDraws.Enabled = this.Project.SaveRandomDraws;
 
             this.Project.GetSkipDrawsDefault(ref num, ref numMin, ref numMax);
-            this.numSkipDraws.Value = (double)this.Project.SkipDraws;
+            this.numSkipDraws.Value = this.Project.SkipDraws;
             this.numSkipDraws.Default = num;
             this.numSkipDraws.Min = numMin;
             this.numSkipDraws.Max = numMax;
@@ -245,14 +245,14 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.Project
             this.numSkipDraws.ValueChanged += UpdateIterationSummary;
 
             this.Project.GetSkipGraphDefault(ref num, ref numMin, ref numMax);
-            this.numSkipGraph.Value = (double)this.Project.SkipGraph;
+            this.numSkipGraph.Value = this.Project.SkipGraph;
             this.numSkipGraph.Default = num;
             this.numSkipGraph.Min = numMin;
             this.numSkipGraph.Max = numMax;
             this.numSkipGraph.ValueChanged += new System.EventHandler(this.SkipGraph_ValueChanged);
 
             this.Project.GetSkipLogDefault(ref num, ref numMin, ref numMax);
-            this.numSkipLog.Value = (double)this.Project.SkipLog;
+            this.numSkipLog.Value = this.Project.SkipLog;
             this.numSkipLog.Default = num;
             this.numSkipLog.Min = numMin;
             this.numSkipLog.Max = numMax;
@@ -308,7 +308,7 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.Project
             this.numTargetAcceptance.ValueChanged += new System.EventHandler(this.TargetAcceptance_ValueChanged);
 
             this.Project.GetRandomSeedDefault(ref num, ref numMin, ref numMax);
-            this.numRandomSeed.Value = (double)this.Project.RandomSeed;
+            this.numRandomSeed.Value = this.Project.RandomSeed;
             this.numRandomSeed.Default = num;
             this.numRandomSeed.Min = numMin;
             this.numRandomSeed.Max = numMax;
