@@ -111,17 +111,17 @@ namespace BRASATEC.Desktop.WinForms.CbcHb.App
 		/// <summary>
 		/// The maximum size of the main data file in bytes before it is saved as a CUM file.
 		/// </summary>
-		public int DataFileSize = 4 * 1024 * 1024;
+		public int DataFileSize = BRASATECMemory.SizeOfMegabyte * 4;
 
 		/// <summary>
 		/// The maximum size of the "current" data file in bytes before it is saved as a CUM file.
 		/// </summary>
-		public int CurFileSize = 4 * 1024 * 1024;
+		public int CurFileSize = BRASATECMemory.SizeOfMegabyte * 4;
 
 		/// <summary>
 		/// The maximum size of all CUM files combined in bytes before they get deleted and a CUM is created to save the data.
 		/// </summary>
-		public int CumFileSize = 4 * 1024 * 1024;
+		public int CumFileSize = BRASATECMemory.SizeOfMegabyte * 4;
 
 		/// <summary>
 		/// Agent settings for whether or not HB should check for updates.
