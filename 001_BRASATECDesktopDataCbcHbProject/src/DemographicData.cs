@@ -201,15 +201,15 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
             }
 
             // An ID that is not in the file returns false with null values.
-            var respondentFile = _demographicsFile[strRespID];
-            if (respondentFile == null)
+            var respondent = _demographicsFile[strRespID];
+            if (respondent == null)
             {
                 adDemographics = null;
                 return false;
             }
             else
             {
-                adDemographics = respondentFile.Variables;
+                adDemographics = respondent.Variables;
                 return true;
             }
         }

@@ -18,17 +18,17 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
 
             // The data file is read only when at least one attribute is linear or user-specified,
             // because only those attributes need the observed range.
-            bool bFoundStd = false;
-            for (int n = 0; n < numAttributes && !bFoundStd; ++n)
+            bool bFoundLinear = false;
+            for (int n = 0; n < numAttributes && !bFoundLinear; ++n)
             {
                 if (project.AttributeModel.AttributeCodingMethods[n] == AttributeCodingMethod.Linear || project.AttributeModel.AttributeCodingMethods[n] == AttributeCodingMethod.UserItem)
-                    bFoundStd = true;
+                    bFoundLinear = true;
             }
 
             double[] minValue = new double[numAttributes];
             double[] maxValue = new double[numAttributes];
 
-            if (bFoundStd)
+            if (bFoundLinear)
             {
                 ICBCData cbcData = project.DataInfo;
 
