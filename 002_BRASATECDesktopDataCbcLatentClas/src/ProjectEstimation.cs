@@ -54,7 +54,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             try
             {
                 // check for errors
-                foreach (var errorInfo in ((ISupportErrorQueries)project).QueryErrors())
+                foreach (var errorInfo in project.QueryErrors())
                 {
                     // Only queries of type Error stop the run; warnings and other query types are
                     // ignored at this point.
@@ -67,13 +67,13 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                 CbcBuildRespondentOptions respondentOptions = 0;
                 // When None is not estimated, None choices are dropped from the build rather than
                 // coded as a parameter.
-                if (!((IEstimationSettings)project).EstimateNone)
+                if (!project.EstimateNone)
                     respondentOptions |= CbcBuildRespondentOptions.DiscardNone;
                 // Best-only or worst-only selection applies just to best-worst data.
                 // BestWorstTaskType None adds no flag, so both responses are kept.
                 if (project.DataInfo.GetResponseType() == CbcChoiceTaskResponseType.BestAndWorst)
                 {
-                    switch (((IEstimationSettings)project).BestWorstTaskType)
+                    switch (project.BestWorstTaskType)
                     {
                         case CbcBestWorstBuildOptions.BestOnly:
                             respondentOptions |= CbcBuildRespondentOptions.OnlyBestResponses;
@@ -145,7 +145,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     // None adds exactly one parameter, and only when it is both estimated and
                     // present in the tasks. For example, 12 coded parameters become 13.
                     int parameterCount = attributeInfo.GetCodedParameterCount(VariableCodingMethod.DummyEffects, false, false);
-                    if (((IEstimationSettings)project).EstimateNone && project.DataInfo.GetNoneOption() != CbcChoiceTaskNoneOption.None)
+                    if (project.EstimateNone && project.DataInfo.GetNoneOption() != CbcChoiceTaskNoneOption.None)
                     {
                         parameterCount++;
                         buildReportGridData.Write(string.Format("The number of parameters to be estimated (including 'None') is {0}.", parameterCount));
@@ -157,13 +157,13 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         buildReportGridData.LineFeed(2);
                     }
 
-                    if (((IEstimationSettings)project).UseConstraints && project.ConstraintInfo.ConstraintCount > 0)
+                    if (project.UseConstraints && project.ConstraintInfo.ConstraintCount > 0)
                     {
                         buildReportGridData.Write(string.Format("The number of constraints to be used is {0}.", project.ConstraintInfo.ConstraintCount));
                         buildReportGridData.LineFeed();
                     }
 
-                    if (((IEstimationSettings)project).UseScaleConstraints)
+                    if (project.UseScaleConstraints)
                     {
                         buildReportGridData.Write("Groups will be constrained to a common scale.");
                         buildReportGridData.LineFeed();
@@ -171,8 +171,8 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
                     // A single blank line separates the constraint section, written only when at
                     // least one of the two lines above was printed.
-                    if ((((IEstimationSettings)project).UseConstraints && project.ConstraintInfo.ConstraintCount > 0) ||
-                        ((IEstimationSettings)project).UseScaleConstraints)
+                    if ((project.UseConstraints && project.ConstraintInfo.ConstraintCount > 0) ||
+                        project.UseScaleConstraints)
                     {
                         buildReportGridData.LineFeed();
                     }
@@ -231,7 +231,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
                     if (project.DataInfo.GetResponseType() == CbcChoiceTaskResponseType.BestAndWorst)
                     {
-                        switch (((IEstimationSettings)project).BestWorstTaskType)
+                        switch (project.BestWorstTaskType)
                         {
                             case CbcBestWorstBuildOptions.None:
                                 buildReportGridData.Write("Best and worst responses for each task are included.");
@@ -389,7 +389,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                 // ChangeExtension with null strips the extension, so "study.lcp"
                                 // gives "study_solutions.csv" in the same folder.
                                 SolutionFileWriter.Write(Path.ChangeExtension(project.GetProjectFileName(), null) + "_solutions.csv",
-                                    project.AttributeInfo, project.DataInfo.GetNoneOption(), ((IEstimationSettings)project).EstimateNone, estResult.Model, userInteraction, applicationSettings.CurrentCulture);
+                                    project.AttributeInfo, project.DataInfo.GetNoneOption(), project.EstimateNone, estResult.Model, userInteraction, applicationSettings.CurrentCulture);
                             }
                             if (optionalFiles != null && optionalFiles.GetFileOption("prob"))
                             {
@@ -400,7 +400,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                             {
                                 string filename = Path.ChangeExtension(project.GetProjectFileName(), null);
                                 UtilitiesFileWriter.Write(filename, project.AttributeInfo, project.DataInfo.GetNoneOption(),
-                                    ((IEstimationSettings)project).EstimateNone, estResult.Model, userInteraction, applicationSettings.CurrentCulture);
+                                    project.EstimateNone, estResult.Model, userInteraction, applicationSettings.CurrentCulture);
 
                                 // The simulator layout is written only when individual utilities
                                 // are also requested, and shares their base file name.
@@ -408,7 +408,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                 {
                                     OnlineSimulatorLayoutFileWriter.Create(filename + " Utility layout.labels", "Latent Class",
                                         Path.GetFileNameWithoutExtension(project.GetProjectFileName()), "Respondent", null, null, project.AttributeInfo,
-                                        (((IEstimationSettings)project).EstimateNone && project.DataInfo.GetNoneOption() != CbcChoiceTaskNoneOption.None));
+                                        (project.EstimateNone && project.DataInfo.GetNoneOption() != CbcChoiceTaskNoneOption.None));
                                 }
                             }
 

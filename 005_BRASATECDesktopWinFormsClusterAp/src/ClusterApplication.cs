@@ -49,7 +49,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
         {
             // Only project windows count; editors and reports open as MDI children do not hold up
             // sign-out.
-            var openProjects = ((Form)MainForm).MdiChildren.Where(x => x is ProjectForm).Cast<ProjectForm>().ToArray();
+            var openProjects = MainForm.MdiChildren.Where(x => x is ProjectForm).Cast<ProjectForm>().ToArray();
             if (!openProjects.Any())
                 return;
             
@@ -134,7 +134,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
         {
             // Only editors and reports that are already open are updated; windows opened later are
             // not touched by this loop.
-            foreach (var c in ((Form)MainForm).MdiChildren)
+            foreach (var c in MainForm.MdiChildren)
             {
                 if (c is TextFileEditor editor)
                 {

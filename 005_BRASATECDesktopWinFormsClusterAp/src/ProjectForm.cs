@@ -71,7 +71,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
             get
             {
                 // This is null until a project has been created or opened.
-                return (_project as IProject)?.GetProjectFileName();
+                return _project?.GetProjectFileName();
             }
         }
 
@@ -154,7 +154,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
                 BuildReportForm bf = new BuildReportForm();
                 bf.HelpRequested += (s, h) => ApplicationInstance.ShowHelpTopic(null, null);
                 // The DataEditorFont setting is expected to hold a System.Drawing.Font.
-                bf.Initialize(((System.Text.StringBuilder)data).ToString(), (System.Drawing.Font)(object)AppSettings.GetSetting("DataEditorFont"), icon);
+                bf.Initialize(((System.Text.StringBuilder)data).ToString(), (System.Drawing.Font)AppSettings.GetSetting("DataEditorFont"), icon);
 
                 DialogResult dr = bf.ShowDialog(w);
                 return dr.ToInteractionResult();

@@ -378,7 +378,7 @@ namespace BRASATEC.Desktop.WinForms.CbcLatentClass.Project
 
         private void numTaskWeight_ValueChanged(object sender, EventArgs e)
         {
-            this.Project.TaskWeight = Convert.ToDouble(numTaskWeight.Value);
+            this.Project.TaskWeight = numTaskWeight.Value;
         }
 
         private void ckEstimateNone_CheckedChanged(object sender, EventArgs e)

@@ -78,7 +78,7 @@ namespace BRASATEC.Desktop.WinForms.LatentClass.App {
             // The trailing -1 and the filter string are handed to the batch form as they are. Each
             // project runs through the callback below, and the callback's bool reports success.
             oBatchEstimationForm.Initialize("Latent Class Project (*.lclass)|*.lclass||", 
-                ((IWinFormsApplicationSettings) _application.AppSettings).ProjectFolder,
+                _application.AppSettings.ProjectFolder,
                 (string projectFileName, IProgress<ProgressUpdate> progress, CancellationToken cancellationToken) => {
                     ILClassProject project = LClassProject.OpenProject(projectFileName, null, _application.AppSettings, _application.EventAggregator);
                     // The estimate runs synchronously on the batch worker thread. Task.Run with
@@ -97,7 +97,7 @@ namespace BRASATEC.Desktop.WinForms.LatentClass.App {
 
         private void ToolsConvertToCsv_Click(object sender, EventArgs e) {
             var converter = new ChoToCSVConverterForm {
-                DefaultFolder = ((IWinFormsApplicationSettings) _application.AppSettings).ProjectFolder,
+                DefaultFolder = _application.AppSettings.ProjectFolder,
                 CurrentCulture = _application.AppSettings.CurrentCulture
             };
             converter.HelpRequested += delegate { _application.ShowHelpTopic(); };
@@ -115,7 +115,7 @@ namespace BRASATEC.Desktop.WinForms.LatentClass.App {
 
         private void ToolsConvertToChs_Click(object sender, EventArgs e) {
             var converter = new ChoToChsConverterForm {
-                DefaultFolder = ((IWinFormsApplicationSettings) _application.AppSettings).ProjectFolder,
+                DefaultFolder = _application.AppSettings.ProjectFolder,
                 CurrentCulture = _application.AppSettings.CurrentCulture
             };
             converter.HelpRequested += delegate { _application.ShowHelpTopic(); };
