@@ -71,11 +71,10 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                 {
                                     for (int l = 0; l < numLevels[a]; l++)
                                     {
-                                        string tmp = attributeModel[a][l].Label;
                                         // Quotes and separators inside labels become underscores
                                         // because fields are written unquoted and would otherwise
                                         // shift the columns.
-                                        writer.Write("{0} {1}", listSeparator, tmp.Replace("\"", "_").Replace(listSeparator, "_"));
+                                        writer.Write("{0} {1}", listSeparator, attributeModel[a][l].Label.Replace("\"", "_").Replace(listSeparator, "_"));
                                     }
                                 }
                                 break;
@@ -83,8 +82,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                             case AttributeCodingMethod.Quadratic:
                             case AttributeCodingMethod.Exponential:
                                 {
-                                    string tmp = attributeModel[a].Label;
-                                    writer.Write("{0} {1}", listSeparator, tmp.Replace("\"", "_").Replace(listSeparator, "_"));
+                                    writer.Write("{0} {1}", listSeparator, attributeModel[a].Label.Replace("\"", "_").Replace(listSeparator, "_"));
                                 }
                                 break;
                             default: continue;

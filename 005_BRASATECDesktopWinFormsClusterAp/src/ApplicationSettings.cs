@@ -98,8 +98,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 						xtr.Close();
 						// Older versions are upgraded by chaining the explicit conversions one
 						// step at a time up to v3_3_1.
-						var v3_3_1 = (ApplicationSettings_v3_3_1)(parms);
-						_parameters = v3_3_1;
+						_parameters = (ApplicationSettings_v3_3_1)(parms);
 					}
 					else if (S == typeof(ApplicationSettings_v3_1_0).Name)
 					{
@@ -107,8 +106,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 						var xtr = new XmlTextReader(_settingsFile);
 						var parms = (xs.Deserialize(xtr) as ApplicationSettings_v3_1_0);
 						xtr.Close();
-						var v3_3_1 = (ApplicationSettings_v3_3_1)(ApplicationSettings_v3_3_0)(parms);
-						_parameters = v3_3_1;
+						_parameters = (ApplicationSettings_v3_3_1)(ApplicationSettings_v3_3_0)(parms);
 					}
 					else if (S == typeof(ApplicationSettings_v3_0_0).Name)
 					{
@@ -116,30 +114,26 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 						var xtr = new XmlTextReader(_settingsFile);
 						var parms = (xs.Deserialize(xtr) as ApplicationSettings_v3_0_0);
 						xtr.Close();
-						var v3_3_1 = (ApplicationSettings_v3_3_1)(ApplicationSettings_v3_3_0)(ApplicationSettings_v3_1_0)(parms);
-						_parameters = v3_3_1;
+						_parameters = (ApplicationSettings_v3_3_1)(ApplicationSettings_v3_3_0)(ApplicationSettings_v3_1_0)(parms);
 					}
 				}
 				else
 				{
 					// With no file, or an unrecognised root name, defaults are used and Load still
 					// returns true.
-					var parms = new ApplicationSettings_v3_3_1();
-					_parameters = parms;
+					_parameters = new ApplicationSettings_v3_3_1();
 				}
 			}
 			catch (FileNotFoundException)
 			{
-				var parms = new ApplicationSettings_v3_3_1();
-				_parameters = parms;
+				_parameters = new ApplicationSettings_v3_3_1();
 			}
 			catch (Exception ex)
 			{
 				// Any other read failure falls back to defaults but returns false so the caller
 				// can tell.
 				Trace.WriteLine(ex.Message);
-				var parms = new ApplicationSettings_v3_3_1();
-				_parameters = parms;
+				_parameters = new ApplicationSettings_v3_3_1();
 				return false;
 			}
 			return true;

@@ -139,8 +139,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
         {
             // An owner that is not an IWin32Window falls back to this form.
             IWin32Window w = (ownerWindow as IWin32Window) ?? this;
-            DialogResult dr = MessageBox.Show(w, message, caption, options.ToMessageBoxButtons(), icon.ToMessageBoxIcon());
-            return dr.ToInteractionResult();
+            return MessageBox.Show(w, message, caption, options.ToMessageBoxButtons(), icon.ToMessageBoxIcon()).ToInteractionResult();
         }
 
         public UserInteractionResult Present(string dialogType, object data, UserInteractionOption options, UserInteractionIcon icon, object ownerWindow = null)
@@ -156,8 +155,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
                 // The DataEditorFont setting is expected to hold a System.Drawing.Font.
                 bf.Initialize(((System.Text.StringBuilder)data).ToString(), (System.Drawing.Font)AppSettings.GetSetting("DataEditorFont"), icon);
 
-                DialogResult dr = bf.ShowDialog(w);
-                return dr.ToInteractionResult();
+                return bf.ShowDialog(w).ToInteractionResult();
             }
 
             throw new NotImplementedException();
@@ -177,7 +175,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
                 Description = message,
                 Options = choiceOptions
             };
-            DialogResult dr = choiceForm.ShowDialog(w);
+            choiceForm.ShowDialog(w);
             // Choice is returned whatever DialogResult the form closed with.
             return choiceForm.Choice;
         }

@@ -125,8 +125,7 @@ namespace BRASATEC.Desktop.WinForms.LatentClass.App
 
         private static ToolStripMenuItem Insert(string text, int index, EventHandler click, Keys keys = Keys.None)
         {
-            var item = new ToolStripMenuItem(text, null, click) { MergeAction = MergeAction.Insert, MergeIndex = index, ShortcutKeys = keys };
-            return item;
+            return new ToolStripMenuItem(text, null, click) { MergeAction = MergeAction.Insert, MergeIndex = index, ShortcutKeys = keys };
         }
 
         private static GroupBox Group(string text, Control content, DockStyle dock)
