@@ -60,15 +60,15 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 
 		void AnalysisBatchComputation_Click(object sender, EventArgs e)
 		{
-			var _BatchForm = new BatchEstimationForm { Text = "Batch Clustering" };
+			var batchForm = new BatchEstimationForm { Text = "Batch Clustering" };
 			// The settings are read on each estimation inside the lambda, so changes made while
 			// the dialog is open apply to later projects; -1 is passed as given.
-			_BatchForm.Initialize(
+			batchForm.Initialize(
 				ClusterProjectInfo.FileFilter,
 				_application.AppSettings.ProjectFolder,
 				(project, status) => ClusterProject.Estimate(_application.LicenseManager, project, _application.AppSettings.ShowSortedDeviations, _application.AppSettings.TabulateAllSolutions, new DummyClusterStatus(), status, null, _application.AppSettings.CurrentCulture, _application.AppSettings),
 				-1);
-			_BatchForm.ShowDialog(_application.MainForm);
+			batchForm.ShowDialog(_application.MainForm);
 		}
 
 		void ToolsFixData_Click(object sender, EventArgs e)

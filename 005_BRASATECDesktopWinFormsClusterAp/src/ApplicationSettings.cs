@@ -77,12 +77,12 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 			{
 				if (File.Exists(_settingsFile))
 				{
-					var X = new System.Xml.XmlDocument();
-					X.Load(_settingsFile);
+					var document = new System.Xml.XmlDocument();
+					document.Load(_settingsFile);
 					// The root element name (the serialized class name) tells which saved version
 					// the file holds.
-					string S = X.LastChild.Name;
-					if (S == typeof(ApplicationSettings_v3_3_1).Name)
+					string rootName = document.LastChild.Name;
+					if (rootName == typeof(ApplicationSettings_v3_3_1).Name)
 					{
 						var xs = new XmlSerializer(typeof(ApplicationSettings_v3_3_1), "ApplicationSettings");
 						var xtr = new XmlTextReader(_settingsFile);
@@ -90,7 +90,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 						xtr.Close();
 						_parameters = parms;
 					}
-					else if (S == typeof(ApplicationSettings_v3_3_0).Name)
+					else if (rootName == typeof(ApplicationSettings_v3_3_0).Name)
 					{
 						var xs = new XmlSerializer(typeof(ApplicationSettings_v3_3_0), "ApplicationSettings");
 						var xtr = new XmlTextReader(_settingsFile);
@@ -100,7 +100,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 						// step at a time up to v3_3_1.
 						_parameters = (ApplicationSettings_v3_3_1)(parms);
 					}
-					else if (S == typeof(ApplicationSettings_v3_1_0).Name)
+					else if (rootName == typeof(ApplicationSettings_v3_1_0).Name)
 					{
 						var xs = new XmlSerializer(typeof(ApplicationSettings_v3_1_0), "ApplicationSettings");
 						var xtr = new XmlTextReader(_settingsFile);
@@ -108,7 +108,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 						xtr.Close();
 						_parameters = (ApplicationSettings_v3_3_1)(ApplicationSettings_v3_3_0)(parms);
 					}
-					else if (S == typeof(ApplicationSettings_v3_0_0).Name)
+					else if (rootName == typeof(ApplicationSettings_v3_0_0).Name)
 					{
 						var xs = new XmlSerializer(typeof(ApplicationSettings_v3_0_0), "ApplicationSettings");
 						var xtr = new XmlTextReader(_settingsFile);

@@ -353,7 +353,7 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
 
                         // This flag is true when at least one entry is an Error. In that case both
                         // estimate entry points are disabled. Warnings alone leave them enabled.
-                        bool warningsOnly = errorList.Where(x => x.Type == ErrorQueryType.Error).Count() > 0;
+                        bool hasErrors = errorList.Where(x => x.Type == ErrorQueryType.Error).Count() > 0;
                         projectEstimationView.SetErrorList(errorList);
 
                         if(errorList.Count > 0)
@@ -365,8 +365,8 @@ namespace BRASATEC.Desktop.WinForms.Cluster.App
                             statusProject.RestoreDefaultMessage();
                         }
 
-                        projectEstimationView.EstimateButtonEnabled = !warningsOnly;
-                        menuItemAnalysisEstimate.Enabled = !warningsOnly;
+                        projectEstimationView.EstimateButtonEnabled = !hasErrors;
+                        menuItemAnalysisEstimate.Enabled = !hasErrors;
                     }
                 }
                 catch (Exception exc)

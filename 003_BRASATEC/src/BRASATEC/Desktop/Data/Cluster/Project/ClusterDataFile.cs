@@ -399,9 +399,9 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
                 if (data.HasLabels)
                 {
                     sb.AppendFormat("   The file contains these variable labels:\n");
-                    foreach (var strTmp in data.VariableLabels)
+                    foreach (var strLabel in data.VariableLabels)
                     {
-                        sb.AppendFormat("      {0}\n", strTmp);
+                        sb.AppendFormat("      {0}\n", strLabel);
                     }
                 }
                 else
