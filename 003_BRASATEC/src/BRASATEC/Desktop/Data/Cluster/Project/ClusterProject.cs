@@ -1027,7 +1027,7 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
                     // The list is capped at 1000 entries. With more than 1000 included variables,
                     // the count check below cannot equal engineLabels.Length and the estimate
                     // stops.
-                    if (aValidVariableStrings.Count >= 1000)
+                    if (aValidVariableStrings.Count >= ClusterLimits_v3_0_0.MaxVariables)
                         break;
                 }
                 // The number of included filters must equal the number of variables left in the
