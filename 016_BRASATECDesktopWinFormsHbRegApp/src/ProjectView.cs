@@ -655,7 +655,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
 
 							foreach (Tuple<int, int, int> tuple in group)
 							{
-								int varLevels = tuple.Item2;
+								int independentVar = tuple.Item2;
 								AttributeCodingMethod coding;
 								// The third tuple item picks the coding: 2 effect, 3 dual coded, 4
 								// linear, anything else dummy.
@@ -669,14 +669,14 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
 
 								// A continuous (price-slope) variable gets price-slope coding unless linear
 								// coding (code 4) was asked for.
-								if (tuple.Item3 != 4 && _project.VariableInfo.GetVariableType(varLevels) == HbRegVariableType.IndependentContinuous)
+								if (tuple.Item3 != 4 && _project.VariableInfo.GetVariableType(independentVar) == HbRegVariableType.IndependentContinuous)
 								{
 									coding = AttributeCodingMethod.PriceSlope;
 								}
 
 								_project.VariableInfo.GetVariableCategoryCount(var);
 
-								model.AddVariableSpec(varLevels, coding);
+								model.AddVariableSpec(independentVar, coding);
 							}
 						}
 					}

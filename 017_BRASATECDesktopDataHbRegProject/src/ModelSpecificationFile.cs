@@ -7,8 +7,8 @@ using BRASATEC.Files.Readers.Csv;
 namespace BRASATEC.Desktop.Data.HbReg.Project
 {
     /// <summary>
-    /// Reads model parameter specifications from a CSV file as (group, constraint, parameter)
-    /// triples.
+    /// Reads model specifications from a CSV file as (dependent variable, independent variable,
+    /// coding) triples.
     /// </summary>
     public class ModelSpecificationFile
     {
@@ -19,8 +19,8 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
         }
 
         /// <summary>
-        /// Returns one triple per data row; group and constraint are converted from 1-based file
-        /// values to 0-based, parameter is kept as written. Example: row "2,1,5" becomes (1, 0, 5).
+        /// Returns one triple per data row; both variable numbers are converted from 1-based file
+        /// values to 0-based, the coding is kept as written. Example: row "2,1,5" becomes (1, 0, 5).
         /// </summary>
         public static ModelSpecificationFile OpenFile(string strFileName, CultureInfo locale)
         {
@@ -80,11 +80,11 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
                         //we have at least 3 columns: try to convert values into Integer
                         try
                         {
-                            int igroup = Convert.ToInt32(strFields[0]) - 1;
-                            int iconstraint = Convert.ToInt32(strFields[1]) - 1;
-                            int iparam = Convert.ToInt32(strFields[2]);
+                            int iDependentVariable = Convert.ToInt32(strFields[0]) - 1;
+                            int iIndependentVariable = Convert.ToInt32(strFields[1]) - 1;
+                            int iCoding = Convert.ToInt32(strFields[2]);
 
-                            specifications.Add(new Tuple<int, int, int>(igroup, iconstraint, iparam));
+                            specifications.Add(new Tuple<int, int, int>(iDependentVariable, iIndependentVariable, iCoding));
                         }
                         catch
                         {
