@@ -11,7 +11,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Data
     [ExcludeFromCodeCoverage]
     public class TaskFilterMiniView : CheckedListBox
     {
-        ITaskListInfo ITaskInfo;
+        ITaskListInfo taskInfo;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -20,7 +20,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Data
             // Write-only; assigning it reloads the list at once.
             set
             {
-                this.ITaskInfo = value;
+                this.taskInfo = value;
                 this.LoadInfo();
             }
         }
@@ -41,14 +41,14 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Data
         {
             // Skipped in the designer or without task info. Item i is task i, which OnItemCheck
             // relies on for its index.
-            if (!this.DesignMode && this.ITaskInfo != null)
+            if (!this.DesignMode && this.taskInfo != null)
             {
                 this.Items.Clear();
-                int taskCount = this.ITaskInfo.GetTaskCount();
+                int taskCount = this.taskInfo.GetTaskCount();
 
                 for (int i = 0; i < taskCount; ++i)
                 {
-                    this.Items.Add(this.ITaskInfo.GetTaskLabel(i), this.ITaskInfo.GetIncludeTask(i));
+                    this.Items.Add(this.taskInfo.GetTaskLabel(i), this.taskInfo.GetIncludeTask(i));
                 }
             }
         }
@@ -62,9 +62,9 @@ namespace BRASATEC.Desktop.WinForms.HbReg.Data
             base.OnItemCheck(ice);
 
             // save the change in state
-            if (!this.DesignMode && this.ITaskInfo != null)
+            if (!this.DesignMode && this.taskInfo != null)
             {
-                this.ITaskInfo.SetIncludeTask(ice.Index, ice.NewValue == CheckState.Checked);
+                this.taskInfo.SetIncludeTask(ice.Index, ice.NewValue == CheckState.Checked);
             }
         }
     }

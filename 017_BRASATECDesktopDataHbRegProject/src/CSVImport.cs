@@ -17,15 +17,15 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
     {
         #region CSV Import
 
-        public static HBRegProjectParams_v1_0_0 Import(string strDataFile, IStatus IStatus, IUserInteraction userInteraction, IApplicationSettings ISettings)
+        public static HBRegProjectParams_v1_0_0 Import(string strDataFile, IStatus status, IUserInteraction userInteraction, IApplicationSettings settings)
         {
             HBRegProjectParams_v1_0_0 parameters = new HBRegProjectParams_v1_0_0();
             try
             {
-                if (IStatus != null)
+                if (status != null)
                 {
-                    IStatus.Begin();
-                    IStatus.SetPosition(0, "Creating a new project, please wait...");
+                    status.Begin();
+                    status.SetPosition(0, "Creating a new project, please wait...");
                 }
 
                 // The extension check ignores case, so .CSV is accepted too.
@@ -39,7 +39,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
 
                     // The three arrays are parallel and indexed by variable. Labels may be null
                     // when the file has none, and then names like "Variable 1" are used.
-                    DataFile.BuildVariableTable(parameters.HBRegData.DataFile, ISettings.CurrentCulture, ref aiVariableCategories, ref aTypes, ref labels);
+                    DataFile.BuildVariableTable(parameters.HBRegData.DataFile, settings.CurrentCulture, ref aiVariableCategories, ref aTypes, ref labels);
                     for (int loop = 0; loop < aiVariableCategories.Length; ++loop)
                     {
                         string strLabel = $"Variable {loop + 1}";
@@ -55,14 +55,14 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
                         parameters.VariableTable.AddVariable(variable);
                     }
 
-                    parameters.HBRegData.TaskInfoList = DataFile.BuildTaskList(parameters.HBRegData.DataFile, ISettings.CurrentCulture).ToArray();
+                    parameters.HBRegData.TaskInfoList = DataFile.BuildTaskList(parameters.HBRegData.DataFile, settings.CurrentCulture).ToArray();
                 }
                 else
                     throw new Exception("The data file is invalid.");
                 // The status is ended only on success. If an exception is thrown, it is left
                 // begun.
-                if (IStatus != null)
-                    IStatus.End();
+                if (status != null)
+                    status.End();
             }
             catch (Exception)
             {

@@ -4,7 +4,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
     using BRASATEC.Desktop.Data.HbReg.Core;
     using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 
-    public delegate void ModelEventHandler( IModel IModel );
+    public delegate void ModelEventHandler( IModel model );
 
     /// <summary>
     /// This is one regression model: a dependent variable plus an ordered list of independent

@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using BRASATEC.Analysis.Build.HbReg;
-using IBuildDataProvider = BRASATEC.Analysis.Build.HbReg.Build;
 using BRASATEC.Analysis.HbReg.Engine;
 using BRASATEC.Analysis.LegacyHb;
 using BRASATEC.Desktop.Application.Abstractions;
@@ -28,7 +27,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
     {
         private IHBRegProject _project;
         private IModel _model;
-        private IBuildDataProvider _build;
+        private Build _build;
         private MemoryMappedList<BuildRespondent> _respondents;
 
         public int BurnInIterations => _model.Settings.BurnInIterations;
@@ -166,10 +165,10 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
 
                 // VariableCount is taken from the label list, so labels and groups must be built
                 // from the same VariableInfo and model.
-                estimation.VariableLabels = IBuildDataProvider.CreateVariableLabelList(estimation._project.VariableInfo, estimation._model);
+                estimation.VariableLabels = Build.CreateVariableLabelList(estimation._project.VariableInfo, estimation._model);
                 estimation.VariableCount = estimation.VariableLabels.Count();
-                estimation.VariableGroups = IBuildDataProvider.CreateVariableGroupList(estimation._project.VariableInfo, estimation._model);
-                estimation.Constraints = IBuildDataProvider.CreateConstraintList(estimation._project.VariableInfo, estimation._model, estimation._model.ConstraintInfo);
+                estimation.VariableGroups = Build.CreateVariableGroupList(estimation._project.VariableInfo, estimation._model);
+                estimation.Constraints = Build.CreateConstraintList(estimation._project.VariableInfo, estimation._model, estimation._model.ConstraintInfo);
 
                 estimation.GraphData = ((IGraphData)appsettings).GraphData;
 
