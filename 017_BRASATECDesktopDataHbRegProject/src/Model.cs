@@ -477,10 +477,10 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
             if (Settings.AlphaMatrixInfo.Type == AlphaMatrixInfo.AlphaMatrixType.DefineByCovariableSets)
             {
                 sb.AppendLine("Using alpha matrix with the following covariates:<br>");
-                foreach (var var2 in Settings.AlphaMatrixInfo.CovariateInfo)
+                foreach (var covariate in Settings.AlphaMatrixInfo.CovariateInfo)
                 {
-                    if (var2.Include)
-                        sb.AppendLine("&nbsp;&nbsp;{0} [{1}]<br>", var2.Label, var2.Type);
+                    if (covariate.Include)
+                        sb.AppendLine("&nbsp;&nbsp;{0} [{1}]<br>", covariate.Label, covariate.Type);
                 }
 
             }
