@@ -30,7 +30,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
         }
         #endregion DataFileException class
 
-        #region HBDataFileLine class
+        #region HBRegDataFileLine class
         private class HBRegDataFileLine
         {
             public string Respondent { get; private set; }
@@ -82,7 +82,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
                 return ret;
             }
         }
-        #endregion HBDataFileLine class
+        #endregion HBRegDataFileLine class
         #endregion Nested classes
 
         #region Fields and properties

@@ -245,7 +245,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
             return XmlSerializer<Model>.WriteToString(this);
         }
 
-        #region Constant Manual
+        #region IConstraintDataProvider implementation
 
         private event EventHandler eventModelChanged;
         public event EventHandler ModelChanged
