@@ -43,7 +43,6 @@ using BRASATEC.Desktop.WinForms.HbReg.Data;
 using BRASATEC.Desktop.WinForms.Data.Core;
 
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
-// using BRASATEC.Data.Demographics.Abstractions; (no such namespace)
 using BRASATEC.Data.XmlSerializers.Core;
 using BRASATEC.Desktop.Data.AlphaMatrixInfo;
 using BRASATEC.Desktop.Data.RespondentFilterInfo;
