@@ -110,8 +110,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Utilities
 			// not count as taken.
 			var uniquemgr = new UniqueLabelManager(false, true, null);
 			uniquemgr.AddRange(ArchiveList, true);
-			var u = uniquemgr.Uniqueify(strCandidate, false);
-			return u;
+			return uniquemgr.Uniqueify(strCandidate, false);
 		}
 
 		public BRASATECArchive CreateArchive(string strArchive)

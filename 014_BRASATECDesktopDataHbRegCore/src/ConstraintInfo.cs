@@ -105,10 +105,8 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
 
         public void SetDirty()
         {
-            bool bNeedsEvent = true;
-
             // The flag only ever turns on here; only ClearDirty turns it off.
-            bIsDirty |= bNeedsEvent;
+            bIsDirty = true;
 
             DirtyChanged?.Invoke(this, bIsDirty ? DirtyEventArgs.Dirty : DirtyEventArgs.NotDirty);
         }

@@ -205,9 +205,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
 
         public void SetDirty()
         {
-            bool bNeedsEvent = true;
-
-            IsDirty |= bNeedsEvent;
+            IsDirty = true;
 
             DirtyChanged?.Invoke(this, IsDirty ? DirtyEventArgs.Dirty : DirtyEventArgs.NotDirty);
         }

@@ -447,9 +447,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
 		/// </summary>
 		public void SetDirty()
 		{
-			bool dirty = true;
-
-			bIsDirty = bIsDirty || dirty;
+			bIsDirty = true;
 
 			DirtyChanged?.Invoke(this, bIsDirty ? Application.Abstractions.DirtyEventArgs.Dirty : Application.Abstractions.DirtyEventArgs.NotDirty);
 		}

@@ -84,8 +84,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
         /// </summary>
         protected override void UserSigningOutHandler(object sender, CancelEventArgs args)
         {
-            var mainForm = this.MainForm;
-            var currentProjectView = mainForm.ProjectView as ProjectView;
+            var currentProjectView = this.MainForm.ProjectView as ProjectView;
 
             // With no project file name, nothing is treated as open, so sign-out proceeds without
             // a prompt.

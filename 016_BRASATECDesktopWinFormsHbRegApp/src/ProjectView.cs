@@ -114,8 +114,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
 		{
 			InitializeComponent();
 
-			EventHandler evhIdleProcess = new EventHandler(this.Application_Idle);
-			System.Windows.Forms.Application.Idle += evhIdleProcess;
+			System.Windows.Forms.Application.Idle += new EventHandler(this.Application_Idle);
 
 			viewDataFile.EditDataFile += ViewDataFile;
 			viewDataFile.SummaryDataFile += SummarizeDataFile;

@@ -282,10 +282,9 @@ namespace BRASATEC.Desktop.Data.HbReg.Project
         /// </summary>
         public void SetDirty()
         {
-            bool dirty = true;
             if (!InitializingUI)
             {
-                IsDirty |= dirty;
+                IsDirty = true;
                 DirtyChanged?.Invoke(this, IsDirty ? DirtyEventArgs.Dirty : DirtyEventArgs.NotDirty); ;
             }
         }
