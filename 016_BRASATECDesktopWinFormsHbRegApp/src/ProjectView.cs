@@ -756,7 +756,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
 
 				// Files over 20 MB (20,971,520 bytes) ask for confirmation before the editor opens
 				// them.
-				if (((long)fileInfo.Length) > ((long)SIZELIMITBYTES))
+				if (fileInfo.Length > SIZELIMITBYTES)
 				{
 					if (MessageBox.Show("The data file exceeds 20 MB in size.  While the data editor can open the file, you may experience decreased performance versus viewing it in a word processor program.  Would you like to continue?", "Large Data File", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 					{
