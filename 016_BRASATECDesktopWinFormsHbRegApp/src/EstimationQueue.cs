@@ -111,14 +111,14 @@ public class EstimationQueue : ListView {
                 ListView.Invoke(new MethodInvoker(() => {
                     switch (enumCurrentStatus) {
                     case EstimationStatus.Available:
-                        SubItems[1].Text = "Estimate";
+                        SubItems[iProgressColumn].Text = "Estimate";
                         break;
                     case EstimationStatus.Queued:
-                        SubItems[1].Text = "Queued";
+                        SubItems[iProgressColumn].Text = "Queued";
                         SubItems[2].Text = string.Empty;
                         break;
                     case EstimationStatus.Estimating:
-                        SubItems[1].Text = "Estimating";
+                        SubItems[iProgressColumn].Text = "Estimating";
                         break;
                     default:
                         break;
@@ -240,7 +240,7 @@ public class EstimationQueue : ListView {
                 // The fraction becomes a whole percent, which OnDrawSubItem parses to draw the
                 // bar. For example, 0.256 becomes 26. Any non-numeric text is drawn as plain text
                 // instead.
-                SubItems[1].Text = Convert.ToInt32(dProgress * 100).ToString();
+                SubItems[iProgressColumn].Text = Convert.ToInt32(dProgress * 100).ToString();
                 SubItems[2].Text = bstrMsg;
                 System.Windows.Forms.Application.DoEvents();
             }));
