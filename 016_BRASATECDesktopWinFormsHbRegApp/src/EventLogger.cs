@@ -14,7 +14,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
         /// instead of starting a new one per version folder.
         /// </summary>
         static readonly string strLogFile = Path.Combine(System.Windows.Forms.Application.UserAppDataPath.Replace(System.Windows.Forms.Application.ProductVersion, string.Empty), "HBReg.log");
-        static object obj = new object();
+        static object logFileLock = new object();
 
         #endregion
 
@@ -24,7 +24,7 @@ namespace BRASATEC.Desktop.WinForms.HbReg.App
             {
                 // Writes are serialized so concurrent callers cannot interleave entries or collide
                 // on creating the file.
-                lock (obj)
+                lock (logFileLock)
                 {
                     DateTime dt = DateTime.Now;
                     if (!File.Exists(strLogFile))
