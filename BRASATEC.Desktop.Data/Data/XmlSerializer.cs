@@ -13,41 +13,41 @@ namespace BRASATEC.Data.XmlSerializers.Core
         // One serializer per namespace.
         private static readonly ConcurrentDictionary<string, Xs> Serializers = new ConcurrentDictionary<string, Xs>();
 
-        private static Xs Get(string rootName)
+        private static Xs Get(string defaultNamespace)
         {
-            return Serializers.GetOrAdd(rootName ?? string.Empty, name => new Xs(typeof(T), name));
+            return Serializers.GetOrAdd(defaultNamespace ?? string.Empty, name => new Xs(typeof(T), name));
         }
 
-        public static T ReadFromString(string xml, string rootName = "")
+        public static T ReadFromString(string xml, string defaultNamespace = "")
         {
             using (var reader = new StringReader(xml))
             {
-                return (T)Get(rootName).Deserialize(reader);
+                return (T)Get(defaultNamespace).Deserialize(reader);
             }
         }
 
-        public static string WriteToString(T obj, string rootName = "")
+        public static string WriteToString(T obj, string defaultNamespace = "")
         {
             using (var writer = new StringWriter())
             {
-                Get(rootName).Serialize(writer, obj);
+                Get(defaultNamespace).Serialize(writer, obj);
                 return writer.ToString();
             }
         }
 
-        public static T ReadFromFile(string file, string rootName)
+        public static T ReadFromFile(string file, string defaultNamespace)
         {
             using (var stream = File.OpenRead(file))
             {
-                return (T)Get(rootName).Deserialize(stream);
+                return (T)Get(defaultNamespace).Deserialize(stream);
             }
         }
 
-        public static void WriteToFile(string file, T obj, string rootName)
+        public static void WriteToFile(string file, T obj, string defaultNamespace)
         {
             using (var stream = File.Create(file))
             {
-                Get(rootName).Serialize(stream, obj);
+                Get(defaultNamespace).Serialize(stream, obj);
             }
         }
     }
