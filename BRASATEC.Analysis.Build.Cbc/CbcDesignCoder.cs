@@ -51,7 +51,7 @@ namespace BRASATEC.Analysis.Build.Cbc.Legacy
         public string[] Labels { get; }
         public int ParameterCount => Labels.Length;
 
-        private List<string> Levels(int a)
+        private List<string> ColumnLabels(int a)
         {
             var attribute = _model[a];
             var names = Enumerable.Range(0, attribute.Count).Select(l => $"{attribute.Label}: {attribute[l].Label}").ToList();
@@ -67,10 +67,10 @@ namespace BRASATEC.Analysis.Build.Cbc.Legacy
 
         private string[] BuildLabels()
         {
-            var labels = Enumerable.Range(0, _model.Count).SelectMany(Levels).ToList();
+            var labels = Enumerable.Range(0, _model.Count).SelectMany(ColumnLabels).ToList();
             foreach (var i in _model.Interactions)
             {
-                labels.AddRange(Levels(i.Attribute1).SelectMany(l1 => Levels(i.Attribute2).Select(l2 => l1 + " x " + l2)));
+                labels.AddRange(ColumnLabels(i.Attribute1).SelectMany(l1 => ColumnLabels(i.Attribute2).Select(l2 => l1 + " x " + l2)));
             }
             if (HasNone)
             {
