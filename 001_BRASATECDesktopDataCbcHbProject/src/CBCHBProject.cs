@@ -1088,7 +1088,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Hb.Project
                             {
                                 list.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{i + 1} because the attribute does not exist.");
                             }
-                            else if ((iLevel < 0) || (iLevel > Parameters.AttributeModel[iAttribute].Count) || (iValue < 0) || (iValue > Parameters.AttributeModel[iAttribute].Count))
+                            else if ((iLevel < 0) || (iLevel >= Parameters.AttributeModel[iAttribute].Count) || (iValue < 0) || (iValue >= Parameters.AttributeModel[iAttribute].Count))
                             {
                                 list.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{i + 1} because one of the levels does not exist.");
                             }

@@ -107,7 +107,7 @@ namespace BRASATEC.Tests
         }
 
         [Fact]
-        public void ErrorCheckCountsTheNoneOnlyWhenEstimatedAndSkipsAConstraintOnAMissingAttribute()
+        public void ErrorCheckCountsTheNoneOnlyWhenEstimatedAndSkipsConstraintsOnAMissingAttributeOrLevel()
         {
             var file = Path.Combine(_dir, "none.csv");
             File.WriteAllLines(file, new[] { "Respondent,Task,Concept,Brand,Price,Response", "1,1,1,1,2,1", "1,1,2,2,1,0", "1,1,3,3,2,0", "1,1,4,0,0,0" });
@@ -117,11 +117,13 @@ namespace BRASATEC.Tests
             project.PriorCovarianceMatrixInfo.SetPriorCovarianceMatrix(new double[,] { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } });
             project.UseConstraints = true;
             project.ConstraintInfo.AddLevelConstraint(2, 0, 1);
+            project.ConstraintInfo.AddLevelConstraint(0, 0, 3);
 
             var messages = project.QueryErrors().Select(e => e.Message).ToArray();
 
             Assert.DoesNotContain(messages, m => m.Contains("prior covariance matrix"));
             Assert.Contains("Warning: Ignoring constraint #1 because the attribute does not exist.", messages);
+            Assert.Contains("Warning: Ignoring constraint #2 because one of the levels does not exist.", messages);
         }
 
         [Fact]
