@@ -6,7 +6,7 @@ using Xs = System.Xml.Serialization.XmlSerializer;
 namespace BRASATEC.Data.XmlSerializers.Core
 {
     /// <summary>
-    /// Reads and writes objects as XML; the string argument is the default XML namespace (017 checks the type-named root).
+    /// Reads and writes objects as XML; the string argument is the default XML namespace (HBRegProject checks the type-named root).
     /// </summary>
     public static class XmlSerializer<T>
     {

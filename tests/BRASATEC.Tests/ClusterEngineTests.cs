@@ -23,7 +23,7 @@ namespace BRASATEC.Tests
             public void SetFinalReport(string file) { }
         }
 
-        /// <summary>The program's table (internal to 003).</summary>
+        /// <summary>The program's table (internal to BRASATEC.Desktop.Data.Cluster.Project).</summary>
         static int[,] ProgramPrimes => (int[,])typeof(ClusterProject).Assembly
             .GetType("BRASATEC.Desktop.Data.Cluster.Project.ModulePrimes").GetField("ClusterEngine_v3").GetValue(null);
 

@@ -28,7 +28,7 @@ namespace BRASATEC.Tests
 
         public void Dispose() => Directory.Delete(_dir, true);
 
-        /// <summary>Stands in for the program's settings (016 ApplicationSettings): every output file on.</summary>
+        /// <summary>Stands in for the program's settings (the HB-Reg ApplicationSettings): every output file on.</summary>
         private class Settings : IApplicationSettings, IOptionalOutputFiles, IGraphData
         {
             public CultureInfo CurrentCulture { get; set; } = CultureInfo.InvariantCulture;

@@ -19,7 +19,7 @@ namespace BRASATEC.Tests
         [InlineData(ProductCode.LatentClassAnalysis, LicenseComponent.Analysis, 50)]
         public async Task RefusedServerLeavesDemonstrationLimit(ProductCode product, LicenseComponent component, int limit)
         {
-            // as 004 Automation builds it: a refusal is an answer, not a failure, so nothing throws
+            // as the CBC/HB Automation builds it: a refusal is an answer, not a failure, so nothing throws
             var manager = new LicenseManager(new Licensing(throwExceptions: true), new EventAggregator());
             await manager.UpdateLicensesAsync();
             Assert.Equal(limit, manager.GetLicenseLimit(product, component));
@@ -35,7 +35,7 @@ namespace BRASATEC.Tests
             Assert.False(verified);
         }
 
-        // The call order of 001 GetEstimationEngine; key B is sent even after a failed check so the engine's own check is tested.
+        // The call order of CBCHBProject.GetEstimationEngine; key B is sent even after a failed check so the engine's own check is tested.
         private static bool Handshake(UnlockModuleServer engine, out bool verified)
         {
             var um = new UnlockModule();
