@@ -80,15 +80,19 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
         {
             FileName = fileName;
             var recs = new List<string[]>();
-            var r = filCSV.ReadRecord();
-            // The first record is added before any null check, so a file needing data[0] must have
-            // at least one record.
-            do
+            // The reader is closed once every record is read, so the file is not held open.
+            using (filCSV)
             {
-                recs.Add(r);
-                r = filCSV.ReadRecord();
+                var r = filCSV.ReadRecord();
+                // The first record is added before any null check, so a file needing data[0] must
+                // have at least one record.
+                do
+                {
+                    recs.Add(r);
+                    r = filCSV.ReadRecord();
+                }
+                while (r != null);
             }
-            while (r != null);
             var data = recs.ToArray();
 
             var rows = data.Length;
@@ -207,13 +211,15 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
             var nCases = NumCases;
             var sumXi = new double[nVars];
             var sumXiSq = new double[nVars];
+            var nXi = new double[nVars];
 
             for (int iCase = 0; iCase < nCases; iCase++)
             {
                 for (int iVar = 0; iVar < nVars; iVar++)
                 {
-                    // Missing values are left out of both sums but not out of nCases below.
+                    // Missing values are left out of both sums and of the count.
                     if( double.IsNaN( _cases[iCase][iVar] ) ) { continue; }
+                    nXi[iVar]++;
                     sumXi[iVar] += _cases[iCase][iVar];
                     sumXiSq[iVar] += _cases[iCase][iVar] * _cases[iCase][iVar];
                 }
@@ -223,10 +229,10 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
             var stds = new double[nVars];
             for (int iVar = 0; iVar < nVars; iVar++)
             {
-                means[iVar] = sumXi[iVar] / nCases;
+                means[iVar] = sumXi[iVar] / nXi[iVar];
                 // Sample deviation from running sums: for values 1, 2, 3, sum 6 and sum of squares
                 // 14 give (14 - 36/3) / 2 = 1, so std 1 and mean 2.
-                stds[iVar] = Math.Sqrt((sumXiSq[iVar] - sumXi[iVar] * sumXi[iVar] / nCases) / (nCases - 1.0));
+                stds[iVar] = Math.Sqrt((sumXiSq[iVar] - sumXi[iVar] * sumXi[iVar] / nXi[iVar]) / (nXi[iVar] - 1.0));
             }
 
             for (int iCase = 0; iCase < nCases; iCase++)
@@ -267,14 +273,15 @@ namespace BRASATEC.Desktop.Data.Cluster.Project
             for (int iCase = 0; iCase < nCases; iCase++)
             {
                 var sumXi = 0.0;
+                var nXi = 0;
                 for (int iVar = 0; iVar < nVars; iVar++)
                 {
                     if (double.IsNaN(_cases[iCase][iVar])) { continue; }
+                    nXi++;
                     sumXi += _cases[iCase][iVar];
                 }
-                // Divides by all variables, missing ones included, e.g. values 2, NaN, 4 give 6 /
-                // 3 = 2.
-                sumXi /= nVars;
+                // Divides by the variables present, e.g. values 2, NaN, 4 give 6 / 2 = 3.
+                sumXi /= nXi;
                 for (int iVar = 0; iVar < nVars; iVar++)
                 {
                     if (double.IsNaN(_cases[iCase][iVar])) { continue; }

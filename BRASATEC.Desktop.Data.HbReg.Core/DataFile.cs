@@ -427,8 +427,8 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
         }
 
         /// <summary>
-        /// The first row is a header if any cell does not parse as a double. The check uses the
-        /// current culture, not the locale that is passed in.
+        /// The first row is a header if any cell after the respondent ID does not parse as a
+        /// double. The check uses the current culture, not the locale that is passed in.
         /// </summary>
         private static bool TestForHeader(string strFile, CultureInfo locale)
         {
@@ -444,7 +444,7 @@ namespace BRASATEC.Desktop.Data.HbReg.Core
                     throw new Exception(
                         "A single column was found in the data file.  This may be because the file is corrupt or the preferences are set for another region.  Please check the CSV Data Format setting in Edit|Preferences.");
 
-                return astrCols.Any(f =>
+                return astrCols.Skip(1).Any(f =>
                     {
                         double dbl;
                         return !double.TryParse(f, out dbl);

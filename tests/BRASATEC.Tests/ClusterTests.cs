@@ -201,6 +201,17 @@ namespace BRASATEC.Tests
             Assert.Equal(new[] { "X", "Y" }, fixedData.VariableLabels);
             Assert.Equal(-0.2113, fixedData[0][0], 4);
             Assert.Equal(0.2113, fixedData[0][1], 4);
+
+            // Blank cells are left out of the variable's mean and deviation, and of the case's mean.
+            var blanks = new ClusterDataFile(Write("blank.csv", "ID,X,Y\na,1,2\nb,,4\nc,3,\n"), Inv);
+            blanks.Standardize(null);
+            Assert.Equal((-0.7071, 0.7071, -0.7071), (Math.Round(blanks[0][0], 4), Math.Round(blanks[2][0], 4), Math.Round(blanks[0][1], 4)));
+            blanks.Center(null);
+            Assert.Equal((0.0, 0.0, 0.0), (blanks[1][1], blanks[2][0], blanks[0][0] + blanks[0][1]));
+
+            // Written over its own source, as the Tools dialog allows.
+            FixData.Standardize(src, src, Inv, null);
+            Assert.Equal(-1.0, new ClusterDataFile(src, Inv)[0][0], 4);
         }
 
         [Fact]

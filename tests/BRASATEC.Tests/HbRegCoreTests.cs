@@ -55,6 +55,13 @@ namespace BRASATEC.Tests
             Assert.Empty(data.QueryErrors());
             Assert.Contains("Variable 3 (continuous) label: Size", data.GetSummary(null));
             Assert.Contains("Number of respondents: 0", DataFile.BuildSummary(Write("header.csv", "RespID,Price,Brand\n"), CultureInfo.InvariantCulture));
+
+            // Without a header, a text respondent ID does not make the first row one.
+            ids.Clear();
+            using (var dat = DataFile.OpenFile(Write("ids.csv", "r1,1,2\nr1,2,1\nr2,3,2\n"), CultureInfo.InvariantCulture))
+                while (dat.ReadNextRespondent(out var resp))
+                    ids.Append(resp.RespondentID).Append(resp.Tasks.Length);
+            Assert.Equal("r12r21", ids.ToString());
         }
 
         [Fact]
