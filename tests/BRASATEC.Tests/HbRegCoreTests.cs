@@ -35,11 +35,16 @@ namespace BRASATEC.Tests
         public void DataCsvGivesRespondentsVariableTableAndTasks()
         {
             var file = Write("data.csv", "RespID,Price,Brand,Size,Liking\n1,1,2,10.5,7\n1,2,1,12,5\n2,3,2,10.5,6\n2,1,1,,8\n3,2,2,11,4\n");
-            var ids = new StringBuilder();
-            using (var dat = DataFile.OpenFile(file, CultureInfo.InvariantCulture))
-                while (dat.ReadNextRespondent(out var resp))
-                    ids.Append(resp.RespondentID).Append(resp.Tasks.Length);
-            Assert.Equal("122231", ids.ToString());
+            // Each respondent's ID followed by its task count.
+            string Respondents(string path)
+            {
+                var ids = new StringBuilder();
+                using (var dat = DataFile.OpenFile(path, CultureInfo.InvariantCulture))
+                    while (dat.ReadNextRespondent(out var resp))
+                        ids.Append(resp.RespondentID).Append(resp.Tasks.Length);
+                return ids.ToString();
+            }
+            Assert.Equal("122231", Respondents(file));
 
             int[] cats = null; HbRegVariableType[] types = null; string[] labels = null;
             DataFile.BuildVariableTable(file, CultureInfo.InvariantCulture, ref cats, ref types, ref labels);
@@ -57,11 +62,7 @@ namespace BRASATEC.Tests
             Assert.Contains("Number of respondents: 0", DataFile.BuildSummary(Write("header.csv", "RespID,Price,Brand\n"), CultureInfo.InvariantCulture));
 
             // Without a header, a text respondent ID does not make the first row one.
-            ids.Clear();
-            using (var dat = DataFile.OpenFile(Write("ids.csv", "r1,1,2\nr1,2,1\nr2,3,2\n"), CultureInfo.InvariantCulture))
-                while (dat.ReadNextRespondent(out var resp))
-                    ids.Append(resp.RespondentID).Append(resp.Tasks.Length);
-            Assert.Equal("r12r21", ids.ToString());
+            Assert.Equal("r12r21", Respondents(Write("ids.csv", "r1,1,2\nr1,2,1\nr2,3,2\n")));
         }
 
         [Fact]
